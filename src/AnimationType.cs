@@ -1,0 +1,28 @@
+public enum AnimationType
+{
+	Begin,
+	MoveForward,
+	idle,
+	Jump,
+	DoubleJump,
+	JumpClash,
+	Squat,
+	MoveLeft,
+	MoveRight,
+	MoveLeftBump,
+	MoveRightBump,
+	FaiForward,
+	FailBackward,
+	SprintBegin,
+	Sprint,
+	SprintEnd,
+	Wait,
+	FallBegin,
+	Fall,
+	FallLeft,
+	FallRight,
+	FallEnd,
+	SummonUp,
+	SummonDown,
+	None
+}

@@ -1,0 +1,5 @@
+public enum Board
+{
+	Skate,
+	Hover
+}

@@ -1,0 +1,11 @@
+public enum BuildingModeState
+{
+	EnterBuilding,
+	MoveToElevator,
+	InElevator,
+	OutElevator,
+	BuildingTop,
+	JumpDown,
+	Fall,
+	GetGround
+}

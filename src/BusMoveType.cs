@@ -1,0 +1,6 @@
+public enum BusMoveType
+{
+	Static,
+	Slow,
+	Fast
+}

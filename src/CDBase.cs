@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Radial cooldown base; subclasses call Init and then CheckCD every frame.
+/// </summary>
+public class CDBase : MonoBehaviour
+{
+    public delegate void VoidDelegate();
+
+    public UISprite cdSprite;
+
+    protected float endBoostCDTime;      //结束时间
+    float duration;
+    public VoidDelegate onCDEnd;
+
+    protected void Init(float cdLength)
+    {
+        cdSprite.fillAmount = 1;
+        duration = cdLength;
+        endBoostCDTime = Time.time + cdLength;
+    }
+
+    //返回是否超时
+    public virtual bool CheckCD()
+    {
+        if (Time.time > endBoostCDTime)
+        {
+            if (onCDEnd != null)
+            {
+                onCDEnd();
+            }
+            return true;
+        }
+
+        // Fill goes from 1 down to 0 over the cooldown length.
+        float i = (endBoostCDTime - Time.time) / duration;
+        cdSprite.fillAmount = i;
+        return false;
+    }	
+}

@@ -1,0 +1,6 @@
+public enum FeatureViewPosType
+{
+	BOTTOM_MIDDLE,
+	BOTTOM_LEFT,
+	UP_MIDDLE
+}

@@ -1,0 +1,7 @@
+public enum GameMode
+{
+	EndlessMode,
+	Running,
+	FLy,
+	Building
+}

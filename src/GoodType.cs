@@ -1,0 +1,5 @@
+public enum GoodType
+{
+	Coin,
+	Gem
+}

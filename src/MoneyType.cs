@@ -1,0 +1,6 @@
+public enum MoneyType
+{
+	Dollar,
+	Coin,
+	Gem
+}

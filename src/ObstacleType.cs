@@ -1,0 +1,7 @@
+public enum ObstacleType
+{
+	Obstacle,
+	Obstacle_Roll,
+	Missile,
+	Car
+}

@@ -1,0 +1,5 @@
+public enum PetPosition
+{
+	Left,
+	Right
+}

@@ -1,0 +1,6 @@
+public enum PetStatus
+{
+	Normal,
+	MoveLeft,
+	MoveRight
+}

@@ -1,0 +1,22 @@
+public enum StateID
+{
+	NullStateID,
+	StartMove,
+	Rock,
+	MoveLeft,
+	MoveRight,
+	Jump,
+	Down,
+	Die,
+	Fall,
+	SecondJump,
+	Fly,
+	Building,
+	Sprint,
+	SpecialSkill,
+	Showing,
+	CamFollowOnGround,
+	CamFollowOnCloud,
+	CamJumpOffBuilding,
+	CamTrick
+}

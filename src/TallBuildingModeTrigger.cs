@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TallBuildingModeTrigger : MonoBehaviour {
+	/// <summary>
+	/// Entering any trigger collider starts building mode; the collider is not checked.
+	/// </summary>
+	void OnTriggerEnter(){
+		BuildingModeMgr.instance.StartBuildingMode();
+	}
+}

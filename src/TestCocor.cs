@@ -1,0 +1,25 @@
+using System.Collections;
+using UnityEngine;
+
+public class TestCocor : MonoBehaviour
+{
+	public TestCocor()
+	{
+	}
+
+	private void Start()
+	{
+		base.StartCoroutine(this.Push());
+	}
+
+	private IEnumerator Push()
+	{
+		yield return new WaitForEndOfFrame();
+		MonoBehaviour.print("111");
+		yield return new WaitForSeconds(3f);
+	}
+
+	private void Update()
+	{
+	}
+}
