@@ -1,16 +1,5 @@
 using UnityEngine;
 
-public enum BoostType
-{
-	Null = 0,
-	Magnet,
-	DoubleScore,
-	SecondJump,
-	FlyMode,
-    Chest,
-    Patch
-}
-
 public class BoostItem : GameItem {
 
     /// <summary>
@@ -43,7 +32,7 @@ public class BoostItem : GameItem {
 		base.Show();
         // With debug on, items keep whatever boostType they were given in the prefab.
         if (debug) return;
-		if(itemName != ItemName.Normal_BoostItem)
+		if(itemName != ItemName.Boost)
 			return;
 
 		// Relies on Null, Magnet, DoubleScore, SecondJump and FlyMode keeping values 0..4.

@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum BuildingType
-{
-	Mode_Normal,
-	Mode_Wooden,
-	Mode_Shaped,
-	Mode_Windmill,
-	Mode_Slope
-}
-
 /// <summary>
 /// A track building piece; length is its size along the track.
 /// </summary>

@@ -175,7 +175,7 @@ public class BuildingController : MonoBehaviour {
         }
         switch (currentBuildingType)
         {
-            case BuildingType.Asian:
+            case BuildingType.CityBuilding:
                 {
                     float left = modeEndPos - nextBuildingPos;
                     // With more than 45.5 left, any of the first six prefabs is picked. Nearer the

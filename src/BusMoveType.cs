@@ -2,5 +2,6 @@ public enum BusMoveType
 {
 	Static,
 	Slow,
-	Fast
+	Fast,
+	None
 }

@@ -23,5 +23,19 @@ public class CSVData : MonoBehaviour {
 		// This object persists across scenes, which is why the scene scripts check instance before
 		// creating another.
 		DontDestroyOnLoad(gameObject);
+		taskData = TaskData.LoadData();
+		itemShopData = ItemShopData.LoadData();
+		characterData = CharacterData.LoadData();
+		superPowerData = SuperPowerData.LoadData();
+		uavaData = UAVAData.LoadData();
+		uavbData = UAVBData.LoadData();
+		chestData = ChestData.LoadData();
+		dailyTaskData = DailyTaskData.LoadData();
+		missionData = MissionData.LoadData();
+		secretBoxData = SecretBoxData.LoadData();
+		skateData = SkateData.LoadData();
+		missionDescData = MissionDescData.LoadData();
+		patchData = PatchData.LoadData();
+		endlessModeData = EndlessModeData.LoadData();
 	}
 }

@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum GameMode
-{
-    Running = 0,
-    Mission = 1,
-
-    Spectial = 2
-
-}
-
 /// <summary>
 /// Single-scene singleton: the last DataManager to wake replaces the static instance, with no
 /// duplicate guard.
@@ -161,7 +152,7 @@ public class DataManager : MonoBehaviour {
             return modesToUse;
         }
 
-        else if (GlobalData.startGameMode == GameMode.Running) // 无尽模式
+        else if (GlobalData.startGameMode == GameMode.EndlessMode) // 无尽模式
         {
            return  CSVData.instance.endlessModeData[0].mode;
         }

@@ -79,7 +79,7 @@ public class GameWin : WindowBase
 		
 		
 		// level mission content
-		if(GlobalData.startGameMode!=GameMode.Running)
+		if(GlobalData.startGameMode!=GameMode.EndlessMode)
 		{
 			int levelID = GlobalData.SelectedLevelIndex;
 			

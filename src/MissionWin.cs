@@ -23,7 +23,7 @@ public class MissionWin : WindowBase {
 		SetContent(1, data.mission2, data.mission2_need, data.star2_number);
 		SetContent(2, data.mission3, data.mission3_need, data.star3_number);
 		// Scene 1 maps to time mode; any other value maps to distance mode.
-		GlobalData.startGameMode = data.scene == 1 ? GameMode.TimeMode : GameMode.DistanceMode;
+		GlobalData.startGameMode = data.scene == 1 ? GameMode.Running : GameMode.FLy;
 	}
 	
 	/// <summary>

@@ -776,7 +776,7 @@ public class PlayerController : MonoBehaviour
 		Vector3 position = mTransform.position;
 		// Starts the fade once the rider is within half a second of travel of the target, and only
 		// if a fade is not already running.
-		if (BuildingModeMgr.instance.currentState == BuildingModeState.AtBuilding && position.z > movePos.z - targetSpeed * 0.5f && !UIManager.instance.cameraFade.isRunning)
+		if (BuildingModeMgr.instance.currentState == BuildingModeState.EnterBuilding && position.z > movePos.z - targetSpeed * 0.5f && !UIManager.instance.cameraFade.isRunning)
 		{
 			UIManager.instance.cameraFade.FadeBlackThenLight();
 		}

@@ -79,7 +79,7 @@ public class ResultWin : WindowBase
 
         // Mission rows only exist outside Normal mode; in Normal mode the whole item list is
         // hidden.
-        if (GlobalData.startGameMode != StartGameMode.Normal)
+        if (GlobalData.startGameMode != GameMode.EndlessMode)
         {
             int levelIndex = GlobalData.SelectedLevelIndex;
             MissionData missionData = CSVData.instance.missionData[levelIndex - 1];
@@ -92,14 +92,14 @@ public class ResultWin : WindowBase
             gameView.itemsRoot.SetActiveRecursively(false);
         }
 
-        if (GlobalData.startGameMode == StartGameMode.Normal)
+        if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
             // In Normal mode there is no next level, so Retry takes the Next button's place.
             gameView.retryBt.transform.position = gameView.nextBt.transform.position;
             gameView.nextBt.SetActiveRecursively(false);
         }
 
-        if (GlobalData.startGameMode == StartGameMode.Normal)
+        if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
             gameView.starsRoot.SetActiveRecursively(false);
         }
@@ -291,7 +291,7 @@ public class ResultWin : WindowBase
     {
         FlurryManager.PlayLevelNext(GlobalData.SelectedLevelIndex);
         Hide();
-        if (GlobalData.startGameMode == StartGameMode.Normal)
+        if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
             Application.LoadLevel(1);
         }
@@ -299,7 +299,7 @@ public class ResultWin : WindowBase
         {
             AndroidController.hideFeatureView();
             GlobalData.ShowLevel = true;
-            Loading.nextLevel = LoadLevelState.NextLevel;
+            Loading.nextLevel = GlobalDefine.UI_Scene;
             // Outside Normal mode, Next goes through scene 2 with the NextLevel state set.
             Application.LoadLevel(2);
         }

@@ -31,7 +31,7 @@ public class SaveMeWin : WindowBase
         base.Show();
 
         // Start from level 5
-        if (GlobalData.SelectedLevelIndex <= 5 && GlobalData.startGameMode != StartGameMode.Normal)
+        if (GlobalData.SelectedLevelIndex <= 5 && GlobalData.startGameMode != GameMode.EndlessMode)
         {
             // isfree is never reset in this window, so once it is set it stays true on later
             // shows.

@@ -160,7 +160,7 @@ public class SceneManager : MonoBehaviour {
 				break ;
 			case 110:
 				modeLength = 56.8f ;
-				type = isOnSlope?BuildingType.TreasureIsLandSlope:BuildingType.TreasureIsLandFlat ;
+				type = isOnSlope?BuildingType.SlopeDown:BuildingType.SlopeUp ;
 				break ;
 			case 120:
 				modeLength = 124.9f ;
@@ -222,7 +222,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		// Levels 5 and below in a chosen game mode play every available section once in fixed
 		// order, each time the queue runs empty.
-		if(GlobalData.startGameMode != GameMode.None && GlobalData.SelectedLevelIndex <= 5){
+		if(GlobalData.startGameMode != GameMode.EndlessMode && GlobalData.SelectedLevelIndex <= 5){
 			for(int i = 0 ; i < availableModes.Length ; i ++){
 				AddToQueue(availableModes[i]);
 			}

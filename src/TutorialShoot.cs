@@ -10,7 +10,7 @@ public class TutorialShoot : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// This runs only for level 5 in a chosen game mode.
-		if(GlobalData.SelectedLevelIndex == 5 && GlobalData.startGameMode != GameMode.None){
+		if(GlobalData.SelectedLevelIndex == 5 && GlobalData.startGameMode != GameMode.EndlessMode){
 			StartCoroutine(Shoot());
 		}
 	}

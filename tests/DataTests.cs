@@ -1,0 +1,86 @@
+// The data layer: the 14 tables, CSVReader and the save.
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Xunit;
+
+public class DataTests
+{
+	[Fact]
+	public void BootLoadsEveryTableThroughItsOwnCheck()
+	{
+		using (Play play = new Play())
+		{
+			CSVData d = CSVData.instance;
+			Assert.Equal(GlobalDefine.TotalLevels, d.missionData.Length);
+			Assert.Equal(137, d.chestData.Length);
+			Assert.Equal(2, d.characterData.Length);
+			Assert.Equal(10, d.skateData.Length);
+			Assert.Equal(13, d.itemShopData.Length);
+			Assert.All(new Array[] { d.taskData, d.superPowerData, d.uavaData, d.uavbData, d.dailyTaskData, d.secretBoxData, d.missionDescData, d.patchData, d.endlessModeData },
+				Assert.NotEmpty);
+			Assert.True(TaskData.CheckData(d.taskData) && MissionData.CheckData(d.missionData) && ChestData.CheckData(d.chestData) && SkateData.CheckData(d.skateData));
+		}
+	}
+
+	[Fact]
+	public void RefusedTableGivesNull()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "csv-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Assets", "csv"));
+		File.WriteAllText(Path.Combine(dir, "Assets", "csv", "task.csv"), "pic,progress,price,multiplyScore,chest\n4,0,10,1,0\n");
+		string before = Directory.GetCurrentDirectory();
+		try
+		{
+			Directory.SetCurrentDirectory(dir);
+			Assert.Null(TaskData.LoadData());
+		}
+		finally { Directory.SetCurrentDirectory(before); Directory.Delete(dir, true); }
+	}
+
+	[Fact]
+	public void QuotedCellsKeepTheirCommas()
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, "pic,progress,price,multiplyScore,chest\r\n\"2\",50,\"300\",1.5,7\r\n");
+		try
+		{
+			TaskData[] rows = (TaskData[])CSVReader.GetObects(typeof(TaskData), file);
+			Assert.Single(rows);
+			Assert.Equal(2, rows[0].pic);
+			Assert.Equal(1.5f, rows[0].multiplyScore);
+			Assert.Equal(new[] { 1, 2, 3 }, CSVReader.StringToInts(" 1,2,3 "));
+		}
+		finally { File.Delete(file); }
+	}
+
+	[Fact]
+	public void SaveRoundTripKeepsMoneyStarsAndPurchases()
+	{
+		using (Play play = new Play())
+		{
+			PlayerData pd = PlayerDataManager.instance.playerData;
+			pd.coin = 1234; pd.gem = 56; pd.levelStar[2] = 3; pd.hasBoughtSkates[4] = true;
+			DataHelper.Save();
+			PlayerData loaded = DataHelper.Load();
+			Assert.Equal(1234, loaded.coin);
+			Assert.Equal(56, loaded.gem);
+			Assert.Equal(3, loaded.levelStar[2]);
+			Assert.True(loaded.hasBoughtSkates[4]);
+		}
+	}
+
+	[Serializable] class Other { public int coin = 1; }
+
+	[Fact]
+	public void SaveNamingAnotherTypeIsRefused()
+	{
+		using (Play play = new Play())
+		{
+			using (FileStream f = File.Create(UnityEngine.Application.persistentDataPath + DataHelper.FILE_NAME))
+				new BinaryFormatter().Serialize(f, new Other());
+			Assert.Throws<SerializationException>(() => DataHelper.Load());
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Starts the game through the start program, as a player would, with a fresh save folder.
+using System;
+using System.IO;
+using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable
+{
+	public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	public GameHost Host;
+	public string Log = "";
+
+	public Play(bool boot = true)
+	{
+		Directory.CreateDirectory(Folder);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Folder);
+		if (boot) Start();
+	}
+
+	// A new start of the game on the same save folder.
+	public void Start()
+	{
+		Host = new GameHost();
+		Host.Boot();
+	}
+
+	// Runs typed commands, one a line, and returns what they printed.
+	public string Do(params string[] lines)
+	{
+		string output = "";
+		foreach (string line in lines) output += Host.Do(line);
+		Log += output;
+		return output;
+	}
+
+	public string Screen() { return Host.Screen(); }
+
+	public void Dispose()
+	{
+		if (!Host.Ended) Host.Shutdown();
+		try { Directory.Delete(Folder, true); } catch (IOException) { }
+	}
+}
