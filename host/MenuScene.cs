@@ -84,7 +84,10 @@ namespace Host
 			scene.sceneMainCamera = mainCam;
 			scene.objectShowCamera = showCam;
 			mainCam.AddComponent<MoveCamera>();
-			UIRoot();
+			UIManager ui = UIRoot();
+			MenuSceneHub(ui);
+			MenuSceneShop(ui);
+			MenuSceneEffects(ui);
 			Add<AudioManager>("AudioManager", null);
 			Add<AlarmManager>("AlarmManager", null);
 			PlayWin3D hub3D = Add<PlayWin3D>("PlayWin3D", null);

@@ -11,6 +11,7 @@ namespace Host
 
 		static void RunScene()
 		{
+			RunSceneEffects();
 		}
 	}
 }

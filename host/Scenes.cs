@@ -12,6 +12,17 @@ namespace Host
 	{
 		public const int UILayer = 5;
 
+		// Each area's parts, in its own file: view arrays and parts (into viewParts), prefabs, and what it
+		// adds to a scene.
+		static partial void MenuPartsHub();
+		static partial void MenuPartsShop();
+		static partial void RunPartsMain();
+		static partial void PartsEffects();
+		static partial void MenuSceneHub(UIManager ui);
+		static partial void MenuSceneShop(UIManager ui);
+		static partial void MenuSceneEffects(UIManager ui);
+		static partial void RunSceneEffects();
+
 		public static void Register()
 		{
 			Engine.RegisterScene(GlobalDefine.UI_Scene, MenuScene);
@@ -20,6 +31,10 @@ namespace Host
 			Engine.BeginBuild();
 			Prefab("Controller/CSVData", typeof(CSVData));
 			Prefab("Controller/PlayerData", typeof(PlayerDataManager));
+			MenuPartsHub();
+			MenuPartsShop();
+			RunPartsMain();
+			PartsEffects();
 			MenuPrefabs();
 			RunPrefabs();
 			foreach (GameObject p in prefabs) Engine.MakeAsset(p);
