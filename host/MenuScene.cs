@@ -92,6 +92,9 @@ namespace Host
 			Add<AlarmManager>("AlarmManager", null);
 			PlayWin3D hub3D = Add<PlayWin3D>("PlayWin3D", null);
 			Items(hub3D, "buildings", 3);
+			// The title's road: the runner's speed and each building's length along it.
+			hub3D.speed = 10f;
+			foreach (Building b in hub3D.buildings) b.length = 50f;
 		}
 	}
 }

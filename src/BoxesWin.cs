@@ -365,7 +365,14 @@ public class BoxesWin : WindowBase
 
 	public void ChestFinishCountDown(int index)
 	{
-		SetChest(index);
+		if(index == 3)
+		{
+			SetFreeChest();
+		}
+		else
+		{
+			SetChest(index);
+		}
 	}
 	
 	public void GemAddOnClik(GameObject go)

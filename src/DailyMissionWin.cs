@@ -230,6 +230,7 @@ public class DailyMissionWin : WindowBase
             // Switched off before the box opens, so the reward cannot be claimed twice on the same
             // day.
             playerData.isDailyMissionOn = false;
+            OpenBoxWin.SetBox(2, true);
             UIManager.instance.ShowPopWin(UIManager.instance.openBoxWin);
             ShowDailyMission();
         }
