@@ -81,6 +81,9 @@ namespace Host
 		{
 			switch (w[0])
 			{
+				case "tap" when w.Length == 1:
+					Tap();
+					break;
 				case "tap":
 				case "press":
 				case "drag":
@@ -148,6 +151,16 @@ namespace Host
 				Input.SetTouches(new Touch { position = p, deltaPosition = delta, phase = TouchPhase.Moved });
 				Engine.Step();
 			}
+			Input.SetTouches(new Touch { position = p, phase = TouchPhase.Ended });
+			Engine.Step();
+		}
+
+		// A tap on the screen itself: a finger down and up again on the same spot.
+		void Tap()
+		{
+			Vector2 p = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+			Input.SetTouches(new Touch { position = p, phase = TouchPhase.Began });
+			Engine.Step();
 			Input.SetTouches(new Touch { position = p, phase = TouchPhase.Ended });
 			Engine.Step();
 		}

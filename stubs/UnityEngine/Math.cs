@@ -628,6 +628,7 @@ namespace UnityEngine
 		public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
 	}
 
+	[System.Serializable]
 	public class AnimationCurve
 	{
 		Keyframe[] m_Keys;
