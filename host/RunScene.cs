@@ -106,7 +106,7 @@ namespace Host
 				sprintBegin = Clip("sprintBegin", 0.5f), sprint = Clip("sprint", 0.667f, WrapMode.Loop), sprintEnd = Clip("sprintEnd", 0.5f),
 				wait = Clip("wait", 1f, WrapMode.Loop), fallBegin = Clip("fallBegin", 0.5f), fall = Clip("fall", 0.667f, WrapMode.Loop),
 				fallLeft = Clip("fallLeft", 0.667f, WrapMode.Loop), fallRight = Clip("fallRight", 0.667f, WrapMode.Loop), fallEnd = Clip("fallEnd", 0.5f),
-				failForward = Clip("failForward", 1f), failBackward = Clip("failBackward", 1f),
+				failForward = Clip("Fail_f", 1f), failBackward = Clip("Fail_b", 1f),
 				summonUp = Clip("summonUp", 1.5f), summonDown = Clip("summonDown", 1.5f),
 				trickAnimation = new[] { Clip("trick01", 1.26f), Clip("trick02", 1.41f), Clip("trick03", 1.78f), Clip("trick04", 2.24f) },
 				jumpData = new JumpData { totalFrames = 28, startUpFrame = 4, topMostFrame = 15, OnGroundFrame = 24 },

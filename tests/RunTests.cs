@@ -38,6 +38,13 @@ public class RunTests
 		for (int i = 0; i < 600 && Rider.transform.position.z < z; i++) p.Do("wait 0.1");
 	}
 
+	// Rides on until the rider has crashed (the revive offer opens).
+	static void RideToCrash(Play p)
+	{
+		for (int i = 0; i < 600 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
+		p.Do("wait 0.5");
+	}
+
 	[Fact]
 	public void StartLevel()
 	{
@@ -47,6 +54,49 @@ public class RunTests
 			Assert.Contains("windows: GameWin", s);
 			Assert.Contains("contentTxt0: Jump 3 times", s);
 			Assert.Contains("state Rock", s);
+			Assert.NotNull(Tutorial.instance);
+		}
+		// Later levels: the mission intro, then the offer of the start props the player owns.
+		using (Play p = Level(2, d => d.shopStartItems[0] = 1))
+		{
+			Assert.True(UIManager.instance.gameWin.gameView.missionObj.activeSelf);
+			Assert.DoesNotContain("startPropBt", p.Screen());
+			p.Do("wait 4");
+			Assert.Contains("startPropBt1", p.Screen());
+			p.Do("tap startPropBt1");
+			Assert.True(State.useOneDoubleScore);
+			Assert.Equal(0, PlayerDataManager.instance.playerData.shopStartItems[0]);
 		}
 	}
+
+	[Fact]
+	public void SwipesSteerTheRiderAndATapFiresTheDrone()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 25f);
+			p.Do("swipe left");
+			Assert.Contains("lane Left", p.Screen());
+			Assert.Equal(StateID.MoveLeft, Rider.fsm.CurrentStateID);
+			p.Do("wait 0.5", "swipe right", "wait 0.5");
+			Assert.Contains("lane Middle", p.Screen());
+			p.Do("swipe up", "wait 0.3");
+			Assert.Equal(StateID.Jump, Rider.fsm.CurrentStateID);
+			Assert.True(Rider.transform.position.y > 0.5f);
+			p.Do("wait 1", "swipe down");
+			Assert.Equal(StateID.Down, Rider.fsm.CurrentStateID);
+			Assert.True(Rider.playerAnimation.IsPlay(AnimationType.Squat));
+			p.Do("wait 1.5");
+			Assert.Contains("state Rock", p.Screen());
+		}
+		// Level 5 opens with the drone's targets: a tap shoots the one ahead.
+		using (Play p = Level(5))
+		{
+			RideTo(p, 60f);
+			p.Do("tap", "wait 1");
+			Assert.Contains("uavHave: 2", p.Screen());
+			Assert.Equal(1, State.shootCnt);
+		}
+	}
+
 }
