@@ -100,6 +100,7 @@ public class GameItemManager : MonoBehaviour
 			item.OnInvisible();
 		}
 		nextCheckRemovePos = -100f;
+		hasSetRemovePos = false;
 		nextCheckAddPos = -100f;
 		currentModeStartPos = startOffset;
 		modeEndPos = startOffset;

@@ -97,9 +97,11 @@ public class GameWin : WindowBase
 			// progress
 			gameView.progressBar.SetProgress(GameController.instance.GetMissionProgress());
 			
-			gameView.progressStars[0].active = false;
-			gameView.progressStars[1].active = false;
-			gameView.progressStars[2].active = false;
+			// Stars already earned stay shown when the window shows again after a pause or revive.
+			int stars = GameController.instance.GetStars();
+			gameView.progressStars[0].active = stars > 0;
+			gameView.progressStars[1].active = stars > 1;
+			gameView.progressStars[2].active = stars > 2;
 		}else {
 			gameView.progressObj.SetActiveRecursively(false);
 		}

@@ -102,6 +102,8 @@ public class ResultWin : WindowBase
         if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
             gameView.starsRoot.SetActiveRecursively(false);
+            if (coinToAdd > 0)
+                StartCoroutine(ShowCoinNum());
         }
         else
         {// Star

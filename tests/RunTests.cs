@@ -1,6 +1,7 @@
 // A level run (scene 1): start, controls, track, coins, boosts, obstacles, revive, results, pause,
 // missions and camera, played from the title through the briefing's Play.
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,11 @@ public class RunTests
 	public static void RideTo(Play p, float z)
 	{
 		for (int i = 0; i < 600 && Rider.transform.position.z < z; i++) p.Do("wait 0.1");
+	}
+
+	static T[] Live<T>() where T : Component
+	{
+		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 
 	// Rides on until the rider has crashed (the revive offer opens).
@@ -99,4 +105,214 @@ public class RunTests
 		}
 	}
 
+	[Fact]
+	public void TrackStreamsSectionsAheadRemovesThemBehindAndSpeedsUp()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 25f);
+			p.Do("swipe left");
+			RideTo(p, 250f);
+			float cam = Camera.main.transform.position.z;
+			Building[] pieces = Live<Building>();
+			Assert.Contains(pieces, b => b.transform.position.z > cam + 60f);
+			Assert.DoesNotContain(pieces, b => b.transform.position.z + b.length < cam - 1f);
+			GameItem[] items = Live<GameItem>();
+			Assert.Contains(items, i => i.itemName == ItemName.Car3);
+			Assert.DoesNotContain(items, i => i.itemName == ItemName.Barrier1 && i.transform.position.z < cam - 5f);
+			Assert.Equal(9f, Rider.gameSpeed);
+		}
+	}
+
+	[Fact]
+	public void CoinsAreCountedOnTheHud()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 60f);
+			Assert.Equal(5, State.coin);
+			p.Do("wait 0.3");
+			Assert.Contains("coinLabel: 5", p.Screen());
+			// The curve of coins over the barrier is caught by jumping it.
+			RideTo(p, 65f);
+			p.Do("swipe up");
+			RideTo(p, 75f);
+			Assert.True(State.coin > 8);
+			Assert.NotEqual(StateID.Die, Rider.fsm.CurrentStateID);
+		}
+	}
+
+	[Fact]
+	public void BoostsRunOnHudTimers()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 25f);
+			p.Do("swipe left");
+			RideTo(p, 100f);
+			Assert.Equal(1, State.magnetCnt);
+			Assert.True(State.IsBoostStateOn(PlayerState.BoostState.Magnet));
+			Assert.Contains(UIManager.instance.gameWin.gameView.boostCDArray, b => b.isShowBoostCD && b.boostIcon.spriteName == GlobalDefine.magnetSpriteName);
+			// The magnet pulls in the coin line of the far lane.
+			RideTo(p, 130f);
+			Assert.True(State.coin >= 6);
+			RideTo(p, 160f);
+			Assert.False(State.IsBoostStateOn(PlayerState.BoostState.Magnet));
+			Assert.DoesNotContain(UIManager.instance.gameWin.gameView.boostCDArray, b => b.isShowBoostCD);
+			// Double score in the far right lane of the next section, past the bar to roll under.
+			RideTo(p, 258f);
+			p.Do("swipe down");
+			RideTo(p, 280f);
+			int multiply = State.multiply;
+			p.Do("swipe right", "wait 0.3", "swipe right");
+			RideTo(p, 300f);
+			Assert.Equal(1, State.doubleScoreCnt);
+			Assert.Equal(2 * multiply, State.multiply);
+			Assert.True(State.IsBoostStateOn(PlayerState.BoostState.DoubleScore));
+		}
+	}
+
+	[Fact]
+	public void ObstaclesAreRolledUnderOrCrashInto()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 25f);
+			p.Do("swipe left");
+			RideTo(p, 258f);
+			p.Do("swipe down");
+			RideTo(p, 270f);
+			Assert.NotEqual(StateID.Die, Rider.fsm.CurrentStateID);
+			// The parked car in this lane stops the ride: the revive offer opens.
+			RideToCrash(p);
+			Assert.True(Rider.transform.position.z < 313f);
+			Assert.Contains("windows: SaveMeWin", p.Screen());
+		}
+	}
+
+	[Fact]
+	public void ReviveIsFreeEarlyThenCostsTwoGemsOrAnAd()
+	{
+		using (Play p = Level(2))
+		{
+			RideToCrash(p);
+			Assert.Contains("cdTimeLabel: 3", p.Screen());
+			p.Do("tap saveMeBt", "wait 0.5");
+			Assert.Contains("windows: GameWin", p.Screen());
+			Assert.True(UIManager.instance.cameraFade.isRunning);
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+		}
+		using (Play p = Level(6, d => d.gem = 5))
+		{
+			RideToCrash(p);
+			p.Do("tap saveMeBt", "wait 0.5");
+			Assert.Equal(3, PlayerDataManager.instance.GemNum);
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			RideToCrash(p);
+			p.Do("tap watchMovie", "wait 0.5");
+			Assert.True(GameController.hasUseAd);
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+		}
+	}
+
+	[Fact]
+	public void TooFewGemsOfferTheShopAndTheCountdownEndsTheRun()
+	{
+		using (Play p = Level(6, d => d.gem = 1))
+		{
+			RideToCrash(p);
+			p.Do("tap saveMeBt", "wait 0.5");
+			Assert.Contains("DialogWin", p.Screen());
+			Assert.Equal(1, PlayerDataManager.instance.GemNum);
+		}
+		using (Play p = Level(6))
+		{
+			RideToCrash(p);
+			p.Do("wait 4");
+			Assert.Contains("windows: ResultWin", p.Screen());
+		}
+	}
+
+	[Fact]
+	public void ResultsCreditCoinsAndSaveStars()
+	{
+		using (Play p = Level(2))
+		{
+			int before = PlayerDataManager.instance.CoinNum;
+			for (int i = 0; i < 5; i++) p.Do("wait 0.3", "swipe up", "wait 1.2");
+			RideToCrash(p);
+			p.Do("tap closeBt", "wait 2");
+			string s = p.Screen();
+			Assert.Contains("windows: ResultWin", s);
+			Assert.Contains("coinTxt: " + State.coin, s);
+			Assert.True(PlayerDataManager.instance.CoinNum >= before + State.coin);
+			Assert.True(UIManager.instance.resultWin.gameView.passTex[0].activeSelf);
+			Assert.True(UIManager.instance.resultWin.gameView.failTex[1].activeSelf);
+			Assert.Equal(1, PlayerDataManager.instance.playerData.levelStar[1]);
+			Assert.Equal(3, PlayerDataManager.instance.playerData.nextLevel);
+			p.Do("tap retryBt", "wait 2");
+			Assert.Contains("windows: GameWin", p.Screen());
+			p.Do("quit");
+			p.Start();
+			Assert.Equal(1, PlayerDataManager.instance.playerData.levelStar[1]);
+		}
+	}
+
+	[Fact]
+	public void PauseShowsMissionsAndResumesOrGoesHome()
+	{
+		using (Play p = Level(2))
+		{
+			p.Do("tap pauseButton", "wait 0.5");
+			string s = p.Screen();
+			Assert.Contains("windows: PauseWin", s);
+			Assert.Contains("contentTxt1: Collect 30 coins", s);
+			Assert.Equal(0f, Time.timeScale);
+			float z = Rider.transform.position.z;
+			p.Do("wait 1");
+			Assert.Equal(z, Rider.transform.position.z);
+			p.Do("tap resumeBt", "wait 1");
+			Assert.Contains("windows: GameWin", p.Screen());
+			Assert.True(Rider.transform.position.z > z);
+			p.Do("tap pauseButton", "wait 0.5", "tap homeBt", "wait 3");
+			Assert.Equal(0, Application.loadedLevel);
+		}
+	}
+
+	[Fact]
+	public void AllThreeMissionsWinTheLevel()
+	{
+		using (Play p = FirstRun())
+		{
+			// The lesson's jumps and lane changes; the score mission is done on the way.
+			foreach (var (z, dir) in new[] { (58f, "up"), (72f, "up"), (86f, "up"), (100f, "left"), (124f, "right"), (138f, "right") })
+			{
+				RideTo(p, z);
+				p.Do("swipe " + dir);
+			}
+			Assert.True(UIManager.instance.gameWin.gameView.progressStars[1].activeSelf);
+			RideTo(p, 150f);
+			p.Do("wait 4");
+			Assert.True(GameController.instance.isGameWin);
+			Assert.Equal(3, PlayerDataManager.instance.playerData.levelStar[0]);
+			Assert.Equal(2, PlayerDataManager.instance.playerData.nextLevel);
+		}
+	}
+
+	[Fact]
+	public void CameraFollowsTheRiderAndMovesForTricks()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 4.5f);
+			p.Do("wait 0.3");
+			Assert.Equal(StateID.CamTrick, CameraController.instance.fsm.CurrentStateID);
+			RideTo(p, 30f);
+			Assert.Equal(StateID.CamFollowOnGround, CameraController.instance.fsm.CurrentStateID);
+			Assert.False(UIManager.instance.cameraFade.isRunning);
+			Transform cam = Camera.main.transform;
+			Assert.Equal(Rider.transform.position.z - 4f, cam.position.z, 1);
+			Assert.Equal(2.5f, cam.position.y, 1);
+		}
+	}
 }
