@@ -290,6 +290,8 @@ public class RunTests
 				RideTo(p, z);
 				p.Do("swipe " + dir);
 			}
+			// Earned stars stay on the HUD after a pause.
+			p.Do("tap pauseButton", "wait 0.3", "tap resumeBt", "wait 0.3");
 			Assert.True(UIManager.instance.gameWin.gameView.progressStars[1].activeSelf);
 			RideTo(p, 150f);
 			p.Do("wait 4");
