@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace Host
 {
-	public class GameHost
+	public partial class GameHost
 	{
 		readonly StringBuilder log = new StringBuilder();
 		public bool Ended { get; private set; }
@@ -201,6 +201,7 @@ namespace Host
 				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) o.AppendLine("  " + g.name + ": " + label.text.Replace("\n", " / "));
 			}
 			o.AppendLine("tap: " + string.Join(" ", live.Where(Tappable).Select(g => g.name).Distinct()));
+			o.Append(LevelMap(live));
 			PlayerController pc = live.Select(g => g.GetComponent<PlayerController>()).FirstOrDefault(c => c != null);
 			if (pc != null)
 			{

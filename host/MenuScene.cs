@@ -83,7 +83,6 @@ namespace Host
 			UIScene scene = sceneRoot.GetComponent<UIScene>();
 			scene.sceneMainCamera = mainCam;
 			scene.objectShowCamera = showCam;
-			mainCam.AddComponent<MoveCamera>();
 			UIManager ui = UIRoot();
 			MenuSceneHub(ui);
 			MenuSceneShop(ui);

@@ -152,8 +152,7 @@ public class MainWin : WindowBase
 
 	public void Character (GameObject go)
 	{
-		// This logs the "Missions" event, the same name Mission uses.
-		FlurryManager.Function("Missions");
+		FlurryManager.Function("Character");
 		UIManager.instance.ChangeToNextWin (UIManager.instance.characterWin);
 	}
 

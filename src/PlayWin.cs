@@ -52,7 +52,7 @@ public class PlayWin : WindowBase {
 	{
 		// The dot shows only when the server is reachable, it has not been dismissed, and this is
 		// not the first entry.
-		if (AndroidController.IsConnectServer() && !PlayerDataManager.instance.playerData.hasShowRedDot && !PlayerDataManager.isFirstEnter) {
+		if (AndroidController.IsConnectServer() && !PlayerDataManager.instance.playerData.hasShowRedDot && !isFirst) {
 			gameView.redDot.enabled = true;
 		} else {
 			gameView.redDot.enabled = false;

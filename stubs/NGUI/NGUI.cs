@@ -96,7 +96,7 @@ public class UICamera : MonoBehaviour
 		{
 			UICamera ui = o.GetComponent<UICamera>();
 			Camera cam = o.GetComponent<Camera>();
-			if (ui != null && o.activeInHierarchy && (cam == null || (cam.cullingMask & (1 << go.layer)) != 0)) return ui;
+			if (ui != null && o.activeInHierarchy && (cam == null || (cam.enabled && (cam.cullingMask & (1 << go.layer)) != 0))) return ui;
 		}
 		return null;
 	}
@@ -115,7 +115,7 @@ public class UICamera : MonoBehaviour
 		hoveredObject = pressed ? go : null;
 		go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
 		UIEventListener l = go.GetComponent<UIEventListener>();
-		if (l != null && l.onPress != null) l.onPress(go, pressed);
+		if (l != null && l.onPress != null) Handle(() => l.onPress(go, pressed));
 		return true;
 	}
 	public static bool Click(GameObject go)
@@ -125,8 +125,14 @@ public class UICamera : MonoBehaviour
 		if (!CanTouch(go)) return true;
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		UIEventListener l = go.GetComponent<UIEventListener>();
-		if (l != null && l.onClick != null) l.onClick(go);
+		if (l != null && l.onClick != null) Handle(() => l.onClick(go));
 		return true;
+	}
+	// A handler's exception is logged and the game goes on, as in the engine.
+	static void Handle(System.Action handler)
+	{
+		try { handler(); }
+		catch (System.Exception e) { Debug.LogException(e); }
 	}
 	public static bool Drag(GameObject go, Vector2 delta)
 	{

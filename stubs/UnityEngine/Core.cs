@@ -139,7 +139,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
+		// A release build, as players have it.
+		public static bool isDebugBuild { get { return false; } }
 		// Lines go to the console, or to whoever listens instead (the start program).
 		public static event Action<string> Logged;
 		static void Write(string text)
