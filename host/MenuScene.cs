@@ -87,11 +87,11 @@ namespace Host
 			UIManager ui = UIRoot();
 			MenuSceneHub(ui);
 			MenuSceneShop(ui);
-			MenuSceneEffects(ui);
 			Add<AudioManager>("AudioManager", null);
 			Add<AlarmManager>("AlarmManager", null);
 			PlayWin3D hub3D = Add<PlayWin3D>("PlayWin3D", null);
 			Items(hub3D, "buildings", 3);
+			MenuSceneEffects(ui);
 		}
 	}
 }

@@ -44,6 +44,7 @@ public class Audio
     {
 
 
+        audioGameObject.transform.position = position;
         audioSource.clip = audioClip;
         audioSource.volume = volume;
         audioSource.pitch = pitch;

@@ -19,7 +19,7 @@ public class TestBones : MonoBehaviour
 		mesh.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) };
 		mesh.triangles = new int[] { 0, 1, 2, 1, 3, 2 };
 		mesh.RecalculateNormals();
-		component.material = new Material(Shader.Find(" Diffuse"));
+		component.material = new Material(Shader.Find("Diffuse"));
 		BoneWeight[] boneWeight = new BoneWeight[4];
 		boneWeight[0].boneIndex0 = 0;
 		boneWeight[0].weight0 = 1f;

@@ -308,8 +308,12 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
+		public bool playOnAwake = true;
 		public AudioRolloffMode rolloffMode;
 		float playedAt = -1f;
+		// Starts with its object (when set to) and stops when it is turned off.
+		void OnEnable() { if (playOnAwake && clip != null) Play(); }
+		void OnDisable() { Stop(); }
 		public bool isPlaying
 		{
 			get

@@ -143,11 +143,14 @@ namespace UnityEngine
 				if (f.GetValue(c) == null) { object v = DefaultFor(f.FieldType); if (v != null) f.SetValue(c, v); }
 		}
 		static void FillPlaceholders(Component c) { FillPlaceholders(c, 0); }
+		// Fields a scene leaves unset on purpose (the script fills them itself, e.g. from Resources).
+		static readonly HashSet<(Component, string)> leftEmpty = new HashSet<(Component, string)>();
+		public static void LeaveEmpty(Component c, params string[] fields) { foreach (string f in fields) leftEmpty.Add((c, f)); }
 		static void FillPlaceholders(Component c, int depth)
 		{
 			foreach (FieldInfo f in ScriptFields(c))
 			{
-				if (f.GetValue(c) != null) continue;
+				if (f.GetValue(c) != null || leftEmpty.Contains((c, f.Name))) continue;
 				Type t = f.FieldType;
 				object v = DefaultFor(t);
 				if (v == null && (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && depth < 2)))
@@ -477,6 +480,7 @@ namespace UnityEngine
 			objects.Clear(); comps.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
 			awoken.Clear(); started.Clear(); enabledNow.Clear();
 			building = 0; pendingLevel = -1; pendingOp = null; QuitRequested = false;
+			leftEmpty.Clear();
 			Time.Reset();
 			Input.EndFrame();
 			Resources.Clear();
