@@ -98,8 +98,8 @@ namespace Host
 			am.star = new AudioClip[3];
 			for (int i = 0; i < am.star.Length; i++) am.star[i] = new AudioClip { name = "Star" + i };
 			Engine.LeaveEmpty(am, "moveRound", "jumpDown", "jumpUp", "blastTarget", "shoot", "blast", "getBoost", "elevator", "collider", "getBoxItem", "buy", "levelUp", "openBox");
-			// The coin chain's pitch rises along the curve, one octave over 64 coins.
-			am.compressCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+			// The coin chain's pitch rises along the curve, fast at first, to one octave at 64 coins.
+			am.compressCurve = new AnimationCurve(new Keyframe(0f, 0f, 2f, 2f), new Keyframe(1f, 1f, 0f, 0f));
 			foreach (string s in new[] { "sound", "coinSound", "moveSound" })
 			{
 				AudioSource src = Add<AudioSource>(s, am.transform);
@@ -154,11 +154,14 @@ namespace Host
 		static partial void RunSceneEffects()
 		{
 			SetUpAudio(Find<AudioManager>());
-			// The rider's projected shadow; the model it follows is loaded by PlayerController.
+			// The rider's projected shadow (shadowProject, turned on with the model that PlayerController
+			// loads; no target set: it follows that model).
 			PlayerController pc = Find<PlayerController>();
 			if (pc != null)
 			{
-				Obj("shadow", pc.transform, typeof(ProjectorShadow));
+				if (pc.shadowProject == null) pc.shadowProject = Obj("shadowProject", pc.transform);
+				Engine.LeaveEmpty(pc.shadowProject.AddComponent<ProjectorShadow>(), "targetTransform");
+				pc.shadowProject.SetActiveRecursively(false);
 				foreach (string m in new[] { "Model/Woman", "Model/Man" })
 				{
 					GameObject model = Resources.Load(m) as GameObject;

@@ -350,9 +350,11 @@ namespace UnityEngine
 			Component c = obj as Component;
 			if (go != null)
 			{
-				foreach (Transform ch in go.GetComponentsInChildren<Transform>(true))
+				// The whole tree is taken first: an ended Transform no longer counts as a component.
+				Transform[] tree = go.GetComponentsInChildren<Transform>(true);
+				foreach (Transform ch in tree)
 					foreach (Component cc in ch.gameObject.components.ToArray()) EndComponent(cc);
-				foreach (Transform ch in go.GetComponentsInChildren<Transform>(true)) { ch.gameObject.destroyed = true; objects.Remove(ch.gameObject); }
+				foreach (Transform ch in tree) { ch.gameObject.destroyed = true; objects.Remove(ch.gameObject); }
 				go.transform.SetParentLocal(null);
 			}
 			else if (c != null && !(c is Transform))

@@ -1,0 +1,125 @@
+// Sound (J4), effects and helpers (J42) and the developer test scripts (J43).
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EffectsTests
+{
+	static T One<T>() where T : Component { return Engine.Objects.Select(g => g.GetComponent<T>()).First(c => c != null); }
+	static AudioManager Am { get { return AudioManager.Instance; } }
+
+	// J4: music plays, buttons click, the UI clips come from AudioClip/...; the settings turn sound and
+	// music off, and a new start keeps them off.
+	[Fact]
+	public void SoundFollowsSettings()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4");
+			Assert.True(Am.music.activeSelf && Am.music.audio.isPlaying);
+			Assert.Equal("buy", Am.buy.name);
+			p.Do("tap moreGamesButton");
+			Assert.True(Am.sound.clip == Am.buttonClick && Am.sound.isPlaying);
+			UIManager.instance.ShowPopWin(UIManager.instance.settingWin);
+			p.Do("wait 2", "tap soundBt", "tap musicBt", "wait 1.1", "tap okBt");
+			Assert.False(Am.sound.isPlaying || Am.music.activeSelf || Am.music.audio.isPlaying);
+			p.Do("quit");
+			p.Start();
+			p.Do("wait 4", "tap moreGamesButton");
+			Assert.False(Am.isSoundOn || Am.sound.isPlaying || Am.music.activeSelf);
+		}
+	}
+
+	// J42 on the title: the runner's projected shadow sized to its model, lightmapped buildings with
+	// their details, the preview camera's viewport, the frame counter when turned on; the click sound
+	// and coin and gem labels on the views.
+	[Fact]
+	public void EffectsOnTheTitle()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4");
+			Projector proj = One<Projector>();
+			Assert.Equal(0.65f, proj.orthoGraphicSize, 3);
+			Assert.Equal(1 << One<PlayWin3D>().player.gameObject.layer, proj.GetComponent<Camera>().cullingMask);
+			Assert.All(One<PlayWin3D>().buildings, b => Assert.Equal(0, b.renderer.lightmapIndex));
+			Assert.Equal(3, Engine.Objects.Count(g => g.GetComponent<LowQualityDestory>() != null));
+			Camera show = GameObject.Find("ObjectShowCamera").camera;
+			Assert.True(show.rect.width > 0.3f && show.rect.height > 0.3f && show.rect.y > 0f);
+			One<ShowFPS>().enabled = true;
+			p.Do("wait 1.6");
+			Assert.Equal("30.00", GameObject.Find("FPS_Display").guiText.text);
+			Assert.NotNull(GameObject.Find("playButton").GetComponent<ButtonClick>());
+		}
+	}
+
+	// J43: each developer test script on an object as its test scene makes it, with what it prints.
+	static string Scene(Play p, float seconds, Action build)
+	{
+		string log = "";
+		Action<string> add = s => log += s + "\n";
+		Debug.Logged += add;
+		try { Engine.BeginBuild(); build(); Engine.EndBuild(); p.Do("wait " + seconds); }
+		finally { Debug.Logged -= add; }
+		return log;
+	}
+	static GameObject Obj(string name, params Type[] types) { return Host.Scenes.Obj(name, null, types); }
+	static Animation Anim(GameObject go, params AnimationClip[] clips)
+	{
+		Animation a = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+		a.playAutomatically = false;
+		a.clips = clips;
+		return a;
+	}
+
+	[Fact]
+	public void DeveloperTestScripts()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4");
+			GameObject go = null;
+			// The root bone's move over one play of the clip, between its start and end events.
+			AnimationClip walk = new AnimationClip { name = "walk" };
+			walk.SetCurve("root", typeof(Transform), "localPosition.z", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f)));
+			string log = Scene(p, 1.5f, () =>
+			{
+				go = Obj("TestAnimation", typeof(TestAnimation));
+				go.GetComponent<TestAnimation>().clip = walk;
+				go.GetComponent<TestAnimation>().rootBone = Host.Scenes.Obj("root", go.transform).transform;
+				Anim(go, walk).clip = walk;
+				go.animation.playAutomatically = true;
+			});
+			Assert.Matches(@"^Get the start\n0 0 (2|1\.99\d*)\nGet the end", log);
+			// Pitch rises 0.1 a second.
+			Scene(p, 2f, () => go = Obj("TestAudio", typeof(AudioSource), typeof(TestAudio)));
+			Assert.Equal(1.2f, go.audio.pitch, 2);
+			// The skinned quad's lower bone goes to z 3 at the first second, with the Diffuse material.
+			Scene(p, 1f, () => go = Obj("TestBones", typeof(TestBones)));
+			Assert.Equal("Diffuse", go.renderer.material.shader.name);
+			Assert.Equal(3f, go.transform.Find("Lower").localPosition.z, 1);
+			Assert.Contains("111", Scene(p, 0.1f, () => Obj("TestCocor", typeof(TestCocor))));
+			log = Scene(p, 1f, () => Anim(Obj("TestCrossFade", typeof(TestCrossFade)), new AnimationClip { name = "Squat" }, new AnimationClip { name = "jump1" }));
+			Assert.Matches(@"^30\n(Squat: .*\n)+1\n(Squat: .*\n)+\*+Jump\*+\njump1: ", log);
+			Assert.StartsWith("aaaa\n Interanl ...........: 3\n3\n", Scene(p, 0.1f, () => Obj("TestInternal", typeof(TestInteranlCaller), typeof(TestInternal))));
+			Scene(p, 0.1f, () => go = Obj("TestPhysics", typeof(Rigidbody), typeof(TestPhysics), typeof(TestNull)));
+			Assert.False(go.rigidbody.detectCollisions);
+			Assert.StartsWith("(0.0, 0.0, 0.0)\n", Scene(p, 0.1f, () => Obj("TestQ", typeof(TestQ))));
+			log = Scene(p, 0.1f, () => go = Obj("TestQuaternion", typeof(TestQuaternion)));
+			Assert.StartsWith("(1.9, 23.7, -7.5)\n", log);
+			log = Scene(p, 0.1f, () => go = Obj("TestRotation", typeof(BoxCollider), typeof(TestRotation)));
+			Assert.Contains("(0.0, 1.0, 0.0) -1\n0\n", log);
+			go.layer = Host.Scenes.UILayer;
+			Assert.Contains("Euler Angle: (0.0, 0.0, 0.0)", p.Do("tap TestRotation"));
+			Assert.StartsWith("(2.0, 2.0, 2.0, 0.0)\n", Scene(p, 0.1f, () => { go = Obj("TestScale", typeof(TestScale)); go.transform.parent = Obj("parent").transform; go.transform.parent.localScale = new Vector3(2f, 2f, 2f); }));
+			Scene(p, 0.1f, () => go = Obj("TestSystemInfo", typeof(TestSystemInfo)));
+			Assert.StartsWith("PCount   :" + SystemInfo.processorCount, go.GetComponent<TestSystemInfo>().label.text);
+			// The chip joins halfway through jump1; jump1's end reloads the scene.
+			Scene(p, 0.6f, () => { go = Obj("TestClip", typeof(TestClip)); Anim(go, new AnimationClip { name = "jump1" }, new AnimationClip { name = "Jumpchip" }); });
+			Assert.True(go.animation["Jumpchip"].enabled && go.animation["Jumpchip"].layer == 10);
+			p.Do("wait 0.6");
+			Assert.True(go == null && Application.loadedLevel == 0);
+		}
+	}
+}
