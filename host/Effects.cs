@@ -1,6 +1,6 @@
 // Sound, effects and helpers: AudioManager's sources and clips (and the clips its Resources.Load paths
-// name), the click sound, coin and gem labels and bottom tabs on the menu views, the gem and coin packs,
-// the ad button, and the effect scripts on the objects that carry them in scenes 0 and 1.
+// name), the click sound and coin and gem labels on the menu views, the revive's ad button, and the
+// effect scripts on the objects that carry them in scenes 0 and 1.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -12,10 +12,8 @@ namespace Host
 	{
 		// The clips AudioManager loads as "AudioClip/<name>" (its PreLoad_UI and PreLoad_Game).
 		static readonly string[] sfxClips = { "OpenBox", "buy", "GetBoxItem", "LevelUp", "JumpDown", "JumpUp", "MoveRound", "BlastTarget", "Blast", "Shoot", "GetBoost", "Elevator", "WomanCollider", "ManCollider" };
-		// The views that show the player's coins and gems, and the four screens with the bottom tabs.
+		// The views that show the player's coins and gems.
 		static readonly Type[] coinGemViews = { typeof(MainWinView), typeof(ShopWinView), typeof(CharacterWinView), typeof(SkateWinView), typeof(SuperPowerView), typeof(UAVWinView), typeof(BoxesWinView), typeof(DailyMissionView) };
-		static readonly Type[] tabViews = { typeof(CharacterWinView), typeof(SkateWinView), typeof(SuperPowerView), typeof(UAVWinView) };
-		static readonly string[] tabs = { "characterBt", "skateButton", "superPowerBt", "UAV" };
 		static readonly string[] hubButtons = { "back", "character", "shop", "staging", "endlessMode", "setting", "missions", "login", "sale" };
 
 		static partial void PartsEffects()
@@ -26,34 +24,6 @@ namespace Host
 			starBoom.AddComponent<DisableParticle>().time = 1f;
 			foreach (var w in windows) ViewParts(w.view, v => Buttons(v));
 			foreach (Type t in coinGemViews) ViewParts(t, v => Obj("coinGem", v.transform, typeof(CoinGemUpdate)));
-			foreach (Type t in tabViews)
-				ViewParts(t, v =>
-				{
-					foreach (string tab in tabs)
-					{
-						GameObject bt = ViewObject(v, tab);
-						if (bt.GetComponent<BottomItem>() == null) bt.AddComponent<BottomItem>();
-					}
-					BottomItemSign sign = (BottomItemSign)v.GetType().GetField("bottomItemSign").GetValue(v);
-					if (sign == null || sign.itemSign == null || sign.itemSign.Length == 0)
-					{
-						if (sign == null) { sign = Add<BottomItemSign>("bottomItemSign", v.transform); v.GetType().GetField("bottomItemSign").SetValue(v, sign); }
-						Items(sign, "itemSign", tabs.Length);
-					}
-				});
-			// The shop tab's packs: gems and coins bought with money (store ids 0 and 1).
-			ViewParts(typeof(ShopWinView), v =>
-			{
-				GameObject shop = ViewObject(v, "shop");
-				if (shop.GetComponentInChildren<GoodItem>() != null) return;
-				for (int i = 0; i < 2; i++)
-				{
-					GoodItem g = Add<GoodItem>("goodItem" + i, shop.transform);
-					g.money = MoneyType.Dollar;
-					g.good = (GoodType)i;
-					g.goodID = i;
-				}
-			});
 			// The revive's ad button follows the ad's readiness.
 			ViewParts(typeof(SaveMeView), v =>
 			{
@@ -135,15 +105,13 @@ namespace Host
 			port.topLeft.localPosition = new Vector3(-0.5f, 0.5f, 1f);
 			port.bottomRight = Obj("viewBottomRight", port.sourceCamera.transform).transform;
 			port.bottomRight.localPosition = new Vector3(0.5f, -0.3f, 1f);
-			// The title's 3D city: lightmapped buildings with details dropped on poor phones, the
-			// runner (its model) and its projected shadow.
+			// The title's 3D city: lightmapped buildings, the runner (its model) and its projected shadow.
 			PlayWin3D hub3D = Find<PlayWin3D>();
 			if (hub3D == null) return;
 			foreach (Building b in hub3D.buildings)
 			{
 				if (b.renderer == null) b.gameObject.AddComponent<MeshRenderer>();
 				b.gameObject.AddComponent<SetLightmap>();
-				Obj("detail", b.transform, typeof(LowQualityDestory));
 			}
 			if (hub3D.player == null) hub3D.player = Obj("player", hub3D.transform).transform;
 			if (hub3D.player.GetComponentInChildren<Renderer>() == null) Obj("model", hub3D.player, typeof(SkinnedMeshRenderer));

@@ -31,9 +31,39 @@ public class EffectsTests
 		}
 	}
 
-	// J42 on the title: the runner's projected shadow sized to its model, lightmapped buildings with
-	// their details, the preview camera's viewport, the frame counter when turned on; the click sound
-	// and coin and gem labels on the views.
+	// A click repeated within 30% of the clip does not restart it; a later one does.
+	[Fact]
+	public void ClickRestartsOnlyAfterAThirdOfTheClip()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4", "tap moreGamesButton", "wait 0.2", "tap moreGamesButton");
+			Assert.True(Am.sound.timeSamples > 0.2f * Am.buttonClick.frequency);
+			p.Do("wait 0.2", "tap moreGamesButton");
+			Assert.True(Am.sound.isPlaying && Am.sound.timeSamples < 0.1f * Am.buttonClick.frequency);
+		}
+	}
+
+	// A poor phone (Low): no clips are loaded, no pool of positional sources, no runner's shadow.
+	[Fact]
+	public void PoorPhoneLoadsNoClipsAndDropsTheShadow()
+	{
+		int memory = SystemInfo.systemMemorySize;
+		SystemInfo.systemMemorySize = 256;
+		try
+		{
+			using (Play p = new Play())
+			{
+				p.Do("wait 4");
+				Assert.True(Am.buy == null && Am.openBox == null && Am.audioList.Count == 0);
+				Assert.False(One<PlayWin3D>().playerShadow.activeSelf);
+			}
+		}
+		finally { SystemInfo.systemMemorySize = memory; }
+	}
+
+	// J42 on the title: the runner's projected shadow sized to its model, lightmapped buildings, the
+	// preview camera's viewport, the frame counter when turned on, the click sound on the buttons.
 	[Fact]
 	public void EffectsOnTheTitle()
 	{
@@ -44,7 +74,6 @@ public class EffectsTests
 			Assert.Equal(0.65f, proj.orthoGraphicSize, 3);
 			Assert.Equal(1 << One<PlayWin3D>().player.gameObject.layer, proj.GetComponent<Camera>().cullingMask);
 			Assert.All(One<PlayWin3D>().buildings, b => Assert.Equal(0, b.renderer.lightmapIndex));
-			Assert.Equal(3, Engine.Objects.Count(g => g.GetComponent<LowQualityDestory>() != null));
 			Camera show = GameObject.Find("ObjectShowCamera").camera;
 			Assert.True(show.rect.width > 0.3f && show.rect.height > 0.3f && show.rect.y > 0f);
 			One<ShowFPS>().enabled = true;
