@@ -86,7 +86,6 @@ namespace Host
 			UIManager ui = UIRoot();
 			MenuSceneHub(ui);
 			MenuSceneShop(ui);
-			MenuSceneEffects(ui);
 			Add<AudioManager>("AudioManager", null);
 			Add<AlarmManager>("AlarmManager", null);
 			PlayWin3D hub3D = Add<PlayWin3D>("PlayWin3D", null);
@@ -94,6 +93,7 @@ namespace Host
 			// The title's road: the runner's speed and each building's length along it.
 			hub3D.speed = 10f;
 			foreach (Building b in hub3D.buildings) b.length = 50f;
+			MenuSceneEffects(ui);
 		}
 	}
 }
