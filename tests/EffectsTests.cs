@@ -31,6 +31,29 @@ public class EffectsTests
 		}
 	}
 
+	// J4 in a run on a high-quality phone: coins within CoinTime of each other climb in pitch, each
+	// sounding where it was taken; a longer gap starts the chain again at pitch 1.
+	[Fact]
+	public void CoinSequenceRisesAndRestarts()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4", "tap playButton", "wait 2.5");
+			Assert.Equal(Quality.High, QualityManager.CurrentQuality);
+			float[] pitches = new float[4];
+			for (int i = 0; i < 4; i++)
+			{
+				if (i == 3) p.Do("wait 0.5");
+				Am.PlayGetCoin(new Vector3(0f, 1f, 10f * i));
+				AudioSource src = Am.audioList.Select(a => a.audioSource).Where(a => a.isPlaying).OrderBy(a => a.timeSamples).First();
+				Assert.Equal(10f * i, src.transform.position.z);
+				pitches[i] = src.pitch;
+				p.Do("wait 0.04");
+			}
+			Assert.True(pitches[0] == 1f && pitches[1] > 1f && pitches[2] > pitches[1] && pitches[3] == 1f);
+		}
+	}
+
 	// A click repeated within 30% of the clip does not restart it; a later one does.
 	[Fact]
 	public void ClickRestartsOnlyAfterAThirdOfTheClip()
