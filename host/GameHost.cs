@@ -99,6 +99,12 @@ namespace Host
 				case "swipe":
 					Swipe(w[1]);
 					break;
+				case "tilt":
+					// The phone rolled by that many degrees (right positive): gravity as the accelerometer reads it.
+					double roll = double.Parse(w[1], CultureInfo.InvariantCulture) * Math.PI / 180.0;
+					Input.acceleration = new Vector3(0f, (float)-Math.Sin(roll), (float)-Math.Cos(roll));
+					Engine.Step();
+					break;
 				case "key":
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 					Engine.Step();

@@ -90,9 +90,10 @@ namespace Host
 				Layout(450f, "CoinLine R 20 100;CoinLine M 150 150;CoinLine L 320 100"),
 			};
 			d.flyBonusModes = new[] { Layout(450f, "CoinLine M 10 150;CoinLine L 180 100;CoinLine R 300 120") };
-			// The tall building: the items of the fall (down the root's y) and of the roof.
-			d.buildingModes = new[] { Layout(0f, "Coin M 0 0 0 -20;Coin M 0 0 0 -30;TiaoLou_GangGin L 0 0 0 -45;TiaoLou_JingJieXian1 R 0 0 0 -60;TiaoLou_ShouTuiChe M 0 0 0 -75;Coin L 0 0 0 -90") };
-			d.buildingTop = new[] { Layout(0f, Coins("M", 5, 5) + ";TiaoLou_JingJieXian2 L 25") };
+			// The tall building: the items of the fall (down the root's y: the middle lane's coins, then a beam
+			// in the middle, the right lane's coins and a tape on the left) and of the roof (coins).
+			d.buildingModes = new[] { Layout(0f, "Coin M 0 0 0 -20;Coin M 0 0 0 -30;TiaoLou_GangGin M 0 0 0 -45;Coin R 0 0 0 -55;Coin R 0 0 0 -65;TiaoLou_JingJieXian1 L 0 0 0 -75;Coin R 0 0 0 -85") };
+			d.buildingTop = new[] { Layout(0f, Coins("M", 5, 5)) };
 			// Level 1's lesson (1001): jumps, lane changes, rolls and the drone's targets where Tutorial
 			// prompts them (the section starts 32 units down the track).
 			d.beginMode = Layout(360f, Coins("M", 5, 5) + ";CoinCurve M 26;Barrier1 M 30;CoinCurve M 40;Barrier1 M 44;" + Coins("L", 60, 4)

@@ -69,6 +69,7 @@ namespace Host
 				b.length = specialLengths[i];
 				b.type = (BuildingType)(6 + i);
 				Street(b);
+				if (b.type == BuildingType.HighBuilding) TallBuilding(b);
 			}
 			// The slope up: steps of solid ground to the upper track, and the trigger that marks it.
 			GameObject up = Resources.Load("Building/SlopeUp") as GameObject, down = Resources.Load("Building/SlopeDown") as GameObject;
@@ -179,7 +180,8 @@ namespace Host
 			bc.prefabsName = specialBuildings;
 			for (int i = 0; i < bc.buildingPrefabs.Length; i++)
 			{
-				bc.buildingPoolSize[i] = i < 6 ? 10 : 2;
+				// One tall building: its BuildingModeMgr is the one that wakes (BuildingModeMgr.instance).
+				bc.buildingPoolSize[i] = i < 6 ? 10 : i == (int)BuildingType.HighBuilding ? 1 : 2;
 				if (i >= 6) continue;
 				Building b = Asset("City" + i, typeof(Building)).GetComponent<Building>();
 				b.length = cityLengths[i];
@@ -189,8 +191,6 @@ namespace Host
 			}
 			Add<SceneManager>("SceneManager", null);
 			Add<SceneObjectsManager>("SceneObjectsManager", null).boom = Obj("boom", null, typeof(ParticleSystem));
-			BuildingModeMgr bm = Add<BuildingModeMgr>("BuildingModeMgr", null);
-			bm.elevator = Add<Elevator>("Elevator", bm.transform);
 			PlaneController plane = Add<PlaneController>("PlaneController", null);
 			plane.planeAnim = Add<Animation>("planeAnim", plane.transform);
 			plane.planeAnim.clips = new[] { Clip("SummonUP", 1.5f), Clip("SummonDown", 1.5f) };
