@@ -112,9 +112,9 @@ public class PlayerFlyState : FSMState
 				state = FlyState.Down;
 				break;
 			}
-			// The lerp factor grows from 0 only as time passes flagTime, which ends this branch,
-			// so speed stays at the bonus speed for the 0.3 second slowdown.
-			player.currentSpeed = Mathf.Lerp(flyBonusSpeed, 0f, flagTime - Time.time);
+			// The lerp factor grows from 0 to 1 over the 0.3 second slowdown, so speed eases from
+			// the bonus speed down to 0.
+			player.currentSpeed = Mathf.Lerp(flyBonusSpeed, 0f, 1f - (flagTime - Time.time) / 0.3f);
 			player.FlyMove();
 			break;
 		}

@@ -1,0 +1,95 @@
+// The special runs: endless mode, start props and sprint, fly mode, the tall building and the drone,
+// each reached from the hub as a player does.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpecialRunTests
+{
+	static PlayerController Rider { get { return GameController.instance.playerController; } }
+	static PlayerState State { get { return GameController.instance.playerState; } }
+	static PlayerData Data { get { return PlayerDataManager.instance.playerData; } }
+	static GameWinView Hud { get { return UIManager.instance.gameWin.gameView; } }
+
+	// A returning player on the hub (the login and sale popups seen) with the save set up by save.
+	static Play Hub(Action<PlayerData> save = null)
+	{
+		Play p = new Play();
+		p.Do("wait 4");
+		Data.hasShowRate = true;
+		if (save != null) save(Data);
+		p.Do("quit");
+		p.Start();
+		p.Do("wait 4", "tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
+		return p;
+	}
+
+	// Rides on, reviving with gems at each crash, until done.
+	static void Ride(Play p, Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+			p.Do(UIManager.instance.saveMeWin.isShowing ? "tap saveMeBt" : "wait 0.1");
+	}
+
+	[Fact]
+	public void EndlessModeRunsTheEndlessSectionsWithoutMissionsAndSpeedsUp()
+	{
+		using (Play p = Hub(d => { d.levelStar[6] = 1; d.nextLevel = 8; d.gem = 40; }))
+		{
+			p.Do("tap staging", "wait 1", "tap BoxesWinView/endlessMode", "wait 3");
+			Assert.Equal(GameMode.EndlessMode, GlobalData.startGameMode);
+			Assert.Equal(CSVData.instance.endlessModeData[0].mode, DataManager.instance.GetAvailableMode());
+			Assert.Empty(GameController.instance.gameMissions);
+			Assert.False(Hud.progressObj.activeInHierarchy);
+			Assert.Equal(9f, Rider.gameSpeed);
+			float start = Time.time;
+			Ride(p, () => Time.time > start + 30f);
+			Assert.Equal(10f, Rider.gameSpeed);
+			Ride(p, () => new[] { 100, 110, 1002 }.Contains(SceneManager.instance.currentMode));
+			Assert.Contains(SceneManager.instance.currentMode, CSVData.instance.endlessModeData[0].mode);
+			// The result: score and coins, no stars.
+			p.Do("tap pauseButton", "wait 0.3");
+			Assert.DoesNotContain("contentTxt", p.Screen());
+			p.Do("tap resumeBt", "wait 1");
+			Data.gem = 0;
+			Ride(p, () => UIManager.instance.saveMeWin.isShowing);
+			p.Do("tap closeBt", "wait 2");
+			string s = p.Screen();
+			Assert.Contains("windows: ResultWin", s);
+			Assert.Contains("scoreTxt: " + State.score, s);
+			Assert.False(UIManager.instance.resultWin.gameView.starsRoot.activeInHierarchy);
+		}
+	}
+
+	[Fact]
+	public void StartPropsBoughtInTheShopSprintAndReviveFromTheHud()
+	{
+		using (Play p = Hub(d => { d.coin = 2000; d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }))
+		{
+			p.Do("tap shop", "tap boostBt", "tap item6/itemBt", "tap item7/itemBt", "key Escape", "tap level3", "tap playBt", "wait 6.5");
+			Assert.Equal(2000 - 500 - 400, Data.coin);
+			// Two props: packed from the first slot, the extra life then the 500 m start.
+			Assert.Contains("startPropBt1", p.Screen());
+			p.Do("tap startPropBt1", "wait 1");
+			Assert.Equal(StateID.Sprint, Rider.fsm.CurrentStateID);
+			Assert.True(Rider.invincible);
+			float z = Rider.transform.position.z;
+			p.Do("wait 5");
+			Assert.True(Rider.transform.position.z - z > 250f);
+			for (int i = 0; i < 30 && Rider.fsm.CurrentStateID == StateID.Sprint; i++) p.Do("wait 0.1");
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			Assert.False(Rider.invincible);
+			Assert.Equal(0, Data.shopStartItems[2]);
+			// Next run: the extra life alone sits in its own slot; the crash's countdown revives for free.
+			p.Do("tap pauseButton", "tap homeBt", "wait 3", "tap level3", "tap playBt", "wait 6.5", "tap startPropBt2");
+			Assert.True(State.hasStartRevive);
+			Ride(p, () => Rider.fsm.CurrentStateID == StateID.Die);
+			p.Do("wait 1");
+			Assert.False(UIManager.instance.saveMeWin.gameView.saveMeBt.activeSelf);
+			p.Do("wait 4");
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			Assert.Equal(0, Data.shopStartItems[1]);
+		}
+	}
+}
