@@ -13,7 +13,7 @@ public class SpecialRunTests
 	static GameWinView Hud { get { return UIManager.instance.gameWin.gameView; } }
 
 	// A returning player on the hub (the login and sale popups seen) with the save set up by save.
-	static Play Hub(Action<PlayerData> save = null)
+	static Play Hub(Action<PlayerData> save = null, Action tables = null)
 	{
 		Play p = new Play();
 		p.Do("wait 4");
@@ -21,6 +21,7 @@ public class SpecialRunTests
 		if (save != null) save(Data);
 		p.Do("quit");
 		p.Start();
+		if (tables != null) tables();
 		p.Do("wait 4", "tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
 		return p;
 	}
@@ -91,5 +92,57 @@ public class SpecialRunTests
 			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
 			Assert.Equal(0, Data.shopStartItems[1]);
 		}
+	}
+
+	[Fact]
+	public void FlyBoostLiftsTheRiderAboveTheCloudsAndBringsItBackAndFlyLevelsFlyThroughout()
+	{
+		// Level 3 laid with section 4 only: the fly boost lies in the middle lane.
+		using (Play p = Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
+		{
+			p.Do("tap level3", "tap playBt", "wait 2.5");
+			RunTests.RideTo(p, 53f);
+			p.Do("wait 0.1");
+			Assert.Equal(StateID.Fly, Rider.fsm.CurrentStateID);
+			Assert.True(PlaneController.instance.plane.gameObject.activeInHierarchy);
+			p.Do("wait 3");
+			Assert.Equal(FlyModeManager.instance.FlyCharacterHeight, Rider.transform.position.y, 0);
+			Assert.Equal(StateID.CamFollowOnCloud, CameraController.instance.fsm.CurrentStateID);
+			Assert.Contains(Live<Building>(), b => b.type == BuildingType.Cloud);
+			Assert.Contains(Live<Coin>(), c => c.transform.position.y > 99f);
+			int coins = State.coin;
+			// The landing slows the flight right down, then the rider is back on the street.
+			float slowest = 100f;
+			for (int i = 0; i < 400 && FlyModeManager.instance.isInFlyMode; i++)
+			{
+				p.Do("wait 0.034");
+				slowest = Mathf.Min(slowest, Rider.currentSpeed);
+			}
+			Assert.True(slowest < 10f);
+			Assert.True(State.coin > coins);
+			p.Do("wait 2");
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			Assert.Equal(0f, Rider.transform.position.y, 1);
+			Assert.Equal(1, State.superFlyCnt);
+			Assert.Equal(StateID.CamFollowOnGround, CameraController.instance.fsm.CurrentStateID);
+		}
+		// Level 10 flies from the start through its fly sections (200, 201), with no drone.
+		using (Play p = Hub(d => { d.nextLevel = 10; d.levelStar[8] = 1; }))
+		{
+			p.Do("tap level10", "tap playBt", "wait 6");
+			Assert.Equal(StateID.Fly, Rider.fsm.CurrentStateID);
+			Assert.Contains(SceneManager.instance.currentMode, new[] { 200, 201 });
+			Assert.Equal(FlyModeManager.instance.FlyCharacterHeight, Rider.transform.position.y, 1);
+			Assert.Null(Rider.pet);
+			p.Do("swipe left", "wait 1");
+			Assert.Equal(-4f, Rider.transform.position.x, 1);
+			p.Do("wait 10");
+			Assert.True(State.coin > 0);
+		}
+	}
+
+	static T[] Live<T>() where T : Component
+	{
+		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 }
