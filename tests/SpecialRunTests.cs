@@ -141,6 +141,63 @@ public class SpecialRunTests
 		}
 	}
 
+	// Level 8 laid with sections 1 and 120 (the tall building comes second), ridden in the left lane
+	// past section 1's obstacles up to the leap off the roof.
+	static Play ToTheLeap(Action<Play> inside = null)
+	{
+		Play p = Hub(d => { d.nextLevel = 8; d.levelStar[6] = 1; d.gem = 10; }, () => CSVData.instance.missionData[7].mode = new[] { 1, 120 });
+		p.Do("tap level8", "tap playBt", "wait 2.5");
+		RunTests.RideTo(p, 55f);
+		p.Do("swipe left");
+		Func<BuildingModeState, bool> at = s => BuildingModeMgr.instance != null && BuildingModeMgr.instance.isEnable && BuildingModeMgr.instance.currentState == s;
+		for (int i = 0; i < 900 && !at(BuildingModeState.InElevator); i++) p.Do("wait 0.1");
+		if (inside != null) inside(p);
+		for (int i = 0; i < 900 && !at(BuildingModeState.JumpDown); i++) p.Do("wait 0.1");
+		return p;
+	}
+
+	[Fact]
+	public void TallBuildingTakesTheElevatorToTheRoofAndTheFallIsSteeredByTilt()
+	{
+		using (Play p = ToTheLeap(q =>
+		{
+			// The door took the rider in: the elevator's camera shows the ride up, the street's is off.
+			Assert.True(BuildingModeMgr.instance.elevator.camera.enabled);
+			Assert.False(Camera.main.enabled);
+			Assert.Equal(GameMode.Building, GlobalData.currentGameMode);
+			Assert.Equal(120, SceneManager.instance.currentMode);
+		}))
+		{
+			Assert.True(Camera.main.enabled);
+			Assert.True(State.coin >= 10);
+			int coins = State.coin;
+			// Tilted right, the rider falls past the beam in the middle through the right lane's coins.
+			p.Do("tilt 8");
+			for (int i = 0; i < 100 && BuildingModeMgr.instance.isEnable; i++) p.Do("wait 0.1");
+			p.Do("tilt 0", "wait 1");
+			Assert.Equal(3, State.coin - coins);
+			Assert.Contains("lane Right height 0.0", p.Screen());
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			Assert.Equal(1, State.buildingCnt);
+			Assert.Equal(GameMode.Running, GlobalData.currentGameMode);
+			Assert.Equal(StateID.CamFollowOnGround, CameraController.instance.fsm.CurrentStateID);
+			// The track streams on after the building.
+			Assert.Equal(1, SceneManager.instance.currentMode);
+			Assert.Contains(Live<Building>(), b => b.transform.position.z > Rider.transform.position.z + 30f);
+		}
+		// Level: the rider falls into the beam; the revive sets it on the ground past the building.
+		using (Play p = ToTheLeap())
+		{
+			for (int i = 0; i < 100 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
+			Assert.Equal(BuildingModeState.Fall, BuildingModeMgr.instance.currentState);
+			p.Do("wait 0.5", "tap saveMeBt", "wait 1");
+			Assert.Equal(StateID.Rock, Rider.fsm.CurrentStateID);
+			Assert.False(BuildingModeMgr.instance.isEnable);
+			Assert.Equal(8, Data.gem);
+			Assert.Equal(0f, Rider.transform.position.y, 0);
+		}
+	}
+
 	static T[] Live<T>() where T : Component
 	{
 		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
