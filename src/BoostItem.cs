@@ -30,6 +30,9 @@ public class BoostItem : GameItem {
     public override void Show()
 	{
 		base.Show();
+		// A pooled item starts each use without the child and index of its last use.
+		child = null;
+		itemIdx = -1;
         // With debug on, items keep whatever boostType they were given in the prefab.
         if (debug) return;
 		if(itemName != ItemName.Boost)

@@ -198,6 +198,72 @@ public class SpecialRunTests
 		}
 	}
 
+	[Fact]
+	public void DroneShootsTheTargetsOfLevel5WithTheAmmoOfItsLevel()
+	{
+		// Drone level 2: uava.csv's 3 shots and one more per level.
+		using (Play p = Hub(d => { d.nextLevel = 5; d.levelStar[3] = 1; d.uavLv = 2; d.shopStartItems[0] = 1; }))
+		{
+			p.Do("tap level5", "tap playBt", "wait 2.5");
+			Assert.Equal(1002, SceneManager.instance.currentMode);
+			Assert.Contains("uavHave: 5", p.Screen());
+			// Nothing in sight: a tap spends no shot.
+			p.Do("tap");
+			Assert.Contains("uavHave: 5", p.Screen());
+			// The first target turns to face the rider: the tap hint shows, and a tap shoots it down.
+			RunTests.RideTo(p, 45f);
+			p.Do("wait 0.2");
+			Assert.True(Hud.clickObj.activeSelf);
+			int coins = State.coin;
+			p.Do("tap", "wait 1");
+			Assert.Contains("uavHave: 4", p.Screen());
+			Assert.Equal(1, State.shootCnt);
+			Assert.False(Hud.clickObj.activeSelf);
+			Assert.Equal(coins + 7, State.coin);
+			// Level 5 teaches the drone: no start props are offered.
+			Assert.DoesNotContain("startPropBt", p.Screen());
+		}
+	}
+
+	[Fact]
+	public void EndlessIsLockedOnTheChestScreenAndOnlyOwnedPropsAreOfferedAndTheSprintSkipsTheFlyBoost()
+	{
+		using (Play p = Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; d.shopStartItems[3] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
+		{
+			p.Do("tap staging", "wait 1", "tap BoxesWinView/endlessMode");
+			Assert.Contains("tipsLabel: Complete level 7 to unlock!", p.Screen());
+			Assert.Equal(0, Application.loadedLevel);
+			p.Do("key Escape", "wait 1", "tap level3", "tap playBt", "wait 6.5");
+			// The 1000 m start alone, in its own slot.
+			string s = p.Screen();
+			Assert.Contains("startPropBt3", s);
+			Assert.DoesNotContain("startPropBt0", s);
+			Assert.Contains("nothing to tap named startPropBt0", p.Do("tap startPropBt0"));
+			p.Do("tap startPropBt3");
+			// The sprint runs through the fly boost without taking off.
+			RunTests.RideTo(p, 60f);
+			Assert.Equal(StateID.Sprint, Rider.fsm.CurrentStateID);
+			Assert.False(FlyModeManager.instance.isInFlyMode);
+			Assert.Equal(0, State.superFlyCnt);
+		}
+	}
+
+	[Fact]
+	public void APooledBoostForgetsTheChestOfItsLastUse()
+	{
+		using (Play p = Hub(d => { d.nextLevel = 2; d.levelStar[0] = 1; }))
+		{
+			p.Do("tap level2", "tap playBt", "wait 2.5");
+			// A boost item that held a chest, placed again as a chest-type pickup with no chest in it.
+			BoostItem b = GameItemManager.instance.GetPool(ItemName.Boost).GetOne().GetComponent<BoostItem>();
+			typeof(BoostItem).GetField("itemIdx", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(b, 0);
+			b.boostType = BoostType.Chest;
+			b.Show();
+			State.GetItem(b.boostType, b.gameObject);
+			Assert.Equal(0, Data.chestNum[0]);
+		}
+	}
+
 	static T[] Live<T>() where T : Component
 	{
 		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
