@@ -18,18 +18,20 @@ public class RunTests
 		return p;
 	}
 
-	// A returning player picks a level on the map (LevelClick's tap: the level and its briefing),
-	// then the briefing's Play loads it through the Loading scene.
+	// A returning player picks a level on the map (tap levelN: its briefing), then the briefing's Play
+	// loads it through the Loading scene.
 	public static Play Level(int level, Action<PlayerData> save = null)
 	{
 		Play p = new Play();
-		p.Do("wait 4", "quit");
+		p.Do("wait 4");
+		PlayerData d = PlayerDataManager.instance.playerData;
+		d.nextLevel = level;
+		d.hasShowRate = true;
+		for (int i = 0; i < level - 1; i++) d.levelStar[i] = Math.Max(d.levelStar[i], 1);
+		if (save != null) save(d);
+		p.Do("quit");
 		p.Start();
-		p.Do("wait 4", "tap playButton", "wait 1");
-		if (save != null) save(PlayerDataManager.instance.playerData);
-		GlobalData.SelectedLevelIndex = level;
-		UIManager.instance.ShowPopWin(UIManager.instance.missionWin);
-		p.Do("wait 0.5", "tap playBt", "wait 2.5");
+		p.Do("wait 4", "tap playButton", "wait 1", "tap level" + level, "wait 0.5", "tap playBt", "wait 2.5");
 		return p;
 	}
 
