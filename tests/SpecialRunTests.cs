@@ -136,6 +136,8 @@ public class SpecialRunTests
 			Assert.Null(Rider.pet);
 			p.Do("swipe left", "wait 1");
 			Assert.Equal(-4f, Rider.transform.position.x, 1);
+			// Section 200's first coins are in the middle, 201's on the left.
+			if (SceneManager.instance.currentMode == 200) p.Do("swipe right");
 			p.Do("wait 10");
 			Assert.True(State.coin > 0);
 		}
