@@ -721,12 +721,13 @@ public class PlayerController : MonoBehaviour
 			fsm.SetCurrentState(StateID.Rock);
 		}
 		// Dying while falling down a building finishes the fall first so the revive lands on the
-		// floor.
+		// floor. FinishFloor reads the floor's height before FallEnd queues the next section, which
+		// (a slope's way down) would turn SceneManager.isOnSlope off.
 		if (GlobalData.currentGameMode == GameMode.Building && BuildingModeMgr.instance.currentState == BuildingModeState.Fall)
 		{
 			mTransform.SetTransformEulerZ(0f);
-			BuildingModeMgr.instance.FallEnd();
 			FinishFloor();
+			BuildingModeMgr.instance.FallEnd();
 			BuildingModeMgr.instance.FinishFloor();
 			CameraController.instance.Reset();
 		}

@@ -201,6 +201,22 @@ public class SpecialRunTests
 	}
 
 	[Fact]
+	public void ARiderRevivedFromTheFallOffATallBuildingOnTheSlopeRidesOnAtTheSlopesHeight()
+	{
+		// Level 4 lays its sections in order: up the slope, the tall building on it, the way down.
+		using (Play p = Hub(d => { d.nextLevel = 4; d.levelStar[0] = d.levelStar[1] = d.levelStar[2] = 1; }, () => CSVData.instance.missionData[3].mode = new[] { 1, 110, 120, 110 }))
+		{
+			p.Do("tap level4", "tap playBt", "wait 2.5");
+			RunTests.RideTo(p, 55f);
+			p.Do("swipe left");
+			for (int i = 0; i < 900 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
+			Assert.Equal(BuildingModeState.Fall, BuildingModeMgr.instance.currentState);
+			p.Do("wait 0.5", "tap saveMeBt", "wait 0.5");
+			Assert.Equal(GlobalDefine.SlopeHeight, Rider.transform.position.y, 1);
+		}
+	}
+
+	[Fact]
 	public void DroneShootsTheTargetsOfLevel5WithTheAmmoOfItsLevel()
 	{
 		// Drone level 2: uava.csv's 3 shots and one more per level.
