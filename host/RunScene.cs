@@ -252,7 +252,7 @@ namespace Host
 						GameObject go = Asset(s, typeof(Coin));
 						go.GetComponent<Coin>().boostType = BoostType.Coin;
 						Box(go, new Vector3(0f, 0.6f, 0f), new Vector3(0.8f, 0.8f, 0.8f), true);
-						Obj("model", go.transform, typeof(Rotation));
+						Obj("model", go.transform, typeof(MeshRenderer), typeof(Rotation));
 						return go;
 					}
 				case ItemName.CoinCurve: return Asset(s, typeof(CoinCurve));

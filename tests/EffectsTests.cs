@@ -106,6 +106,97 @@ public class EffectsTests
 		}
 	}
 
+	// J42 in the hub and the runs: the bottom bar scaled to the screen, coin labels that follow the
+	// purchases, a tab lit while held; in level 5 the rider's shadow, spinning coins and drone
+	// propeller, the pickup sparkle, the targets' blast and the star's burst, each off when done; in
+	// level 6 the revive's ad button greyed while no ad is loaded.
+	[Fact]
+	public void EffectsInTheHubAndTheRun()
+	{
+		using (Play p = new Play())
+		{
+			p.Do("wait 4");
+			p.Start();
+			PlayerData d = PlayerDataManager.instance.playerData;
+			d.shouldShowSale = d.shouldShowDaily = false;
+			d.hasShowBoxTutorial = d.hasShowRate = true;
+			d.nextLevel = 5;
+			d.coin = 1000;
+			for (int i = 0; i < 4; i++) d.levelStar[i] = 1;
+			p.Do("wait 4", "tap playButton", "wait 1");
+			Transform bar = One<MainWinView>().uiScale.transform;
+			Assert.Equal(1280f / 432f, bar.localScale.x, 3);
+			Assert.Equal(-360f + (1280f / 432f - 1f) * 40f, bar.localPosition.y, 2);
+			p.Do("tap shop", "tap boostBt", "tap item5/itemBt");
+			Assert.Contains("coinLabel: 700", p.Screen());
+			p.Do("key Escape", "wait 1", "tap character", "wait 1");
+			UISprite lit = Host.GameHost.FindTouchable("skateButton").GetComponent<BottomItem>().selectedSprite;
+			UICamera.Press(lit.transform.parent.gameObject, true);
+			Assert.True(lit.enabled);
+			p.Do("press skateButton");
+			Assert.False(lit.enabled);
+			p.Do("key Escape", "wait 1", "tap level5", "tap playBt", "wait 2.5");
+			PlayerState ps = GameController.instance.playerState;
+			Projector shadow = GameController.instance.playerController.shadowProject.GetComponentInChildren<Projector>();
+			Assert.Equal(0.65f, shadow.orthoGraphicSize, 3);
+			Transform coin = One<Rotation>().transform, propeller = One<Propeller>().transform;
+			// 60 degrees a second; 360 a second given in radians (RotateAroundLocal's unit).
+			Vector3 c0 = coin.forward;
+			Quaternion p0 = propeller.localRotation;
+			p.Do("wait 0.5");
+			Assert.True(Vector3.Distance(Quaternion.AngleAxis(30f, Vector3.up) * c0, coin.forward) < 0.01f);
+			Assert.True(Vector3.Distance(p0 * Quaternion.AngleAxis(180f * Mathf.Rad2Deg, Vector3.up) * Vector3.forward, propeller.localRotation * Vector3.forward) < 0.01f);
+			// The pickup sparkle rises from below the rider and is off 0.2 s after it came on.
+			GameObject sparkle = ps.coinCollectedParticle;
+			for (int i = 0; i < 300 && !sparkle.activeSelf; i++) p.Do("wait 0.034");
+			float t0 = Time.time, y = sparkle.transform.localPosition.y;
+			p.Do("wait 0.1");
+			Assert.True(sparkle.activeSelf && sparkle.transform.localPosition.y > y);
+			for (int i = 0; i < 10 && sparkle.activeSelf; i++) p.Do("wait 0.034");
+			Assert.Equal(0.2f, Time.time - t0, 1);
+			GameObject boom = SceneObjectsManager.instance.boom;
+			// The three targets in their lanes (mission: a star): each blast is off once its particles die.
+			foreach (var shot in new[] { Tuple.Create(60f, "wait 0"), Tuple.Create(100f, "swipe left"), Tuple.Create(140f, "swipe right") })
+			{
+				p.Do(shot.Item2, shot.Item2);
+				RunTests.RideTo(p, shot.Item1);
+				p.Do("tap");
+				for (int i = 0; i < 60 && !boom.activeSelf; i++) p.Do("wait 0.034");
+				p.Do("wait 0.9");
+				Assert.True(boom.activeSelf);
+				p.Do("wait 0.15");
+				Assert.False(boom.activeSelf);
+			}
+			Crash(p);
+			p.Do("tap closeBt");
+			GameObject burst = null;
+			for (int i = 0; i < 90 && (burst == null || !burst.activeSelf); i++) { p.Do("wait 0.034"); burst = GameObject.Find("StarBoom(Clone)"); }
+			Assert.True(burst.activeSelf);
+			p.Do("wait 1.05");
+			Assert.False(burst.activeSelf);
+			p.Do("tap nextBt", "wait 3", "tap playBt", "wait 3");
+			Crash(p);
+			UIButton ad = Host.GameHost.FindTouchable("watchMovie").GetComponent<UIButton>();
+			Assert.True(ad.isEnabled && ad.animation.enabled);
+			try
+			{
+				AndroidController.isUnityAdReady = false;
+				p.Do("wait 0.1");
+				Assert.False(ad.isEnabled || ad.animation.enabled);
+				AndroidController.isUnityAdReady = true;
+				p.Do("wait 1");
+				Assert.True(ad.isEnabled && ad.animation.enabled);
+			}
+			finally { AndroidController.isUnityAdReady = true; }
+		}
+	}
+
+	static void Crash(Play p)
+	{
+		for (int i = 0; i < 600 && GameController.instance.playerController.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
+		p.Do("wait 0.5");
+	}
+
 	// J43: each developer test script on an object as its test scene makes it, with what it prints.
 	static string Scene(Play p, float seconds, Action build)
 	{

@@ -39,6 +39,13 @@ namespace UnityEngine
 			float halfW = halfH * w / h;
 			return new Vector3(Screen.width * rect.x + (v.x / halfW + 1f) * 0.5f * w, Screen.height * rect.y + (v.y / halfH + 1f) * 0.5f * h, v.z);
 		}
+		// Whether the renderer's centre lies in this camera's view and the camera draws its layer.
+		internal bool Sees(Renderer r)
+		{
+			if ((cullingMask & (1 << r.gameObject.layer)) == 0) return false;
+			Vector3 s = WorldToScreenPoint(r.bounds.center);
+			return s.z > nearClipPlane && s.z < farClipPlane && s.x >= Screen.width * rect.x && s.x <= Screen.width * (rect.x + rect.width) && s.y >= Screen.height * rect.y && s.y <= Screen.height * (rect.y + rect.height);
+		}
 	}
 
 	public class Shader : Object

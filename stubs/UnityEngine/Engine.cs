@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -449,6 +450,21 @@ namespace UnityEngine
 				Call(c, name);
 			}
 		}
+		// Rendering's culling: a renderer that comes into (or leaves) every enabled camera's view that
+		// draws its layer is sent OnBecameVisible (OnBecameInvisible).
+		static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
+		static void Cull()
+		{
+			List<Camera> cams = comps.OfType<Camera>().Where(Live).ToList();
+			foreach (Renderer r in comps.OfType<Renderer>().ToArray())
+			{
+				bool visible = Live(r) && r.enabled && cams.Any(c => c.Sees(r));
+				if (visible == seen.Contains(r) || (!visible && !Live(r))) continue;
+				if (visible) seen.Add(r); else seen.Remove(r);
+				SendMessage(r.gameObject, visible ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+			}
+			seen.RemoveWhere(r => r.destroyed);
+		}
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
@@ -458,6 +474,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvokes();
 			Phase("LateUpdate");
+			Cull();
 			RunCoroutines(true);
 			foreach (var d in doomed.ToArray())
 				if (d.at <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
@@ -479,7 +496,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); comps.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
+			objects.Clear(); comps.Clear(); seen.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
 			awoken.Clear(); started.Clear(); enabledNow.Clear();
 			building = 0; pendingLevel = -1; pendingOp = null; QuitRequested = false;
 			leftEmpty.Clear();
