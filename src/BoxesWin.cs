@@ -365,14 +365,11 @@ public class BoxesWin : WindowBase
 
 	public void ChestFinishCountDown(int index)
 	{
+		// Slot 3 is the free chest, which has no count in chestNum.
 		if(index == 3)
-		{
 			SetFreeChest();
-		}
 		else
-		{
 			SetChest(index);
-		}
 	}
 	
 	public void GemAddOnClik(GameObject go)
