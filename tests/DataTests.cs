@@ -43,14 +43,13 @@ public class DataTests
 	public void QuotedCellsKeepTheirCommas()
 	{
 		string file = Path.GetTempFileName();
-		File.WriteAllText(file, "pic,progress,price,multiplyScore,chest\r\n\"2\",50,\"300\",1.5,7\r\n");
+		File.WriteAllText(file, "scene,mode,basicSpeed\r\n1,\"1,20,300\",\"7\"\r\n");
 		try
 		{
-			TaskData[] rows = (TaskData[])CSVReader.GetObects(typeof(TaskData), file);
+			MissionData[] rows = (MissionData[])CSVReader.GetObects(typeof(MissionData), file);
 			Assert.Single(rows);
-			Assert.Equal(2, rows[0].pic);
-			Assert.Equal(1.5f, rows[0].multiplyScore);
-			Assert.Equal(new[] { 1, 2, 3 }, CSVReader.StringToInts(" 1,2,3 "));
+			Assert.Equal(new[] { 1, 20, 300 }, rows[0].mode);
+			Assert.Equal(7f, rows[0].basicSpeed);
 		}
 		finally { File.Delete(file); }
 	}
