@@ -76,6 +76,8 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			if (Engine.QuitRequested) return;
+			// The phone pauses the app as it leaves the screen, then ends it.
+			Engine.SendToAll("OnApplicationPause", true);
 			Engine.SendToAll("OnApplicationQuit");
 			Engine.QuitRequested = true;
 		}
