@@ -70,15 +70,15 @@ namespace Host
 
 		static void RunLayouts(DataManager d)
 		{
-			// Running sections 1-6 (ids 1-6).
+			// Running sections 1-6 (ids 1-6); the trick ramps in 4-6 serve the trick missions.
 			d.runningModes = new[]
 			{
 				Layout(150f, Coins("M", 10, 5) + ";CoinCurve M 34;Barrier1 M 38;Boost L 60 1;" + Coins("L", 66, 4) + ";CoinLine R 80 30;Fence1 M 100;Coin L 104;Coin R 104;Boost M 120;Box1 M 135"),
 				Layout(150f, Coins("L", 10, 5) + ";Car1 R 30 0;Bus1 M 60 1;Barrier2 L 80;Men1 R 95;Boost R 110 2;CoinLine M 118 30;Car3 L 130 3 1"),
 				Layout(150f, Coins("R", 10, 5) + ";Dog1 L 40;Zhuzi R 60;Missile M 90;Boost M 110 3;Container1 L 130;Fence2 R 130"),
-				Layout(150f, Coins("M", 8, 4) + ";Boost M 20 4;Barrier1 L 50;Barrier1 R 50;Car2 M 80 2;ShoolBus1 L 110 3;Men2 M 130"),
-				Layout(150f, Coins("M", 10, 8) + ";Box1 M 40;Men3 L 70;Men4 R 90;Boost L 110;Barrier3 M 130"),
-				Layout(150f, "CoinLine M 20 45;Fence2 L 30;Fence1 R 30;Car1 M 90 3;Boost M 120;" + Coins("R", 124, 5)),
+				Layout(150f, Coins("M", 8, 4) + ";Boost M 20 4;Barrier1 L 50;Barrier1 R 50;Car2 M 80 2;Trick02 M 95;ShoolBus1 L 110 3;Men2 M 130"),
+				Layout(150f, Coins("M", 10, 8) + ";Box1 M 40;Trick01 M 60;Men3 L 70;Men4 R 90;Boost L 110;Barrier3 M 130"),
+				Layout(150f, "CoinLine M 20 45;Fence2 L 30;Fence1 R 30;Trick03 M 60;Car1 M 90 3;Boost M 120;" + Coins("R", 124, 5)),
 			};
 			// The bridge (100), the flights (200-202, items at fly height, x stretched to the fly lanes)
 			// and the fly boost's bonus run.
