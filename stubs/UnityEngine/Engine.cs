@@ -193,7 +193,7 @@ namespace UnityEngine
 			methods[(type, name)] = m;
 			return m;
 		}
-		static bool Call(Component c, string name, object arg = null, bool withArg = false)
+		static bool Call(Component c, string name, object arg = null)
 		{
 			MethodInfo m = FindMethod(c.GetType(), name);
 			if (m == null) return false;
@@ -212,7 +212,7 @@ namespace UnityEngine
 		{
 			bool found = false;
 			foreach (Component c in go.components.ToArray())
-				if (!c.destroyed && c is Behaviour && Call(c, name, value, true)) found = true;
+				if (!c.destroyed && c is Behaviour && Call(c, name, value)) found = true;
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
@@ -224,7 +224,7 @@ namespace UnityEngine
 		// Sends a message to every live script, as the engine does for OnApplicationQuit and the like.
 		public static void SendToAll(string name, object value = null)
 		{
-			foreach (Component c in comps.ToArray()) if (Live(c)) Call(c, name, value, true);
+			foreach (Component c in comps.ToArray()) if (Live(c)) Call(c, name, value);
 		}
 
 		public static GameObject Find(string name)
