@@ -9,24 +9,12 @@ public class MenuTests
 	static PlayerData Data { get { return PlayerDataManager.instance.playerData; } }
 	static UIManager UI { get { return UIManager.instance; } }
 
-	// A returning player on the title screen: a first start (whose save gets setup), a quit, a new start.
-	static Play Returning(Action<PlayerData> setup = null)
-	{
-		Play p = new Play();
-		p.Do("wait 4");
-		if (setup != null) setup(Data);
-		p.Do("quit");
-		p.Start();
-		p.Do("wait 4");
-		return p;
-	}
-
 	static string Windows(Play p) { return p.Screen().Split('\n')[1]; }
 
 	[Fact]
 	public void HubShowsOnePopupAtATimeInPriorityOrder()
 	{
-		using (Play p = Returning(d => { d.levelStar[0] = 1; d.chestNum[0] = 1; }))
+		using (Play p = Play.Returning(d => { d.levelStar[0] = 1; d.chestNum[0] = 1; }))
 		{
 			p.Do("tap playButton", "wait 1");
 			Assert.Equal("windows: MainWin, DialogWin", Windows(p));
@@ -35,7 +23,7 @@ public class MenuTests
 			Assert.True(TutorialBox.isShowingTutorial);
 			Assert.True(UI.mainWin.gameView.redSign[1].enabled);
 		}
-		using (Play p = Returning(d => d.levelStar[1] = 1))
+		using (Play p = Play.Returning(d => d.levelStar[1] = 1))
 		{
 			GlobalData.ShowLevel = true;
 			GlobalData.SelectedLevelIndex = 2;
@@ -50,7 +38,7 @@ public class MenuTests
 	[Fact]
 	public void HubButtonsOpenTheirScreensAndEndlessModeIsLocked()
 	{
-		using (Play p = Returning())
+		using (Play p = Play.Returning())
 		{
 			p.Do("tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt", "tap endlessMode");
 			Assert.Contains("tipsLabel: Complete level 7 to unlock ENDLESS MODE!", p.Screen());
@@ -71,7 +59,7 @@ public class MenuTests
 	[Fact]
 	public void LevelMapShowsNumbersStarsLocksAndTheMarkerAndOpensEndlessMode()
 	{
-		using (Play p = Returning(d => { for (int i = 0; i < 11; i++) d.levelStar[i] = i % 3 + 1; d.nextLevel = 12; d.hasShowRate = true; }))
+		using (Play p = Play.Returning(d => { for (int i = 0; i < 11; i++) d.levelStar[i] = i % 3 + 1; d.nextLevel = 12; d.hasShowRate = true; }))
 		{
 			p.Do("tap playButton", "wait 1");
 			Assert.Contains("map: 1* 2** 3*** 4* 5** 6*** 7* 8** 9*** 10* 11** >12 (87 locked)", p.Screen());
@@ -91,7 +79,7 @@ public class MenuTests
 	[Fact]
 	public void BriefingShowsTheLevelsMissionsAndPlaysIt()
 	{
-		using (Play p = Returning(d => { for (int i = 0; i < 9; i++) d.levelStar[i] = 3; d.hasShowRate = true; }))
+		using (Play p = Play.Returning(d => { for (int i = 0; i < 9; i++) d.levelStar[i] = 3; d.hasShowRate = true; }))
 		{
 			p.Do("tap playButton", "wait 1", "tap level1");
 			string s = p.Screen();
@@ -114,7 +102,7 @@ public class MenuTests
 	[Fact]
 	public void SettingsAreKeptAndFollowedBySound()
 	{
-		using (Play p = Returning())
+		using (Play p = Play.Returning())
 		{
 			p.Do("tap playButton", "wait 1", "tap setting", "tap musicBt", "tap soundBt", "tap okBt");
 			Assert.False(AudioManager.Instance.music.activeSelf);
@@ -132,7 +120,7 @@ public class MenuTests
 	[Fact]
 	public void DialogsAnswerYesNoAndClose()
 	{
-		using (Play p = Returning(d => d.levelStar[0] = 1))
+		using (Play p = Play.Returning(d => d.levelStar[0] = 1))
 		{
 			p.Do("tap playButton", "wait 1");
 			Assert.Contains("rate us 5 stars", p.Screen());
@@ -171,7 +159,7 @@ public class MenuTests
 	[Fact]
 	public void LoginRewardOncePerDayWithDaysTicked()
 	{
-		using (Play p = Returning())
+		using (Play p = Play.Returning())
 		{
 			p.Do("tap playButton", "wait 1");
 			Assert.False(UI.dialyRewardWin.gameView.check[0].active);
@@ -200,7 +188,7 @@ public class MenuTests
 	[Fact]
 	public void SaleCountsDownAndItsBuyIsAnsweredUnpaid()
 	{
-		using (Play p = Returning())
+		using (Play p = Play.Returning())
 		{
 			p.Do("tap playButton", "wait 1", "tap DailyRewardView/closeBt");
 			Assert.Matches("countDown: 47:59:[0-5][0-9]", p.Screen());
@@ -218,7 +206,7 @@ public class MenuTests
 			Assert.False(UI.mainWin.gameView.sale.activeSelf);
 		}
 		// A day after the first entry the offer is over.
-		using (Play p = Returning())
+		using (Play p = Play.Returning())
 		{
 			PlayerPrefs.SetString("EnterTick", DateTime.Now.AddHours(-25).ToString("yyyy-MM-dd HH:mm:ss"));
 			p.Do("tap playButton", "wait 1");
@@ -246,7 +234,7 @@ public class MenuTests
 	[Fact]
 	public void ChestTutorialLeadsToUnlockingTheChest()
 	{
-		using (Play p = Returning(d => d.chestNum[0] = 1))
+		using (Play p = Play.Returning(d => d.chestNum[0] = 1))
 		{
 			p.Do("tap playButton", "wait 1", "key Escape", "wait 1");
 			Assert.Equal("windows: MainWin", Windows(p));

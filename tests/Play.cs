@@ -26,6 +26,18 @@ public sealed class Play : IDisposable
 		Host.Boot();
 	}
 
+	// A returning player on the title screen: a first start (whose save gets setup), a quit, a new start.
+	public static Play Returning(Action<PlayerData> setup = null)
+	{
+		Play p = new Play();
+		p.Do("wait 4");
+		if (setup != null) setup(PlayerDataManager.instance.playerData);
+		p.Do("quit");
+		p.Start();
+		p.Do("wait 4");
+		return p;
+	}
+
 	// Runs typed commands, one a line, and returns what they printed.
 	public string Do(params string[] lines)
 	{

@@ -22,16 +22,14 @@ public class RunTests
 	// loads it through the Loading scene.
 	public static Play Level(int level, Action<PlayerData> save = null)
 	{
-		Play p = new Play();
-		p.Do("wait 4");
-		PlayerData d = PlayerDataManager.instance.playerData;
-		d.nextLevel = level;
-		d.hasShowRate = true;
-		for (int i = 0; i < level - 1; i++) d.levelStar[i] = Math.Max(d.levelStar[i], 1);
-		if (save != null) save(d);
-		p.Do("quit");
-		p.Start();
-		p.Do("wait 4", "tap playButton", "wait 1", "tap level" + level, "wait 0.5", "tap playBt", "wait 2.5");
+		Play p = Play.Returning(d =>
+		{
+			d.nextLevel = level;
+			d.hasShowRate = true;
+			for (int i = 0; i < level - 1; i++) d.levelStar[i] = Math.Max(d.levelStar[i], 1);
+			if (save != null) save(d);
+		});
+		p.Do("tap playButton", "wait 1", "tap level" + level, "wait 0.5", "tap playBt", "wait 2.5");
 		return p;
 	}
 

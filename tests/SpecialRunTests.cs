@@ -15,14 +15,9 @@ public class SpecialRunTests
 	// A returning player on the hub (the login and sale popups seen) with the save set up by save.
 	static Play Hub(Action<PlayerData> save = null, Action tables = null)
 	{
-		Play p = new Play();
-		p.Do("wait 4");
-		Data.hasShowRate = true;
-		if (save != null) save(Data);
-		p.Do("quit");
-		p.Start();
+		Play p = Play.Returning(d => { d.hasShowRate = true; if (save != null) save(d); });
 		if (tables != null) tables();
-		p.Do("wait 4", "tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
+		p.Do("tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
 		return p;
 	}
 
