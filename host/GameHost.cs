@@ -21,15 +21,15 @@ namespace Host
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		}
 
-		// A new start of the game: what a new process holds, then scene 0.
-		public void Boot()
+		// A new start of the game: what a new process holds, then the first scene (0 unless given).
+		public void Boot(int scene = GlobalDefine.UI_Scene)
 		{
 			Engine.Reset();
 			ResetStatics(typeof(CSVData).Assembly);
 			PlayerPrefs.Reload();
 			AndroidController.Calls.Clear();
 			Scenes.Register();
-			Engine.Start(GlobalDefine.UI_Scene);
+			Engine.Start(scene);
 		}
 
 		// The game's static fields start over, as in a new process: their first values are kept at the

@@ -1,5 +1,5 @@
-// What the engine's scenes and prefabs hold: the host builds scene 0 (menus), 1 (the run) and 2
-// (loading) from the game's classes and registers the prefabs that Resources.Load paths name. Only
+// What the engine's scenes and prefabs hold: the host builds scene 0 (menus), 1 (the run), 2
+// (loading) and 3 (the developer test scripts) from the game's classes and registers the prefabs that Resources.Load paths name. Only
 // what the code needs to be a specific value is set; other references get blank placeholders.
 using System;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ namespace Host
 	public static partial class Scenes
 	{
 		public const int UILayer = 5;
+		public const int TestScene = 3;
 
 		// Each area's parts, in its own file: view arrays and parts (into viewParts), prefabs, and what it
 		// adds to a scene.
@@ -28,6 +29,7 @@ namespace Host
 			Engine.RegisterScene(GlobalDefine.UI_Scene, MenuScene);
 			Engine.RegisterScene(GlobalDefine.Game_Scene, RunScene);
 			Engine.RegisterScene(GlobalDefine.Loading_Scene, LoadingScene);
+			Engine.RegisterScene(TestScene, DeveloperTestScene);
 			Engine.BeginBuild();
 			Prefab("Controller/CSVData", typeof(CSVData));
 			Prefab("Controller/PlayerData", typeof(PlayerDataManager));
@@ -87,6 +89,41 @@ namespace Host
 		{
 			Loading loading = Add<Loading>("Loading", null);
 			loading.rotationObj = Obj("rotationObj", loading.transform).transform;
+		}
+
+		// ---- scene 3: the developer test scripts, each on its own object ----
+		static void DeveloperTestScene()
+		{
+			Add<Camera>("UICamera", null).gameObject.AddComponent<UICamera>();
+			// The root bone moves 2 along z over the walk clip's second.
+			AnimationClip walk = new AnimationClip { name = "walk" };
+			walk.SetCurve("root", typeof(Transform), "localPosition.z", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f)));
+			TestAnimation ta = Add<TestAnimation>("TestAnimation", null);
+			ta.clip = walk;
+			ta.rootBone = Obj("root", ta.transform).transform;
+			Clips(ta.gameObject, walk).clip = walk;
+			ta.animation.playAutomatically = true;
+			Obj("TestAudio", null, typeof(AudioSource), typeof(TestAudio));
+			Obj("TestBones", null, typeof(TestBones));
+			Obj("TestCocor", null, typeof(TestCocor));
+			Clips(Obj("TestCrossFade", null, typeof(TestCrossFade)), new AnimationClip { name = "Squat" }, new AnimationClip { name = "jump1" });
+			Obj("TestInternal", null, typeof(TestInteranlCaller), typeof(TestInternal));
+			Obj("TestNull", null, typeof(TestNull));
+			Obj("TestPhysics", null, typeof(Rigidbody), typeof(TestPhysics));
+			Obj("TestQ", null, typeof(TestQ));
+			Obj("TestQuaternion", null, typeof(TestQuaternion));
+			Obj("TestRotation", null, typeof(BoxCollider), typeof(TestRotation)).layer = UILayer;
+			Obj("TestScale", Obj("parent", null).transform, typeof(TestScale)).transform.parent.localScale = new Vector3(2f, 2f, 2f);
+			Obj("TestSystemInfo", null, typeof(TestSystemInfo));
+			// jump1's end reloads this scene: it lasts 2 s here, so the walk's end comes first.
+			Clips(Obj("TestClip", null, typeof(TestClip)), new AnimationClip { name = "jump1", length = 2f }, new AnimationClip { name = "Jumpchip" });
+		}
+		static Animation Clips(GameObject go, params AnimationClip[] clips)
+		{
+			Animation a = go.AddComponent<Animation>();
+			a.playAutomatically = false;
+			a.clips = clips;
+			return a;
 		}
 	}
 }

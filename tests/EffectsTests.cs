@@ -197,72 +197,35 @@ public class EffectsTests
 		p.Do("wait 0.5");
 	}
 
-	// J43: each developer test script on an object as its test scene makes it, with what it prints.
-	static string Scene(Play p, float seconds, Action build)
-	{
-		string log = "";
-		Action<string> add = s => log += s + "\n";
-		Debug.Logged += add;
-		try { Engine.BeginBuild(); build(); Engine.EndBuild(); p.Do("wait " + seconds); }
-		finally { Debug.Logged -= add; }
-		return log;
-	}
-	static GameObject Obj(string name, params Type[] types) { return Host.Scenes.Obj(name, null, types); }
-	static Animation Anim(GameObject go, params AnimationClip[] clips)
-	{
-		Animation a = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
-		a.playAutomatically = false;
-		a.clips = clips;
-		return a;
-	}
-
+	// J43: the developer's test scene (scene 3), each test script with what it prints.
 	[Fact]
 	public void DeveloperTestScripts()
 	{
-		using (Play p = new Play())
+		using (Play p = new Play(false))
 		{
-			p.Do("wait 4");
-			GameObject go = null;
-			// The root bone's move over one play of the clip, between its start and end events.
-			AnimationClip walk = new AnimationClip { name = "walk" };
-			walk.SetCurve("root", typeof(Transform), "localPosition.z", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f)));
-			string log = Scene(p, 1.5f, () =>
-			{
-				go = Obj("TestAnimation", typeof(TestAnimation));
-				go.GetComponent<TestAnimation>().clip = walk;
-				go.GetComponent<TestAnimation>().rootBone = Host.Scenes.Obj("root", go.transform).transform;
-				Anim(go, walk).clip = walk;
-				go.animation.playAutomatically = true;
-			});
-			Assert.Matches(@"^Get the start\n0 0 (2|1\.99\d*)\nGet the end", log);
-			// Pitch rises 0.1 a second.
-			Scene(p, 2f, () => go = Obj("TestAudio", typeof(AudioSource), typeof(TestAudio)));
-			Assert.Equal(1.2f, go.audio.pitch, 2);
-			// The skinned quad's lower bone goes to z 3 at the first second, with the Diffuse material.
-			Scene(p, 1f, () => go = Obj("TestBones", typeof(TestBones)));
-			Assert.Equal("Diffuse", go.renderer.material.shader.name);
-			Assert.Equal(3f, go.transform.Find("Lower").localPosition.z, 1);
-			Assert.Contains("111", Scene(p, 0.1f, () => Obj("TestCocor", typeof(TestCocor))));
-			log = Scene(p, 1f, () => Anim(Obj("TestCrossFade", typeof(TestCrossFade)), new AnimationClip { name = "Squat" }, new AnimationClip { name = "jump1" }));
-			Assert.Matches(@"^30\n(Squat: .*\n)+1\n(Squat: .*\n)+\*+Jump\*+\njump1: ", log);
-			Assert.StartsWith("aaaa\n Interanl ...........: 3\n3\n", Scene(p, 0.1f, () => Obj("TestInternal", typeof(TestInteranlCaller), typeof(TestInternal))));
-			Scene(p, 0.1f, () => go = Obj("TestPhysics", typeof(Rigidbody), typeof(TestPhysics), typeof(TestNull)));
-			Assert.False(go.rigidbody.detectCollisions);
-			Assert.StartsWith("(0.0, 0.0, 0.0)\n", Scene(p, 0.1f, () => Obj("TestQ", typeof(TestQ))));
-			log = Scene(p, 0.1f, () => go = Obj("TestQuaternion", typeof(TestQuaternion)));
-			Assert.StartsWith("(1.9, 23.7, -7.5)\n", log);
-			log = Scene(p, 0.1f, () => go = Obj("TestRotation", typeof(BoxCollider), typeof(TestRotation)));
-			Assert.Contains("(0.0, 1.0, 0.0) -1\n0\n", log);
-			go.layer = Host.Scenes.UILayer;
+			p.Start(Host.Scenes.TestScene);
+			string log = p.Do("wait 1");
+			// Pitch rises 0.1 a second; the skinned quad's lower bone is at z 3 at the first second.
+			Assert.Equal(1.1f, GameObject.Find("TestAudio").audio.pitch, 2);
+			GameObject bones = GameObject.Find("TestBones");
+			Assert.Equal("Diffuse", bones.renderer.material.shader.name);
+			Assert.Equal(3f, bones.transform.Find("Lower").localPosition.z, 1);
+			Assert.False(GameObject.Find("TestPhysics").rigidbody.detectCollisions);
+			foreach (string s in new[] { "111\n", "aaaa\n Interanl ...........: 3\n3\n", "(0.0, 0.0, 0.0)\n", "(1.9, 23.7, -7.5)\n", "(0.0, 1.0, 0.0) -1\n0\n", "(2.0, 2.0, 2.0, 0.0)\n" })
+				Assert.Contains(s, log);
+			// Squat, then a cross-fade into jump1 a quarter second before jump1's length.
+			string fade = string.Join("\n", log.Split('\n').Where(l => l == "30" || l == "1" || l.StartsWith("Squat") || l.StartsWith("*") || l.StartsWith("jump1")));
+			Assert.Matches(@"^30\n(Squat: .*\n)+1\n(Squat: .*\n)+\*+Jump\*+\njump1: ", fade);
+			// The root bone's move over one play of the walk clip, between its start and end events.
+			log += p.Do("wait 0.5");
+			Assert.Matches(@"Get the start\n(.*\n)*0 0 (2|1\.99\d*)\nGet the end", log);
+			Assert.StartsWith("PCount   :" + SystemInfo.processorCount, GameObject.Find("label").GetComponent<UILabel>().text);
 			Assert.Contains("Euler Angle: (0.0, 0.0, 0.0)", p.Do("tap TestRotation"));
-			Assert.StartsWith("(2.0, 2.0, 2.0, 0.0)\n", Scene(p, 0.1f, () => { go = Obj("TestScale", typeof(TestScale)); go.transform.parent = Obj("parent").transform; go.transform.parent.localScale = new Vector3(2f, 2f, 2f); }));
-			Scene(p, 0.1f, () => go = Obj("TestSystemInfo", typeof(TestSystemInfo)));
-			Assert.StartsWith("PCount   :" + SystemInfo.processorCount, go.GetComponent<TestSystemInfo>().label.text);
 			// The chip joins halfway through jump1; jump1's end reloads the scene.
-			Scene(p, 0.6f, () => { go = Obj("TestClip", typeof(TestClip)); Anim(go, new AnimationClip { name = "jump1" }, new AnimationClip { name = "Jumpchip" }); });
+			GameObject go = GameObject.Find("TestClip");
 			Assert.True(go.animation["Jumpchip"].enabled && go.animation["Jumpchip"].layer == 10);
-			p.Do("wait 0.6");
-			Assert.True(go == null && Application.loadedLevel == 0);
+			Assert.Contains("Get the start", p.Do("wait 0.6"));
+			Assert.True(go == null && Application.loadedLevel == Host.Scenes.TestScene);
 		}
 	}
 }

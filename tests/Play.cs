@@ -19,11 +19,11 @@ public sealed class Play : IDisposable
 		if (boot) Start();
 	}
 
-	// A new start of the game on the same save folder.
-	public void Start()
+	// A new start of the game on the same save folder, from scene 0 or the one given.
+	public void Start(int scene = GlobalDefine.UI_Scene)
 	{
 		Host = new GameHost();
-		Host.Boot();
+		Host.Boot(scene);
 	}
 
 	// A returning player on the title screen: a first start (whose save gets setup), a quit, a new start.
