@@ -61,10 +61,13 @@ namespace Host
 			}
 			return new ItemPattern { itemArray = list.ToArray(), length = length };
 		}
-		static string Coins(string lane, int from, int count, int step = 3)
+		// Coins in a row or line lie closer than AudioManager's chain window (CoinTime: 1.6 units of the
+		// run), so riding along one plays the rising coin sequence.
+		const float CoinSpacing = 1.2f;
+		static string Coins(string lane, int from, int count)
 		{
 			string s = "";
-			for (int i = 0; i < count; i++) s += (s.Length > 0 ? ";" : "") + "Coin " + lane + " " + (from + i * step);
+			for (int i = 0; i < count; i++) s += (s.Length > 0 ? ";" : "") + "Coin " + lane + " " + (from + i * CoinSpacing);
 			return s;
 		}
 
@@ -75,7 +78,7 @@ namespace Host
 			{
 				Layout(150f, Coins("M", 10, 5) + ";CoinCurve M 34;Barrier1 M 38;Boost L 60 1;" + Coins("L", 66, 4) + ";CoinLine R 80 30;Fence1 M 100;Coin L 104;Coin R 104;Boost M 120;Box1 M 135"),
 				Layout(150f, Coins("L", 10, 5) + ";Car1 R 30 0;Bus1 M 60 1;Barrier2 L 80;Men1 R 95;Boost R 110 2;CoinLine M 118 30;Car3 L 130 3 1"),
-				Layout(150f, Coins("R", 10, 5) + ";Dog1 L 40;Zhuzi R 60;Missile M 90;Boost M 110 3;Container1 L 130;Fence2 R 130"),
+				Layout(150f, Coins("R", 10, 5) + ";Dog1 L 40;Zhuzi R 60;Missile M 90 1;Boost M 110 3;Container1 L 130;Fence2 R 130"),
 				Layout(150f, Coins("M", 8, 4) + ";Boost M 20 4;Barrier1 L 50;Barrier1 R 50;Car2 M 80 2;Trick02 M 95;ShoolBus1 L 110 3;Men2 M 130"),
 				Layout(150f, Coins("M", 10, 8) + ";Box1 M 40;Trick01 M 60;Men3 L 70;Men4 R 90;Boost L 110;Barrier3 M 130"),
 				Layout(150f, "CoinLine M 20 45;Fence2 L 30;Fence1 R 30;Trick03 M 60;Car1 M 90 3;Boost M 120;" + Coins("R", 124, 5)),
@@ -85,11 +88,11 @@ namespace Host
 			d.bridgeModes = new[] { Layout(125f, Coins("M", 10, 6) + ";Barrier1 M 40;CoinCurve M 36;Boost R 70;Barrier2 L 95;" + Coins("R", 100, 5)) };
 			d.flyModes = new[]
 			{
-				Layout(450f, "CoinLine M 20 150;CoinLine L 200 100;Boost R 320 1;CoinLine R 340 100"),
-				Layout(450f, "CoinLine L 20 150;CoinLine R 200 150;Boost M 380 2"),
-				Layout(450f, "CoinLine R 20 100;CoinLine M 150 150;CoinLine L 320 100"),
+				Layout(450f, "CoinLine M 20 75;CoinLine L 200 75;Boost R 320 1;CoinLine R 340 75"),
+				Layout(450f, "CoinLine L 20 75;CoinLine R 200 75;Boost M 380 2"),
+				Layout(450f, "CoinLine R 20 75;CoinLine M 150 75;CoinLine L 320 75"),
 			};
-			d.flyBonusModes = new[] { Layout(450f, "CoinLine M 10 150;CoinLine L 180 100;CoinLine R 300 120") };
+			d.flyBonusModes = new[] { Layout(450f, "CoinLine M 50 75;CoinLine L 180 75;CoinLine R 300 75") };
 			// The tall building: the items of the fall (down the root's y: the middle lane's coins, then a beam
 			// in the middle, the right lane's coins and a tape on the left) and of the roof (coins).
 			d.buildingModes = new[] { Layout(0f, "Coin M 0 0 0 -20;Coin M 0 0 0 -30;TiaoLou_GangGin M 0 0 0 -45;Coin R 0 0 0 -55;Coin R 0 0 0 -65;TiaoLou_JingJieXian1 L 0 0 0 -75;Coin R 0 0 0 -85") };

@@ -256,7 +256,12 @@ namespace Host
 						return go;
 					}
 				case ItemName.CoinCurve: return Asset(s, typeof(CoinCurve));
-				case ItemName.CoinLine: return Asset(s, typeof(CoinLine));
+				case ItemName.CoinLine:
+					{
+						GameObject go = Asset(s, typeof(CoinLine));
+						go.GetComponent<CoinLine>().coinSpacing = CoinSpacing;
+						return go;
+					}
 				case ItemName.Target:
 					{
 						GameObject go = Asset(s, typeof(ShootTarget));
@@ -292,8 +297,14 @@ namespace Host
 				// A roof to land on, and the car's move.
 				Box(ob, new Vector3(0f, size.y / 2f, size.z / 2f), new Vector3(size.x, size.y, size.z - 0.4f), false);
 				ob.AddComponent<CarMove>();
-				if (name == ItemName.Car3) ob.GetComponent<CarWithCoin>().coinLine = Obj("coinLine", ob.transform, typeof(CoinLine)).GetComponent<CoinLine>();
-				if (name == ItemName.Car3) ob.GetComponent<CarWithCoin>().coinLine.transform.localPosition = new Vector3(0f, size.y, 0f);
+				if (name == ItemName.Car3)
+				{
+					// Its coins along the roof.
+					CoinLine line = ob.GetComponent<CarWithCoin>().coinLine = Obj("coinLine", ob.transform, typeof(CoinLine)).GetComponent<CoinLine>();
+					line.transform.localPosition = new Vector3(0f, size.y, 0.2f);
+					line.length = size.z - 0.4f;
+					line.coinSpacing = CoinSpacing;
+				}
 			}
 			if (name == ItemName.Missile) ob.AddComponent<MissileMove>();
 			if (name == ItemName.Barrier1 || name == ItemName.Box1 || name == ItemName.Fence1)

@@ -249,6 +249,12 @@ public class GameItemManager : MonoBehaviour
 					cm.SetTriggerPos(ref position);
 				}
 			}
+			else if (go.GetComponent<MissileMove>())
+			{
+				MissileMove mm = go.GetComponent<MissileMove>();
+				mm.type = (BusMoveType)(int)itemInfo.extend;
+				mm.SetTriggerPos(ref position);
+			}
 			else
 			{
 				go.transform.position = position;

@@ -176,6 +176,9 @@ public class OpenBoxWin : WindowBase {
 	public void Close(GameObject go)
 	{
 		Hide();
+		if (Application.loadedLevel == 1) {
+			GameController.instance.AfterShowBox();
+		}
 	}
 	
 	public override void OnEscape()

@@ -172,8 +172,8 @@ public class ResultWin : WindowBase
             yield return null;
         }
 
-        // The label may stop just short of coin2, since the loop ends before t reaches 1; coin
-        // becomes the new base for a later double-coin count-up.
+        // The label ends on coin2, which becomes the new base for a later double-coin count-up.
+        gameView.coinTxt.text = ((int)coin2).ToString();
         coin = (int)coin2;
     }
 

@@ -31,26 +31,26 @@ public class EffectsTests
 		}
 	}
 
-	// J4 in a run on a high-quality phone: coins within CoinTime of each other climb in pitch, each
-	// sounding where it was taken; a longer gap starts the chain again at pitch 1.
+	// J4 in a run on a high-quality phone: riding along a row of coins, each sounds where it was taken,
+	// higher than the one before; the next coin, past a gap, starts the chain again at pitch 1.
 	[Fact]
 	public void CoinSequenceRisesAndRestarts()
 	{
-		using (Play p = new Play())
+		using (Play p = RunTests.Level(2))
 		{
-			p.Do("wait 4", "tap playButton", "wait 2.5");
 			Assert.Equal(Quality.High, QualityManager.CurrentQuality);
-			float[] pitches = new float[4];
-			for (int i = 0; i < 4; i++)
+			PlayerState ps = GameController.instance.playerState;
+			float[] pitches = new float[6];
+			for (int i = 0; i < 6; )
 			{
-				if (i == 3) p.Do("wait 0.5");
-				Am.PlayGetCoin(new Vector3(0f, 1f, 10f * i));
+				int coins = ps.coin;
+				p.Do("wait 0.034");
+				if (ps.coin == coins) continue;
 				AudioSource src = Am.audioList.Select(a => a.audioSource).Where(a => a.isPlaying).OrderBy(a => a.timeSamples).First();
-				Assert.Equal(10f * i, src.transform.position.z);
-				pitches[i] = src.pitch;
-				p.Do("wait 0.04");
+				Assert.InRange(src.transform.position.z - ps.transform.position.z, -1.5f, 1.5f);
+				pitches[i++] = src.pitch;
 			}
-			Assert.True(pitches[0] == 1f && pitches[1] > 1f && pitches[2] > pitches[1] && pitches[3] == 1f);
+			Assert.True(pitches[0] == 1f && pitches[1] > 1f && pitches[2] > pitches[1] && pitches[3] > pitches[2] && pitches[4] > pitches[3] && pitches[5] == 1f);
 		}
 	}
 

@@ -118,7 +118,10 @@ public class RunTests
 			Assert.Contains(pieces, b => b.transform.position.z > cam + 60f);
 			Assert.DoesNotContain(pieces, b => b.transform.position.z + b.length < cam - 1f);
 			GameItem[] items = Live<GameItem>();
-			Assert.Contains(items, i => i.itemName == ItemName.Car3);
+			// The parked car carries its coins on its roof.
+			CarWithCoin car = Live<CarWithCoin>().Single();
+			Transform[] roof = car.coinLine.GetComponentsInChildren<Coin>().Select(c => c.transform).ToArray();
+			Assert.True(roof.Length > 1 && roof.All(c => c.position.y == 2.4f && c.position.z > car.transform.position.z && c.position.z < car.transform.position.z + 8f));
 			Assert.DoesNotContain(items, i => i.itemName == ItemName.Barrier1 && i.transform.position.z < cam - 5f);
 			Assert.Equal(9f, Rider.gameSpeed);
 		}
@@ -187,6 +190,29 @@ public class RunTests
 			RideToCrash(p);
 			Assert.True(Rider.transform.position.z < 313f);
 			Assert.Contains("windows: SaveMeWin", p.Screen());
+		}
+	}
+
+	// A missile lies still until the rider is its flight time away from its spot, then flies to meet
+	// the rider there (Slow: laid 30 ahead of its spot, 10 a second).
+	[Fact]
+	public void MissileSetsOffToMeetTheRiderAtItsSpot()
+	{
+		using (Play p = Level(2))
+		{
+			RideTo(p, 25f);
+			p.Do("swipe left");
+			RideTo(p, 258f);
+			p.Do("swipe down");
+			RideTo(p, 290f);
+			p.Do("swipe right");
+			RideTo(p, 310f);
+			Transform missile = Live<MissileMove>().Single().transform;
+			float spot = missile.position.z - 30f;
+			while (missile.position.z == spot + 30f) p.Do("wait 0.034");
+			Assert.Equal(spot - 3f * Rider.gameSpeed, Rider.transform.position.z, 0);
+			RideToCrash(p);
+			Assert.Equal(spot, Rider.transform.position.z, 0);
 		}
 	}
 
@@ -298,6 +324,16 @@ public class RunTests
 			Assert.True(GameController.instance.isGameWin);
 			Assert.Equal(3, PlayerDataManager.instance.playerData.levelStar[0]);
 			Assert.Equal(2, PlayerDataManager.instance.playerData.nextLevel);
+			// The level's chest, closed, gives way to the results, whose coin label counts up to the
+			// coins credited.
+			Assert.Contains("windows: OpenBoxWin", p.Screen());
+			p.Do("tap closeBt");
+			Assert.Contains("windows: ResultWin", p.Screen());
+			int credited = PlayerDataManager.instance.CoinNum;
+			p.Do("wait 5");
+			credited = PlayerDataManager.instance.CoinNum - credited;
+			Assert.True(credited > 0);
+			Assert.Contains("coinTxt: " + (State.coin + credited) + "\n", p.Screen());
 		}
 	}
 

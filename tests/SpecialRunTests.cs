@@ -224,11 +224,10 @@ public class SpecialRunTests
 			p.Do("tap");
 			Assert.Contains("uavHave: 5", p.Screen());
 			// The first target turns to face the rider: the tap hint shows, and a tap shoots it down.
-			RunTests.RideTo(p, 45f);
-			p.Do("wait 0.2");
+			RunTests.RideTo(p, 50f);
 			Assert.True(Hud.clickObj.activeSelf);
 			int coins = State.coin;
-			p.Do("tap", "wait 1");
+			p.Do("tap", "wait 1.5");
 			Assert.Contains("uavHave: 4", p.Screen());
 			Assert.Equal(1, State.shootCnt);
 			Assert.False(Hud.clickObj.activeSelf);
