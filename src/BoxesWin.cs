@@ -367,9 +367,13 @@ public class BoxesWin : WindowBase
 	{
 		// Slot 3 is the free chest, which has no count in chestNum.
 		if(index == 3)
+		{
 			SetFreeChest();
+		}
 		else
+		{
 			SetChest(index);
+		}
 	}
 	
 	public void GemAddOnClik(GameObject go)

@@ -22,7 +22,7 @@ public class MissionWin : WindowBase {
 		SetContent(0, data.mission1, data.mission1_need, data.star1_number);
 		SetContent(1, data.mission2, data.mission2_need, data.star2_number);
 		SetContent(2, data.mission3, data.mission3_need, data.star3_number);
-		// Scene 1 maps to time mode; any other value maps to distance mode.
+		// Scene 1 maps to GameMode.Running; any other value maps to GameMode.FLy.
 		GlobalData.startGameMode = data.scene == 1 ? GameMode.Running : GameMode.FLy;
 	}
 	

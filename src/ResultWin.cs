@@ -77,7 +77,7 @@ public class ResultWin : WindowBase
             gameView.doubleCoinsBt.SetActiveRecursively(true);
         }
 
-        // Mission rows only exist outside Normal mode; in Normal mode the whole item list is
+        // Mission rows only exist outside EndlessMode; in EndlessMode the whole item list is
         // hidden.
         if (GlobalData.startGameMode != GameMode.EndlessMode)
         {
@@ -94,7 +94,7 @@ public class ResultWin : WindowBase
 
         if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
-            // In Normal mode there is no next level, so Retry takes the Next button's place.
+            // In EndlessMode there is no next level, so Retry takes the Next button's place.
             gameView.retryBt.transform.position = gameView.nextBt.transform.position;
             gameView.nextBt.SetActiveRecursively(false);
         }
@@ -302,7 +302,8 @@ public class ResultWin : WindowBase
             AndroidController.hideFeatureView();
             GlobalData.ShowLevel = true;
             Loading.nextLevel = GlobalDefine.UI_Scene;
-            // Outside Normal mode, Next goes through scene 2 with the NextLevel state set.
+            // Outside EndlessMode, Next goes through the loading scene (2) back to the UI scene;
+            // ShowLevel makes it open the level briefing.
             Application.LoadLevel(2);
         }
     }
