@@ -50,24 +50,21 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		static readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		static readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		// The shaders the game's materials name; any other name is not found.
 		static readonly HashSet<string> known = new HashSet<string> { "Diffuse", "Unlit/Texture", "Transparent/Diffuse" };
 		public static Shader Find(string name) { return known.Contains(name) ? new Shader { name = name } : null; }
-		public static void SetGlobalFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public static void SetGlobalColor(string propertyName, Color value) { colors[propertyName] = value; }
+		public static void SetGlobalFloat(string propertyName, float value) { }
+		public static void SetGlobalColor(string propertyName, Color value) { }
 	}
 	public class Material : Object
 	{
 		public Shader shader;
-		public Texture mainTexture;
+		public Texture mainTexture { set { } }
 		public Color color = Color.white;
 		public Vector2 mainTextureScale = new Vector2(1f, 1f);
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
+		public void SetTexture(string propertyName, Texture texture) { }
 	}
 	public class Texture : Object { public TextureWrapMode wrapMode; }
 	public class RenderTexture : Texture
@@ -136,7 +133,6 @@ namespace UnityEngine
 		public Vector2 pixelOffset;
 		public Material material = new Material();
 	}
-	public class Light : Behaviour { }
 
 	public class Collider : Component
 	{
@@ -314,7 +310,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public AudioRolloffMode rolloffMode;
 		float playedAt = -1f;

@@ -216,11 +216,6 @@ namespace UnityEngine
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
-		internal static void BroadcastMessage(GameObject go, string name, object value, SendMessageOptions options)
-		{
-			foreach (Transform t in go.GetComponentsInChildren<Transform>(false))
-				SendMessage(t.gameObject, name, value, SendMessageOptions.DontRequireReceiver);
-		}
 		// Sends a message to every live script, as the engine does for OnApplicationQuit and the like.
 		public static void SendToAll(string name, object value = null)
 		{
@@ -427,7 +422,6 @@ namespace UnityEngine
 		}
 		internal static void Invoke(MonoBehaviour mb, string method, float time, float rate) { invokes.Add((mb, method, Time.time + time, rate)); }
 		internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return invokes.Exists(i => i.mb == mb && i.method == method); }
 		static void RunInvokes()
 		{
 			foreach (var i in invokes.ToArray())
