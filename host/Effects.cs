@@ -20,8 +20,7 @@ namespace Host
 		{
 			foreach (string s in sfxClips) Resources.Register("AudioClip/" + s, new AudioClip { name = s });
 			// The stars' burst on the result screen turns itself off after its second.
-			GameObject starBoom = Resources.Load("UI/StarBoom") as GameObject ?? Prefab("UI/StarBoom", typeof(ParticleSystem));
-			starBoom.AddComponent<DisableParticle>().time = 1f;
+			Prefab("UI/StarBoom", typeof(ParticleSystem)).AddComponent<DisableParticle>().time = 1f;
 			foreach (var w in windows) ViewParts(w.view, v => Buttons(v));
 			foreach (Type t in coinGemViews) ViewParts(t, v => Obj("coinGem", v.transform, typeof(CoinGemUpdate)));
 			// The revive's ad button follows the ad's readiness.
@@ -62,7 +61,6 @@ namespace Host
 		// AudioManager's sources and the clips its scene sets; the others it loads itself.
 		static void SetUpAudio(AudioManager am)
 		{
-			if (am == null) return;
 			am.buttonClick = new AudioClip { name = "ButtonClick" };
 			am.getCoin = new AudioClip { name = "GetCoin", length = 0.5f };
 			am.star = new AudioClip[3];
@@ -107,7 +105,6 @@ namespace Host
 			port.bottomRight.localPosition = new Vector3(0.5f, -0.3f, 1f);
 			// The title's 3D city: lightmapped buildings, the runner (its model) and its projected shadow.
 			PlayWin3D hub3D = Find<PlayWin3D>();
-			if (hub3D == null) return;
 			foreach (Building b in hub3D.buildings)
 			{
 				if (b.renderer == null) b.gameObject.AddComponent<MeshRenderer>();
@@ -125,25 +122,14 @@ namespace Host
 			// The rider's projected shadow (shadowProject, turned on with the model that PlayerController
 			// loads; no target set: it follows that model).
 			PlayerController pc = Find<PlayerController>();
-			if (pc != null)
-			{
-				if (pc.shadowProject == null) pc.shadowProject = Obj("shadowProject", pc.transform);
-				Engine.LeaveEmpty(pc.shadowProject.AddComponent<ProjectorShadow>(), "targetTransform");
-				pc.shadowProject.SetActiveRecursively(false);
-				foreach (string m in new[] { "Model/Woman", "Model/Man" })
-				{
-					GameObject model = Resources.Load(m) as GameObject;
-					if (model != null && model.GetComponentInChildren<Renderer>() == null) model.AddComponent<SkinnedMeshRenderer>();
-				}
-			}
-			PlayerState ps = Find<PlayerState>();
-			if (ps != null && ps.coinCollectedParticle != null) ps.coinCollectedParticle.gameObject.AddComponent<ParticleAutoDisable>();
-			GameItemManager items = Find<GameItemManager>();
-			if (items != null && items.boom != null) items.boom.AddComponent<ParticleAutoDestroy>();
-			SceneObjectsManager som = Find<SceneObjectsManager>();
-			if (som != null && som.boom != null) som.boom.AddComponent<ParticleAutoDestroy>();
-			Pet pet = Find<Pet>();
-			if (pet != null) Obj("propeller", pet.transform, typeof(Propeller));
+			pc.shadowProject = Obj("shadowProject", pc.transform);
+			Engine.LeaveEmpty(pc.shadowProject.AddComponent<ProjectorShadow>(), "targetTransform");
+			pc.shadowProject.SetActiveRecursively(false);
+			foreach (string m in new[] { "Model/Woman", "Model/Man" }) (Resources.Load(m) as GameObject).AddComponent<SkinnedMeshRenderer>();
+			Find<PlayerState>().coinCollectedParticle.gameObject.AddComponent<ParticleAutoDisable>();
+			Find<GameItemManager>().boom.AddComponent<ParticleAutoDestroy>();
+			Find<SceneObjectsManager>().boom.AddComponent<ParticleAutoDestroy>();
+			Obj("propeller", Find<Pet>().transform, typeof(Propeller));
 		}
 	}
 }

@@ -37,18 +37,6 @@ namespace Host
 				Items(v, "contentLabels", 3);
 				Items(v, "starTexs", 3);
 			};
-			// The chest slots, as far as the chest tutorial needs them (the chest screen's own parts
-			// come with the shop's hook, which replaces this).
-			viewParts[typeof(BoxesWinView)] = v =>
-			{
-				Array items = Items(v, "chestItem", 4);
-				for (int i = 0; i < 4; i++)
-				{
-					ChestItem c = (ChestItem)items.GetValue(i);
-					c.chestIdx = i;
-					c.timeLeftTxt = CountDown("timeLeftTxt", c.transform).GetComponent<UILabel>();
-				}
-			};
 
 			digitPrefabs = new GameObject[10];
 			for (int i = 0; i < 10; i++) prefabs.Add(digitPrefabs[i] = Obj("num" + i, null));

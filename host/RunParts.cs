@@ -22,13 +22,6 @@ namespace Host
 				Items(v, "unStars", 3);
 				Items(v, "progressStars", 3);
 			};
-			// The briefing that starts a run, unless the menus gave it its parts already.
-			if (!viewParts.ContainsKey(typeof(MissionView)))
-				viewParts[typeof(MissionView)] = w =>
-				{
-					Items(w, "contentLabels", 3);
-					Items(w, "starTexs", 3);
-				};
 			viewParts[typeof(PauseWinView)] = w =>
 			{
 				PauseWinView v = (PauseWinView)w;

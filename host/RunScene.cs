@@ -21,11 +21,6 @@ namespace Host
 			return go;
 		}
 		static readonly System.Collections.Generic.List<GameObject> sceneAssets = new System.Collections.Generic.List<GameObject>();
-		// A prefab registered under its path unless another area registered one there already.
-		static GameObject Shared(string path, params Type[] components)
-		{
-			return Resources.Load(path) as GameObject ?? Prefab(path, components);
-		}
 		static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)
 		{
 			BoxCollider b = go.AddComponent<BoxCollider>();
@@ -53,9 +48,8 @@ namespace Host
 				Prefab("Model/" + kind + "_board" + i);
 				Prefab("Model/" + kind + "_wheel" + i);
 			}
-			Shared("Model/hb_effect", typeof(ParticleSystem));
-			Shared("Model/Effect_Sprint", typeof(ParticleSystem));
-			Shared("UI/StarBoom", typeof(ParticleSystem));
+			Prefab("Model/hb_effect", typeof(ParticleSystem));
+			Prefab("Model/Effect_Sprint", typeof(ParticleSystem));
 			foreach (string b in new[] { "Model/Box_Silver", "Model/Box_Gold", "Model/Box_Black" }) Prefab(b);
 			// Level 1's prompts (Tutorial) and the building jump's hint.
 			GameObject tutorial = Prefab("UI/TutorialRunning", typeof(Tutorial));

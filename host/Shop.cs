@@ -82,9 +82,6 @@ namespace Host
 				d.refreshTimeGObj = Obj("refreshTimeGObj", d.transform);
 				d.refreshTimeTxt = (UILabel)Obj("refreshTimeTxt", d.refreshTimeGObj.transform, typeof(UILabel), typeof(CountDownLabel)).GetComponent<UILabel>();
 			};
-			// The hub's badges, only where the hub's own parts do not give them: returning to the hub
-			// from these screens reads all three.
-			if (!viewParts.ContainsKey(typeof(MainWinView))) viewParts[typeof(MainWinView)] = v => Items(v, "redSign", 3);
 
 			for (int i = 1; i <= 3; i++) Prefab("3DUI/box" + i, typeof(Box));
 			foreach (string path in previewPlayers) Preview(path, typeof(DragRotation), typeof(BoxCollider));
