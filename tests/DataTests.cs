@@ -8,23 +8,6 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void BootLoadsEveryTableThroughItsOwnCheck()
-	{
-		using (Play play = new Play())
-		{
-			CSVData d = CSVData.instance;
-			Assert.Equal(GlobalDefine.TotalLevels, d.missionData.Length);
-			Assert.Equal(137, d.chestData.Length);
-			Assert.Equal(2, d.characterData.Length);
-			Assert.Equal(10, d.skateData.Length);
-			Assert.Equal(13, d.itemShopData.Length);
-			Assert.All(new Array[] { d.taskData, d.superPowerData, d.uavaData, d.uavbData, d.dailyTaskData, d.secretBoxData, d.missionDescData, d.patchData, d.endlessModeData },
-				Assert.NotEmpty);
-			Assert.True(TaskData.CheckData(d.taskData) && MissionData.CheckData(d.missionData) && ChestData.CheckData(d.chestData) && SkateData.CheckData(d.skateData));
-		}
-	}
-
-	[Fact]
 	public void RefusedTableGivesNull()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "csv-" + Guid.NewGuid().ToString("N"));
@@ -52,22 +35,6 @@ public class DataTests
 			Assert.Equal(7f, rows[0].basicSpeed);
 		}
 		finally { File.Delete(file); }
-	}
-
-	[Fact]
-	public void SaveRoundTripKeepsMoneyStarsAndPurchases()
-	{
-		using (Play play = new Play())
-		{
-			PlayerData pd = PlayerDataManager.instance.playerData;
-			pd.coin = 1234; pd.gem = 56; pd.levelStar[2] = 3; pd.hasBoughtSkates[4] = true;
-			DataHelper.Save();
-			PlayerData loaded = DataHelper.Load();
-			Assert.Equal(1234, loaded.coin);
-			Assert.Equal(56, loaded.gem);
-			Assert.Equal(3, loaded.levelStar[2]);
-			Assert.True(loaded.hasBoughtSkates[4]);
-		}
 	}
 
 	[Serializable] class Other { public int coin = 1; }

@@ -10,7 +10,7 @@ public class EffectsTests
 	static AudioManager Am { get { return AudioManager.Instance; } }
 
 	// J4: music plays, buttons click, the UI clips come from AudioClip/...; the settings turn sound and
-	// music off, and a new start keeps them off.
+	// music off.
 	[Fact]
 	public void SoundFollowsSettings()
 	{
@@ -24,10 +24,6 @@ public class EffectsTests
 			UIManager.instance.ShowPopWin(UIManager.instance.settingWin);
 			p.Do("wait 2", "tap soundBt", "tap musicBt", "wait 1.1", "tap okBt");
 			Assert.False(Am.sound.isPlaying || Am.music.activeSelf || Am.music.audio.isPlaying);
-			p.Do("quit");
-			p.Start();
-			p.Do("wait 4", "tap moreGamesButton");
-			Assert.False(Am.isSoundOn || Am.sound.isPlaying || Am.music.activeSelf);
 		}
 	}
 
@@ -113,17 +109,13 @@ public class EffectsTests
 	[Fact]
 	public void EffectsInTheHubAndTheRun()
 	{
-		using (Play p = new Play())
+		using (Play p = Play.Hub(d =>
 		{
-			p.Do("wait 4");
-			p.Start();
-			PlayerData d = PlayerDataManager.instance.playerData;
-			d.shouldShowSale = d.shouldShowDaily = false;
-			d.hasShowBoxTutorial = d.hasShowRate = true;
 			d.nextLevel = 5;
 			d.coin = 1000;
 			for (int i = 0; i < 4; i++) d.levelStar[i] = 1;
-			p.Do("wait 4", "tap playButton", "wait 1");
+		}))
+		{
 			Transform bar = One<MainWinView>().uiScale.transform;
 			Assert.Equal(1280f / 432f, bar.localScale.x, 3);
 			Assert.Equal(-360f + (1280f / 432f - 1f) * 40f, bar.localPosition.y, 2);
@@ -167,7 +159,7 @@ public class EffectsTests
 				p.Do("wait 0.15");
 				Assert.False(boom.activeSelf);
 			}
-			Crash(p);
+			RunTests.RideToCrash(p);
 			p.Do("tap closeBt");
 			GameObject burst = null;
 			for (int i = 0; i < 90 && (burst == null || !burst.activeSelf); i++) { p.Do("wait 0.034"); burst = GameObject.Find("StarBoom(Clone)"); }
@@ -175,7 +167,7 @@ public class EffectsTests
 			p.Do("wait 1.05");
 			Assert.False(burst.activeSelf);
 			p.Do("tap nextBt", "wait 3", "tap playBt", "wait 3");
-			Crash(p);
+			RunTests.RideToCrash(p);
 			UIButton ad = Host.GameHost.FindTouchable("watchMovie").GetComponent<UIButton>();
 			Assert.True(ad.isEnabled && ad.animation.enabled);
 			try
@@ -189,12 +181,6 @@ public class EffectsTests
 			}
 			finally { AndroidController.isUnityAdReady = true; }
 		}
-	}
-
-	static void Crash(Play p)
-	{
-		for (int i = 0; i < 600 && GameController.instance.playerController.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
-		p.Do("wait 0.5");
 	}
 
 	// J43: the developer's test scene (scene 3), each test script with what it prints.

@@ -38,6 +38,16 @@ public sealed class Play : IDisposable
 		return p;
 	}
 
+	// A returning player on the hub, its login reward and sale offer closed; tables may change the
+	// tables read at the start.
+	public static Play Hub(Action<PlayerData> setup = null, Action tables = null)
+	{
+		Play p = Returning(d => { d.hasShowRate = d.hasShowBoxTutorial = true; if (setup != null) setup(d); });
+		if (tables != null) tables();
+		p.Do("tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
+		return p;
+	}
+
 	// Runs typed commands, one a line, and returns what they printed.
 	public string Do(params string[] lines)
 	{

@@ -39,13 +39,13 @@ public class RunTests
 		for (int i = 0; i < 600 && Rider.transform.position.z < z; i++) p.Do("wait 0.1");
 	}
 
-	static T[] Live<T>() where T : Component
+	public static T[] Live<T>() where T : Component
 	{
 		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 
 	// Rides on until the rider has crashed (the revive offer opens).
-	static void RideToCrash(Play p)
+	public static void RideToCrash(Play p)
 	{
 		for (int i = 0; i < 600 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
 		p.Do("wait 0.5");

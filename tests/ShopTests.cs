@@ -10,19 +10,6 @@ public class ShopTests
 {
 	// A second start (the first one takes the title's first entry) on a save set up by save, then
 	// Play to the hub, with the sale, login and chest-tutorial popups already seen.
-	static Play Hub(Action<PlayerData> save = null)
-	{
-		Play p = new Play();
-		p.Do("wait 4");
-		p.Start();
-		PlayerData pd = PlayerDataManager.instance.playerData;
-		pd.shouldShowSale = false;
-		pd.shouldShowDaily = false;
-		pd.hasShowBoxTutorial = true;
-		if (save != null) save(pd);
-		p.Do("wait 4", "tap playButton", "wait 1");
-		return p;
-	}
 	static PlayerData Data { get { return PlayerDataManager.instance.playerData; } }
 	static GameObject Find(string name) { return Host.GameHost.FindTouchable(name); }
 	static string Soon(double seconds) { return DateTime.Now.AddSeconds(seconds).ToString("yyyy-MM-dd HH:mm:ss"); }
@@ -43,7 +30,7 @@ public class ShopTests
 	[Fact]
 	public void ShopSellsStartItemsUpgradesAndChestsAndLeavesPacksUnpaid()
 	{
-		using (Play p = Hub(pd => { pd.coin = 1000; pd.gem = 25; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 1000; pd.gem = 25; }))
 		{
 			p.Do("tap shop", "tap gemPack0/bt", "tap coinPack2/bt");
 			Assert.Contains("buyGood 6 unpaid", AndroidController.Calls);
@@ -66,7 +53,7 @@ public class ShopTests
 	[Fact]
 	public void ShopRefusesTooLittleMoneyAndMaxLevel()
 	{
-		using (Play p = Hub(pd => { pd.coin = 799; pd.updateItemsLv[1] = 5; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 799; pd.updateItemsLv[1] = 5; }))
 		{
 			p.Do("tap shop", "tap boostBt");
 			Refused(p, "tap item8/itemBt", "Not enough Coins");
@@ -84,7 +71,7 @@ public class ShopTests
 	[Fact]
 	public void CharactersUpgradeBuyWithCoinsAndSelect()
 	{
-		using (Play p = Hub(pd => { pd.coin = 6000; pd.characterPatch[0] = 5; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 6000; pd.characterPatch[0] = 5; }))
 		{
 			p.Do("tap character", "wait 1", "tap upgradeButton");
 			Assert.Equal(1, Data.charactersLv[0]);
@@ -104,7 +91,7 @@ public class ShopTests
 	[Fact]
 	public void CharacterRefusalsThenBuyWithPatches()
 	{
-		using (Play p = Hub(pd => { pd.coin = 4999; pd.characterPatch[1] = 29; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 4999; pd.characterPatch[1] = 29; }))
 		{
 			p.Do("tap character", "wait 1", "tap characterSelectButton1");
 			Refused(p, "tap buyButton2", "Not enough Coins");
@@ -123,7 +110,7 @@ public class ShopTests
 	[Fact]
 	public void BoardsBrowseAllTenBuyWithCoinsAndGemsSelectAndUpgrade()
 	{
-		using (Play p = Hub(pd => { pd.coin = 1300; pd.gem = 20; pd.skatePatch[0] = 3; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 1300; pd.gem = 20; pd.skatePatch[0] = 3; }))
 		{
 			p.Do("tap character", "wait 1", "tap skateButton", "wait 1");
 			for (int i = 9; i >= 0; i--)
@@ -143,7 +130,7 @@ public class ShopTests
 	[Fact]
 	public void BoardRefusalsThenBuyWithPatches()
 	{
-		using (Play p = Hub(pd => { pd.coin = 100; pd.skatePatch[3] = 20; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 100; pd.skatePatch[3] = 20; }))
 		{
 			p.Do("tap character", "wait 1", "tap skateButton", "wait 1");
 			Refused(p, "tap upgradeButton", "Not enough Coins");
@@ -162,7 +149,7 @@ public class ShopTests
 	[Fact]
 	public void SuperPowerAndDroneUpgradeAcrossTheBottomTabs()
 	{
-		using (Play p = Hub(pd => { pd.coin = 1000; pd.superPowerPatch = 5; pd.uavPatch = 5; pd.levelStar[4] = 1; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 1000; pd.superPowerPatch = 5; pd.uavPatch = 5; pd.levelStar[4] = 1; }))
 		{
 			p.Do("tap character", "wait 1", "tap superPowerBt", "wait 1");
 			Assert.Contains("superpowerTxt: 8s", p.Screen());
@@ -184,7 +171,7 @@ public class ShopTests
 	[Fact]
 	public void DroneBadgeWaitsForLevelFiveStarAndMaxLevelHidesUpgrade()
 	{
-		using (Play p = Hub(pd => { pd.coin = 1000; pd.uavPatch = 5; pd.superPowerLv = 5; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 1000; pd.uavPatch = 5; pd.superPowerLv = 5; }))
 		{
 			p.Do("tap character", "wait 1", "tap superPowerBt", "wait 1");
 			Assert.DoesNotContain("upgradeButton", p.Screen());
@@ -204,7 +191,7 @@ public class ShopTests
 	[Fact]
 	public void ChestSlotsUnlockCountDownAndOpenWhenReady()
 	{
-		using (Play p = Hub(pd => { pd.chestNum[0] = 2; pd.chestNum[1] = 1; pd.chestTime[0] = Soon(2); pd.chestTime[3] = Soon(2); }))
+		using (Play p = Play.Hub(pd => { pd.chestNum[0] = 2; pd.chestNum[1] = 1; pd.chestTime[0] = Soon(2); pd.chestTime[3] = Soon(2); }))
 		{
 			p.Do("tap staging", "wait 1", "tap chestItem1/unlockBt");
 			Assert.InRange((DateTime.Parse(Data.chestTime[1]) - DateTime.Now).TotalHours, 2.99, 3);
@@ -226,7 +213,7 @@ public class ShopTests
 	[Fact]
 	public void ChestOpeningDealsACardATapAndCreditsTheRow()
 	{
-		using (Play p = Hub(pd => { pd.chestNum[2] = 1; pd.chestTime[2] = Soon(-60); }))
+		using (Play p = Play.Hub(pd => { pd.chestNum[2] = 1; pd.chestTime[2] = Soon(-60); }))
 		{
 			int[] before = Goods(Data);
 			p.Do("tap staging", "wait 1", "tap chestItem2/openBt", "wait 0.2");
@@ -255,7 +242,7 @@ public class ShopTests
 	[Fact]
 	public void DailyMissionRewardsABigChestAndBuildsWithStarsAndCoins()
 	{
-		using (Play p = Hub(pd => { pd.coin = 200; pd.starsRemain = 5; }))
+		using (Play p = Play.Hub(pd => { pd.coin = 200; pd.starsRemain = 5; }))
 		{
 			p.Do("tap missions", "wait 1");
 			Assert.Contains("itemNeedTxt: 0/" + Data.missionNeedNum, p.Screen());
@@ -281,7 +268,7 @@ public class ShopTests
 	[Fact]
 	public void PreviewsShowTheChosenModelsAndTurnByDrag()
 	{
-		using (Play p = Hub())
+		using (Play p = Play.Hub())
 		{
 			p.Do("tap character", "wait 1");
 			GameObject woman = Find("Woman(Clone)");

@@ -12,15 +12,6 @@ public class SpecialRunTests
 	static PlayerData Data { get { return PlayerDataManager.instance.playerData; } }
 	static GameWinView Hud { get { return UIManager.instance.gameWin.gameView; } }
 
-	// A returning player on the hub (the login and sale popups seen) with the save set up by save.
-	static Play Hub(Action<PlayerData> save = null, Action tables = null)
-	{
-		Play p = Play.Returning(d => { d.hasShowRate = true; if (save != null) save(d); });
-		if (tables != null) tables();
-		p.Do("tap playButton", "wait 1", "tap DailyRewardView/closeBt", "tap SaleView/closeBt");
-		return p;
-	}
-
 	// Rides on, reviving with gems at each crash, until done.
 	static void Ride(Play p, Func<bool> done)
 	{
@@ -31,7 +22,7 @@ public class SpecialRunTests
 	[Fact]
 	public void EndlessModeRunsTheEndlessSectionsWithoutMissionsAndSpeedsUp()
 	{
-		using (Play p = Hub(d => { d.levelStar[6] = 1; d.nextLevel = 8; d.gem = 40; }))
+		using (Play p = Play.Hub(d => { d.levelStar[6] = 1; d.nextLevel = 8; d.gem = 40; }))
 		{
 			p.Do("tap staging", "wait 1", "tap BoxesWinView/endlessMode", "wait 3");
 			Assert.Equal(GameMode.EndlessMode, GlobalData.startGameMode);
@@ -61,7 +52,7 @@ public class SpecialRunTests
 	[Fact]
 	public void StartPropsBoughtInTheShopSprintAndReviveFromTheHud()
 	{
-		using (Play p = Hub(d => { d.coin = 2000; d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }))
+		using (Play p = Play.Hub(d => { d.coin = 2000; d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }))
 		{
 			p.Do("tap shop", "tap boostBt", "tap item6/itemBt", "tap item7/itemBt", "key Escape", "tap level3", "tap playBt", "wait 6.5");
 			Assert.Equal(2000 - 500 - 400, Data.coin);
@@ -93,7 +84,7 @@ public class SpecialRunTests
 	public void FlyBoostLiftsTheRiderAboveTheCloudsAndBringsItBackAndFlyLevelsFlyThroughout()
 	{
 		// Level 3 laid with section 4 only: the fly boost lies in the middle lane.
-		using (Play p = Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
 		{
 			p.Do("tap level3", "tap playBt", "wait 2.5");
 			RunTests.RideTo(p, 53f);
@@ -103,8 +94,8 @@ public class SpecialRunTests
 			p.Do("wait 3");
 			Assert.Equal(FlyModeManager.instance.FlyCharacterHeight, Rider.transform.position.y, 0);
 			Assert.Equal(StateID.CamFollowOnCloud, CameraController.instance.fsm.CurrentStateID);
-			Assert.Contains(Live<Building>(), b => b.type == BuildingType.Cloud);
-			Assert.Contains(Live<Coin>(), c => c.transform.position.y > 99f);
+			Assert.Contains(RunTests.Live<Building>(), b => b.type == BuildingType.Cloud);
+			Assert.Contains(RunTests.Live<Coin>(), c => c.transform.position.y > 99f);
 			int coins = State.coin;
 			// The landing slows the flight right down, then the rider is back on the street.
 			float slowest = 100f;
@@ -122,7 +113,7 @@ public class SpecialRunTests
 			Assert.Equal(StateID.CamFollowOnGround, CameraController.instance.fsm.CurrentStateID);
 		}
 		// Level 10 flies from the start through its fly sections (200, 201), with no drone.
-		using (Play p = Hub(d => { d.nextLevel = 10; d.levelStar[8] = 1; }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 10; d.levelStar[8] = 1; }))
 		{
 			p.Do("tap level10", "tap playBt", "wait 6");
 			Assert.Equal(StateID.Fly, Rider.fsm.CurrentStateID);
@@ -142,7 +133,7 @@ public class SpecialRunTests
 	// past section 1's obstacles up to the leap off the roof.
 	static Play ToTheLeap(Action<Play> inside = null)
 	{
-		Play p = Hub(d => { d.nextLevel = 8; d.levelStar[6] = 1; d.gem = 10; }, () => CSVData.instance.missionData[7].mode = new[] { 1, 120 });
+		Play p = Play.Hub(d => { d.nextLevel = 8; d.levelStar[6] = 1; d.gem = 10; }, () => CSVData.instance.missionData[7].mode = new[] { 1, 120 });
 		p.Do("tap level8", "tap playBt", "wait 2.5");
 		RunTests.RideTo(p, 55f);
 		p.Do("swipe left");
@@ -180,7 +171,7 @@ public class SpecialRunTests
 			Assert.Equal(StateID.CamFollowOnGround, CameraController.instance.fsm.CurrentStateID);
 			// The track streams on after the building.
 			Assert.Equal(1, SceneManager.instance.currentMode);
-			Assert.Contains(Live<Building>(), b => b.transform.position.z > Rider.transform.position.z + 30f);
+			Assert.Contains(RunTests.Live<Building>(), b => b.transform.position.z > Rider.transform.position.z + 30f);
 		}
 		// Level: the rider falls into the beam; the revive sets it on the ground past the building.
 		using (Play p = ToTheLeap())
@@ -199,7 +190,7 @@ public class SpecialRunTests
 	public void ARiderRevivedFromTheFallOffATallBuildingOnTheSlopeRidesOnAtTheSlopesHeight()
 	{
 		// Level 4 lays its sections in order: up the slope, the tall building on it, the way down.
-		using (Play p = Hub(d => { d.nextLevel = 4; d.levelStar[0] = d.levelStar[1] = d.levelStar[2] = 1; }, () => CSVData.instance.missionData[3].mode = new[] { 1, 110, 120, 110 }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 4; d.levelStar[0] = d.levelStar[1] = d.levelStar[2] = 1; }, () => CSVData.instance.missionData[3].mode = new[] { 1, 110, 120, 110 }))
 		{
 			p.Do("tap level4", "tap playBt", "wait 2.5");
 			RunTests.RideTo(p, 55f);
@@ -215,7 +206,7 @@ public class SpecialRunTests
 	public void DroneShootsTheTargetsOfLevel5WithTheAmmoOfItsLevel()
 	{
 		// Drone level 2: uava.csv's 3 shots and one more per level.
-		using (Play p = Hub(d => { d.nextLevel = 5; d.levelStar[3] = 1; d.uavLv = 2; d.shopStartItems[0] = 1; }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 5; d.levelStar[3] = 1; d.uavLv = 2; d.shopStartItems[0] = 1; }))
 		{
 			p.Do("tap level5", "tap playBt", "wait 2.5");
 			Assert.Equal(1002, SceneManager.instance.currentMode);
@@ -240,7 +231,7 @@ public class SpecialRunTests
 	[Fact]
 	public void EndlessIsLockedOnTheChestScreenAndOnlyOwnedPropsAreOfferedAndTheSprintSkipsTheFlyBoost()
 	{
-		using (Play p = Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; d.shopStartItems[3] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 3; d.levelStar[0] = d.levelStar[1] = 1; d.shopStartItems[3] = 1; }, () => CSVData.instance.missionData[2].mode = new[] { 4 }))
 		{
 			p.Do("tap staging", "wait 1", "tap BoxesWinView/endlessMode");
 			Assert.Contains("tipsLabel: Complete level 7 to unlock!", p.Screen());
@@ -263,7 +254,7 @@ public class SpecialRunTests
 	[Fact]
 	public void APooledBoostForgetsTheChestOfItsLastUse()
 	{
-		using (Play p = Hub(d => { d.nextLevel = 2; d.levelStar[0] = 1; }))
+		using (Play p = Play.Hub(d => { d.nextLevel = 2; d.levelStar[0] = 1; }))
 		{
 			p.Do("tap level2", "tap playBt", "wait 2.5");
 			// A boost item that held a chest, placed again as a chest-type pickup with no chest in it.
@@ -274,10 +265,5 @@ public class SpecialRunTests
 			State.GetItem(b.boostType, b.gameObject);
 			Assert.Equal(0, Data.chestNum[0]);
 		}
-	}
-
-	static T[] Live<T>() where T : Component
-	{
-		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 }

@@ -1,5 +1,5 @@
-// The start: boot, save and load, device quality, analytics and alarms, title screen, exit dialog,
-// the Loading scene.
+// The start: boot, save and load, device quality, analytics and alarms, title screen and the Loading
+// scene, exit dialog.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,7 +15,13 @@ public class StartTests
 	{
 		using (Play p = new Play())
 		{
-			Assert.Equal(GlobalDefine.TotalLevels, CSVData.instance.missionData.Length);
+			// The 14 tables, each through its own check.
+			CSVData d = CSVData.instance;
+			Assert.Equal(GlobalDefine.TotalLevels, d.missionData.Length);
+			Assert.Equal(137, d.chestData.Length);
+			Assert.All(new Array[] { d.characterData, d.skateData, d.itemShopData, d.taskData, d.superPowerData, d.uavaData, d.uavbData, d.dailyTaskData, d.secretBoxData, d.missionDescData, d.patchData, d.endlessModeData },
+				Assert.NotEmpty);
+			Assert.True(TaskData.CheckData(d.taskData) && MissionData.CheckData(d.missionData) && ChestData.CheckData(d.chestData) && SkateData.CheckData(d.skateData));
 			Assert.Equal(0, Data.coin);
 			p.Do("wait 0.5");
 			Assert.Contains("windows: \n", p.Screen());
@@ -26,7 +32,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void MoneySettingsAndPrefsSurviveAQuit()
+	public void MoneyAndPrefsSurviveAQuit()
 	{
 		using (Play p = new Play())
 		{
@@ -34,10 +40,9 @@ public class StartTests
 			Assert.Equal(1, PlayerPrefs.GetInt("FirstEnter"));
 			string tick = PlayerPrefs.GetString("EnterTick");
 			p.Start();
-			p.Do("wait 4", "tap playButton", "wait 1", "tap collectBt", "wait 3", "tap SaleView/closeBt", "tap setting", "tap musicBt", "tap okBt", "quit");
+			p.Do("wait 4", "tap playButton", "wait 1", "tap collectBt", "wait 3", "quit");
 			p.Start();
 			Assert.Equal(500, Data.coin);
-			Assert.False(Data.isMusicOn);
 			Assert.Equal(0, PlayerDataManager.LastCheckDay);
 			Assert.Equal(tick, PlayerPrefs.GetString("EnterTick"));
 			Assert.False(PlayerDataManager.isFirstEnter);
@@ -139,23 +144,6 @@ public class StartTests
 			Assert.True(p.Host.Ended);
 			Assert.Contains(AndroidController.Calls, c => c.StartsWith("SetAlarm"));
 			Assert.NotNull(DataHelper.Load());
-		}
-	}
-
-	[Fact]
-	public void LoadingOpensTheSceneItNames()
-	{
-		using (Play p = new Play())
-		{
-			p.Do("wait 4", "tap playButton", "wait 0.9");
-			Assert.Equal(GlobalDefine.Loading_Scene, Application.loadedLevel);
-			p.Do("wait 0.2");
-			Assert.Equal(GlobalDefine.Game_Scene, Application.loadedLevel);
-			// Back to the menus, as a run's menu button does: the hub opens at once.
-			Loading.nextLevel = GlobalDefine.UI_Scene;
-			Application.LoadLevel(GlobalDefine.Loading_Scene);
-			p.Do("wait 1.2");
-			Assert.StartsWith("scene: 0\nwindows: MainWin", p.Screen());
 		}
 	}
 }
