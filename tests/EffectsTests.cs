@@ -37,7 +37,7 @@ public class EffectsTests
 			Assert.Equal(Quality.High, QualityManager.CurrentQuality);
 			PlayerState ps = GameController.instance.playerState;
 			float[] pitches = new float[6];
-			for (int i = 0; i < 6; )
+			for (int i = 0, frames = 0; i < 6 && frames < 600; frames++)
 			{
 				int coins = ps.coin;
 				p.Do("wait 0.034");

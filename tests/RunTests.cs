@@ -209,10 +209,12 @@ public class RunTests
 			RideTo(p, 310f);
 			Transform missile = Live<MissileMove>().Single().transform;
 			float spot = missile.position.z - 30f;
-			while (missile.position.z == spot + 30f) p.Do("wait 0.034");
-			Assert.Equal(spot - 3f * Rider.gameSpeed, Rider.transform.position.z, 0);
+			// The dog on the way may walk into the lane: a crash there is revived.
+			for (int i = 0; i < 900 && missile.position.z == spot + 30f; i++)
+				p.Do(UIManager.instance.saveMeWin.isShowing ? "tap saveMeBt" : "wait 0.034");
+			Assert.InRange(Rider.transform.position.z - (spot - 3f * Rider.gameSpeed), -1f, 1f);
 			RideToCrash(p);
-			Assert.Equal(spot, Rider.transform.position.z, 0);
+			Assert.InRange(Rider.transform.position.z - spot, -1f, 1f);
 		}
 	}
 
