@@ -1,5 +1,5 @@
-// The start program: boots scene 0 (or the scene its argument names) and turns typed commands (one a line, from the keyboard or a
-// piped file) into the player's input. See README for the commands.
+// The start program: boots scene 0 (or the scene its argument names) and turns typed commands (one
+// a line, from the keyboard or a piped file) into the player's input. See README for the commands.
 using System;
 
 namespace Host

@@ -1,6 +1,7 @@
 // What the engine's scenes and prefabs hold: the host builds scene 0 (menus), 1 (the run), 2
-// (loading) and 3 (the developer test scripts) from the game's classes and registers the prefabs that Resources.Load paths name. Only
-// what the code needs to be a specific value is set; other references get blank placeholders.
+// (loading) and 3 (the developer test scripts) from the game's classes and registers the prefabs
+// that Resources.Load paths name. Only what the code needs to be a specific value is set; other
+// references get blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -101,8 +102,7 @@ namespace Host
 			TestAnimation ta = Add<TestAnimation>("TestAnimation", null);
 			ta.clip = walk;
 			ta.rootBone = Obj("root", ta.transform).transform;
-			Clips(ta.gameObject, walk).clip = walk;
-			ta.animation.playAutomatically = true;
+			ta.gameObject.AddComponent<Animation>().clip = walk;
 			Obj("TestAudio", null, typeof(AudioSource), typeof(TestAudio));
 			Obj("TestBones", null, typeof(TestBones));
 			Obj("TestCocor", null, typeof(TestCocor));

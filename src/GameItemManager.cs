@@ -232,6 +232,7 @@ public class GameItemManager : MonoBehaviour
             itemInfo.name == ItemName.Missile)
 		{
 			CarMove cm = go.GetComponent<CarMove>();
+			MissileMove mm = go.GetComponent<MissileMove>();
 			if (cm)
 			{
 				// extend holds the move type for vehicles, the line length for coins, and the
@@ -249,9 +250,8 @@ public class GameItemManager : MonoBehaviour
 					cm.SetTriggerPos(ref position);
 				}
 			}
-			else if (go.GetComponent<MissileMove>())
+			else if (mm)
 			{
-				MissileMove mm = go.GetComponent<MissileMove>();
 				mm.type = (BusMoveType)(int)itemInfo.extend;
 				mm.SetTriggerPos(ref position);
 			}
