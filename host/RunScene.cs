@@ -279,11 +279,15 @@ namespace Host
 			bool vehicle = name == ItemName.Bus1 || name == ItemName.ShoolBus1 || name == ItemName.Car1 || name == ItemName.Car2 || name == ItemName.Car3;
 			Type body = name == ItemName.Car3 ? typeof(CarWithCoin) : name == ItemName.Dog1 ? typeof(DogMove) : typeof(Obstacle);
 			GameObject ob = Asset(s, body);
-			Vector3 size = vehicle ? new Vector3(1.6f, 2.4f, 8f) : name == ItemName.Missile || name == ItemName.Dog1 ? new Vector3(1f, 1f, 1f)
+			// A car is low enough to jump onto; a bus is not.
+			Vector3 size = vehicle ? new Vector3(1.6f, name == ItemName.Bus1 || name == ItemName.ShoolBus1 ? 2.4f : 1.2f, 8f)
+				: name == ItemName.Missile || name == ItemName.Dog1 ? new Vector3(1f, 1f, 1f)
 				: name == ItemName.Barrier1 || name == ItemName.Box1 ? new Vector3(1.6f, 1f, 0.5f) : new Vector3(1.6f, 3f, 0.5f);
 			float bottom = name == ItemName.Barrier2 ? 1.2f : 0f;
 			ObstacleTrigger trig = Obj("trigger", ob.transform, typeof(ObstacleTrigger)).GetComponent<ObstacleTrigger>();
-			Box(trig.gameObject, new Vector3(0f, bottom + size.y / 2f, size.z / 2f), size, true);
+			// A vehicle's trigger stops short of its roof, so a rider on the roof rides on.
+			Vector3 box = vehicle ? size - new Vector3(0f, 0.2f, 0f) : size;
+			Box(trig.gameObject, new Vector3(0f, bottom + box.y / 2f, size.z / 2f), box, true);
 			ob.GetComponent<Obstacle>().length = size.z;
 			trig.type = vehicle ? ObstacleType.Car : name == ItemName.Missile ? ObstacleType.Missile : name == ItemName.Barrier2 ? ObstacleType.Obstacle_Roll : ObstacleType.Obstacle;
 			if (vehicle)

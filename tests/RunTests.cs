@@ -118,12 +118,21 @@ public class RunTests
 			Assert.Contains(pieces, b => b.transform.position.z > cam + 60f);
 			Assert.DoesNotContain(pieces, b => b.transform.position.z + b.length < cam - 1f);
 			GameItem[] items = Live<GameItem>();
-			// The parked car carries its coins on its roof.
-			CarWithCoin car = Live<CarWithCoin>().Single();
-			Transform[] roof = car.coinLine.GetComponentsInChildren<Coin>().Select(c => c.transform).ToArray();
-			Assert.True(roof.Length > 1 && roof.All(c => c.position.y == 2.4f && c.position.z > car.transform.position.z && c.position.z < car.transform.position.z + 8f));
 			Assert.DoesNotContain(items, i => i.itemName == ItemName.Barrier1 && i.transform.position.z < cam - 5f);
 			Assert.Equal(9f, Rider.gameSpeed);
+			// The parked car carries its coins on its roof: a jump just before the car lands on it,
+			// takes them all and rides off its end.
+			CarWithCoin car = Live<CarWithCoin>().Single();
+			int roof = car.coinLine.GetComponentsInChildren<Coin>().Length, coins = State.coin;
+			RideTo(p, 258f);
+			p.Do("swipe down");
+			RideTo(p, car.transform.position.z - 5f);
+			p.Do("swipe up");
+			RideTo(p, car.transform.position.z + 12f);
+			Assert.True(roof > 1);
+			Assert.Equal(coins + roof, State.coin);
+			Assert.Contains("coinLabel: " + State.coin + "\n", p.Screen());
+			Assert.NotEqual(StateID.Die, Rider.fsm.CurrentStateID);
 		}
 	}
 
