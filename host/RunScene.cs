@@ -276,11 +276,12 @@ namespace Host
 					}
 			}
 			// Obstacles: the body, and the trigger that judges a touch (ObstacleTrigger).
-			bool vehicle = name == ItemName.Bus1 || name == ItemName.ShoolBus1 || name == ItemName.Car1 || name == ItemName.Car2 || name == ItemName.Car3;
+			bool bus = name == ItemName.Bus1 || name == ItemName.ShoolBus1;
+			bool vehicle = bus || name == ItemName.Car1 || name == ItemName.Car2 || name == ItemName.Car3;
 			Type body = name == ItemName.Car3 ? typeof(CarWithCoin) : name == ItemName.Dog1 ? typeof(DogMove) : typeof(Obstacle);
 			GameObject ob = Asset(s, body);
 			// A car is low enough to jump onto; a bus is not.
-			Vector3 size = vehicle ? new Vector3(1.6f, name == ItemName.Bus1 || name == ItemName.ShoolBus1 ? 2.4f : 1.2f, 8f)
+			Vector3 size = vehicle ? new Vector3(1.6f, bus ? 2.4f : 1.2f, 8f)
 				: name == ItemName.Missile || name == ItemName.Dog1 ? new Vector3(1f, 1f, 1f)
 				: name == ItemName.Barrier1 || name == ItemName.Box1 ? new Vector3(1.6f, 1f, 0.5f) : new Vector3(1.6f, 3f, 0.5f);
 			float bottom = name == ItemName.Barrier2 ? 1.2f : 0f;

@@ -124,12 +124,12 @@ public class RunTests
 			// takes them all and rides off its end.
 			CarWithCoin car = Live<CarWithCoin>().Single();
 			int roof = car.coinLine.GetComponentsInChildren<Coin>().Length, coins = State.coin;
+			Assert.True(roof > 1);
 			RideTo(p, 258f);
 			p.Do("swipe down");
 			RideTo(p, car.transform.position.z - 5f);
 			p.Do("swipe up");
 			RideTo(p, car.transform.position.z + 12f);
-			Assert.True(roof > 1);
 			Assert.Equal(coins + roof, State.coin);
 			Assert.Contains("coinLabel: " + State.coin + "\n", p.Screen());
 			Assert.NotEqual(StateID.Die, Rider.fsm.CurrentStateID);
