@@ -39,10 +39,10 @@ public class CSVReader
 		for (int i = 1; i < lineArray.Length; ++i)
 		{
 			keyArray = AddNewDataLine(lineArray[i].Trim());
-			array.SetValue(t.Assembly.CreateInstance(t.Name), i-1);
+			array.SetValue(t.Assembly.CreateInstance(t.FullName), i-1);
 			// A row with fewer cells than the header leaves the remaining fields at their
-			// defaults.
-			for (int k = 0; k < keyArray.Length; k++)
+			// defaults; cells past the header are skipped.
+			for (int k = 0; k < keyArray.Length && k < fields.Length; k++)
 			{
 				if (fields[k] != null) SetValue(fields[k],array.GetValue(i-1),keyArray[k].Trim());
 			}
@@ -275,8 +275,8 @@ public class CSVReader
 		else
 		{
 			// Text that starts with an even run of quotes also loses its first and last character:
-			// ""x"" becomes "x".
-			if (fileCellData.Length > 2 && fileCellData[0] == '"')
+			// ""x"" becomes "x", and "" becomes empty.
+			if (fileCellData.Length >= 2 && fileCellData[0] == '"')
 			{
 				fileCellData = fileCellData.Substring(1, fileCellData.Length - 2).Replace("\"\"", "\"");
 			}

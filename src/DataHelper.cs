@@ -42,8 +42,15 @@ public class DataHelper{
             // PlayerData fails with SerializationException instead of loading.
             bf.Binder = new PlayerDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + FILE_NAME, FileMode.Open);
-            PlayerData data = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            PlayerData data;
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             Debug.Log("Load data...");
             return data;
         }

@@ -33,6 +33,12 @@ public class DataTests
 			Assert.Single(rows);
 			Assert.Equal(new[] { 1, 20, 300 }, rows[0].mode);
 			Assert.Equal(7f, rows[0].basicSpeed);
+			// A nested type, an empty quoted cell and a trailing comma past the header.
+			File.WriteAllText(file, "id,intar,floatar\n\"\",\"1,2\",,\n");
+			CSVReader.MissionCar car = ((CSVReader.MissionCar[])CSVReader.GetObects(typeof(CSVReader.MissionCar), file))[0];
+			Assert.Equal(0, car.id);
+			Assert.Equal(new[] { 1, 2 }, car.intar);
+			Assert.Null(car.floatar);
 		}
 		finally { File.Delete(file); }
 	}
@@ -47,6 +53,8 @@ public class DataTests
 			using (FileStream f = File.Create(UnityEngine.Application.persistentDataPath + DataHelper.FILE_NAME))
 				new BinaryFormatter().Serialize(f, new Other());
 			Assert.Throws<SerializationException>(() => DataHelper.Load());
+			DataHelper.Save();
+			Assert.NotNull(DataHelper.Load());
 		}
 	}
 }
