@@ -80,8 +80,8 @@ public class CameraFade : MonoBehaviour
     /// </summary>
     public void ShowBlack()
     {
-        // Alpha 0 here means the screen is not black yet; only the texture is turned on.
-        fadeTexture.alpha = 0;
+        // Black at once; FadeToLight takes it away again.
+        fadeTexture.alpha = 1;
         fadeTexture.enabled = true;
     }
 

@@ -26,6 +26,6 @@ public class Loading : MonoBehaviour
 
     void Update()
     {
-        rotationObj.RotateAround(Vector3.forward, -Time.smoothDeltaTime * speed);
+        rotationObj.RotateAround(Vector3.forward, -Time.smoothDeltaTime * speed * Mathf.Deg2Rad);
     }
 }

@@ -31,10 +31,9 @@ public class SaveMeWin : WindowBase
         base.Show();
 
         // Start from level 5
+        isfree = false;
         if (GlobalData.SelectedLevelIndex <= 5 && GlobalData.startGameMode != GameMode.EndlessMode)
         {
-            // isfree is never reset in this window, so once it is set it stays true on later
-            // shows.
             isfree = true;
         }
 

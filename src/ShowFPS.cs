@@ -9,7 +9,7 @@ public class ShowFPS : MonoBehaviour
 
     void Awake()
     {
-        // Starts disabled, so Start and Update only run once something enables it.
+        // Starts disabled, so OnEnable and Update only run once something enables it.
         enabled = false;
     }
 
@@ -17,8 +17,11 @@ public class ShowFPS : MonoBehaviour
     float updateInterval = 1.0f;
     float lastInterval;
     int frames = 0;
-    void Start()
+    void OnEnable()
     {
+        // The first reading covers a whole interval from now.
+        lastInterval = Time.realtimeSinceStartup;
+        frames = 0;
         if (!gui)
         {
             GameObject go = new GameObject("FPS_Display");

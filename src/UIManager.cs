@@ -147,8 +147,10 @@ public class UIManager : MonoBehaviour
 
 	IEnumerator ChangeWin(WindowBase nextWin)
 	{
-		currentWin.Hide();
-		while(currentWin.isShowing)
+		// A pop-up hands currentWin back to its caller as it hides, so the hidden window is kept.
+		WindowBase win = currentWin;
+		win.Hide();
+		while(win.isShowing)
 		{
 			yield return null;
 		}

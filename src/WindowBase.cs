@@ -50,10 +50,11 @@ public class WindowBase : MonoBehaviour
 		{
 			AndroidController.hideFeatureView();
 		}
-		// Only windows opened through Show(caller) return control to their caller.
+		// Only windows opened through Show(caller) return control to their caller, once.
 		if (this.callerWin != null)
 		{
 			UIManager.instance.PopWinBack(this.callerWin);
+			this.callerWin = null;
 		}
 	}
 

@@ -95,8 +95,15 @@ public class EffectsTests
 			Assert.All(One<PlayWin3D>().buildings, b => Assert.Equal(0, b.renderer.lightmapIndex));
 			Camera show = GameObject.Find("ObjectShowCamera").camera;
 			Assert.True(show.rect.width > 0.3f && show.rect.height > 0.3f && show.rect.y > 0f);
+			// Turned on, off and on again, it reads only after a whole second of frames.
 			One<ShowFPS>().enabled = true;
 			p.Do("wait 1.6");
+			Assert.Equal("30.00", GameObject.Find("FPS_Display").guiText.text);
+			One<ShowFPS>().enabled = false;
+			One<ShowFPS>().enabled = true;
+			p.Do("wait 0.5");
+			Assert.Equal("", GameObject.Find("FPS_Display").guiText.text);
+			p.Do("wait 0.6");
 			Assert.Equal("30.00", GameObject.Find("FPS_Display").guiText.text);
 			Assert.NotNull(GameObject.Find("playButton").GetComponent<ButtonClick>());
 		}
