@@ -80,15 +80,14 @@ public class BoostItem : GameItem {
         }
         else
         {
-            // Without a patch: below 0.4 nothing, below 0.94 boost, otherwise Chest type with no
-            // chest object created.
+            // Without a patch: below 0.4 nothing, below 0.94 boost, otherwise chest.
             if (rand < None_Item_P + BoostItem_WithoutPatch_P * (1 - None_Item_P))
             {
                 SetBoost();
             }
             else
             {
-                boostType = BoostType.Chest;
+                SetBox();
             }
         }
     }

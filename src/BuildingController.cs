@@ -112,7 +112,10 @@ public class BuildingController : MonoBehaviour {
             // -1 means the mode is finished. The check position is left as is, so every update
             // returns here until ChangeMode moves the range.
             if (nextBuildingIdx == -1) return;
+            float pos = nextBuildingPos;
             AddBuilding(nextBuildingIdx);            
+            // An empty pool adds nothing, so the next update tries again.
+            if (nextBuildingPos == pos) return;
             addBuildingCheckPos = nextBuildingPos - farPlane;
         }
     }

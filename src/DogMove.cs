@@ -31,6 +31,6 @@ public class DogMove : Obstacle
     void Update()
     {
         if (GameController.instance.player.position.z > triggerPos)
-            mTransform.Translate(mTransform.right * speed * Time.deltaTime);
+            mTransform.Translate(mTransform.right * speed * Time.deltaTime, Space.World);
     }
 }

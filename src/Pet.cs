@@ -85,19 +85,18 @@ public class Pet : MonoBehaviour {
             return;
 		}
 
-        // Ammo is spent before the ahead check below, so a target behind the drone still uses a
-        // shot.
+        // A target behind the drone spends no shot.
+        Vector3 targetPos = ShootTarget.activeTarget.position;
+        if (targetPos.z <= mTransform.position.z)
+        {
+            return;
+        }
         if (numHave <= 0)
         {
             return;
         }
         numHave--;
         UIManager.instance.gameWin.SetUav(numHave);
-        Vector3 targetPos = ShootTarget.activeTarget.position;
-        if (targetPos.z <= mTransform.position.z)
-        {
-            return;
-        }
         targetPos.y += 0.5f;
         laser.gameObject.SetActiveRecursively(true);
         laser.trans.position = mTransform.TransformPoint(0f, 0f, 0.3f);

@@ -140,13 +140,12 @@ public class PlayerController : MonoBehaviour
 			_invincible = value;
 			if (value)
 			{
+				base.CancelInvoke("DisableInvincibleSphereDelayed");
 				invincibleSphere.active = true;
 			}
 			else
 			{
-				// The sphere stays visible for 3 seconds after invincibility ends; setting
-				// invincible true again within that window does not cancel the pending call, so
-				// the sphere can still be hidden early.
+				// The sphere stays visible for 3 seconds after invincibility ends.
 				base.Invoke("DisableInvincibleSphereDelayed", 3f);
 			}
 		}
@@ -164,6 +163,7 @@ public class PlayerController : MonoBehaviour
 		characterController = GetComponent<CharacterController>();
 		playerState = GetComponent<PlayerState>();
 		SetConstantValue();
+		playerStartPos = mTransform.position;
 		InitValue();
 		// Fly mode places the rider at flight height in the middle lane and widens the controller
 		// radius to 2; the running modes keep the scene position as the start point used by

@@ -72,7 +72,7 @@ public class ProjectorShadow : MonoBehaviour {
 		shadowCamera.SetReplacementShader(characterShadow, string.Empty);
 		// The camera sees only the target's layer, so only the character goes into the shadow.
 		shadowCamera.cullingMask = 1 << target.layer;
-		shadowCamera.clearFlags = CameraClearFlags.Depth;
+		shadowCamera.clearFlags = CameraClearFlags.SolidColor;
 		shadowCamera.backgroundColor = Color.white;		
 		shadowCamera.aspect = ShadowAspect;
 		shadowCamera.nearClipPlane = 0.1f;
@@ -105,7 +105,7 @@ public class ProjectorShadow : MonoBehaviour {
         projectSize = GetMaxComponent(mainRenderers.bounds.extents) * 1.3f; 
        
 		shadowCamera.orthographicSize = projectSize;
-		shadowProjector.orthoGraphicSize = projectSize;		
+		shadowProjector.orthographicSize = projectSize;		
 	}
 	
 	float GetMaxComponent(Vector3 v)

@@ -16,6 +16,6 @@ public class Propeller : MonoBehaviour
 
     void Update()
     {
-        mTransform.RotateAroundLocal(Vector3.up, Time.deltaTime * rotationSpeed);
+        mTransform.RotateAroundLocal(Vector3.up, Time.deltaTime * rotationSpeed * Mathf.Deg2Rad);
     }
 }

@@ -165,6 +165,7 @@ public class SceneManager : MonoBehaviour {
 			case 120:
 				modeLength = 124.9f ;
 				type = BuildingType.HighBuilding ;
+				lastBuildingTime = Time.time ;
 				break ;
 			}
 		}
@@ -230,11 +231,12 @@ public class SceneManager : MonoBehaviour {
 		else{
 			int idx = 0 ;
 			// With one available section, idx stays 0 and it repeats, which avoids an endless loop
-			// in IsOk.
+			// in IsOk; when IsOk refuses every section the last draw is taken.
 			if(availableModes.Length > 1){
+				int tries = 0;
 				do{
 					idx = UnityEngine.Random.Range(0,availableModes.Length);
-				}while(!IsOk(idx));
+				}while(!IsOk(idx) && ++tries < 1000);
 				lastModeIdx = availableModes[idx];
 			}
 			AddToQueue(availableModes[idx]);

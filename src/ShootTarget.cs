@@ -24,7 +24,7 @@ public class ShootTarget : GameItem {
 		if (isShowFace) {
 			// Turns the face off only while it was shown; the slot is cleared without checking
 			// that this target holds it.
-			isShowFace = face != null;
+			isShowFace = false;
 			// delete myself in active target list
 			activeTarget = null;
 		}
@@ -50,6 +50,12 @@ public class ShootTarget : GameItem {
 	
 	void AddShootCnt () {
 		GameController.instance.playerController.playerState.shootCnt++;
+	}
+	
+	// A pooled target is placed again at a new spot, so it takes that spot afresh.
+	public override void Show () {
+		base.Show();
+		Start();
 	}
 	
 	void Start () {

@@ -90,7 +90,7 @@ public class EffectsTests
 		{
 			p.Do("wait 4");
 			Projector proj = One<Projector>();
-			Assert.Equal(0.65f, proj.orthoGraphicSize, 3);
+			Assert.Equal(0.65f, proj.orthographicSize, 3);
 			Assert.Equal(1 << One<PlayWin3D>().player.gameObject.layer, proj.GetComponent<Camera>().cullingMask);
 			Assert.All(One<PlayWin3D>().buildings, b => Assert.Equal(0, b.renderer.lightmapIndex));
 			Camera show = GameObject.Find("ObjectShowCamera").camera;
@@ -137,14 +137,14 @@ public class EffectsTests
 			p.Do("key Escape", "wait 1", "tap level5", "tap playBt", "wait 2.5");
 			PlayerState ps = GameController.instance.playerState;
 			Projector shadow = GameController.instance.playerController.shadowProject.GetComponentInChildren<Projector>();
-			Assert.Equal(0.65f, shadow.orthoGraphicSize, 3);
+			Assert.Equal(0.65f, shadow.orthographicSize, 3);
 			Transform coin = One<Rotation>().transform, propeller = One<Propeller>().transform;
-			// 60 degrees a second; 360 a second given in radians (RotateAroundLocal's unit).
+			// 60 and 360 degrees a second.
 			Vector3 c0 = coin.forward;
 			Quaternion p0 = propeller.localRotation;
 			p.Do("wait 0.5");
 			Assert.True(Vector3.Distance(Quaternion.AngleAxis(30f, Vector3.up) * c0, coin.forward) < 0.01f);
-			Assert.True(Vector3.Distance(p0 * Quaternion.AngleAxis(180f * Mathf.Rad2Deg, Vector3.up) * Vector3.forward, propeller.localRotation * Vector3.forward) < 0.01f);
+			Assert.True(Vector3.Distance(p0 * Quaternion.AngleAxis(180f, Vector3.up) * Vector3.forward, propeller.localRotation * Vector3.forward) < 0.01f);
 			// The pickup sparkle rises from below the rider and is off 0.2 s after it came on.
 			GameObject sparkle = ps.coinCollectedParticle;
 			for (int i = 0; i < 300 && !sparkle.activeSelf; i++) p.Do("wait 0.034");

@@ -225,6 +225,17 @@ public class SpecialRunTests
 			Assert.Equal(coins + 7, State.coin);
 			// Level 5 teaches the drone: no start props are offered.
 			Assert.DoesNotContain("startPropBt", p.Screen());
+			// The section comes round again, the fourth time with targets used before from the
+			// pool: they turn to face the rider at their new spot too.
+			int passes = 1, last = 1002;
+			while (Rider.transform.position.z < 3000f && !(passes == 4 && Hud.clickObj.activeSelf))
+			{
+				p.Do(UIManager.instance.saveMeWin.isShowing ? "tap saveMeBt" : "wait 0.034");
+				if (SceneManager.instance.currentMode != last && SceneManager.instance.currentMode == 1002) passes++;
+				last = SceneManager.instance.currentMode;
+			}
+			Assert.Equal(4, passes);
+			Assert.True(Hud.clickObj.activeSelf);
 		}
 	}
 

@@ -111,7 +111,7 @@ namespace UnityEngine
 	}
 	public class Projector : Behaviour
 	{
-		public float nearClipPlane = 0.1f, farClipPlane = 100f, aspectRatio = 1f, orthoGraphicSize = 10f;
+		public float nearClipPlane = 0.1f, farClipPlane = 100f, aspectRatio = 1f, orthographicSize = 10f;
 		public bool orthographic;
 		public int ignoreLayers;
 		public Material material;
