@@ -22,8 +22,9 @@ public class SpecialRunTests
 	[Fact]
 	public void EndlessModeRunsTheEndlessSectionsWithoutMissionsAndSpeedsUp()
 	{
-		using (Play p = Play.Hub(d => { d.levelStar[6] = 1; d.nextLevel = 8; d.gem = 40; }))
+		using (Play p = Play.Hub(d => { d.levelStar[6] = 1; d.nextLevel = 8; d.gem = 40; d.hasBoughtDoubleCoins = true; }))
 		{
+			int coins = Data.coin;
 			p.Do("tap staging", "wait 1", "tap BoxesWinView/endlessMode", "wait 3");
 			Assert.Equal(GameMode.EndlessMode, GlobalData.startGameMode);
 			Assert.Equal(CSVData.instance.endlessModeData[0].mode, DataManager.instance.GetAvailableMode());
@@ -35,7 +36,7 @@ public class SpecialRunTests
 			Assert.Equal(10f, Rider.gameSpeed);
 			Ride(p, () => new[] { 100, 110, 1002 }.Contains(SceneManager.instance.currentMode));
 			Assert.Contains(SceneManager.instance.currentMode, CSVData.instance.endlessModeData[0].mode);
-			// The result: score and coins, no stars.
+			// The result: score and coins, doubled as bought, no stars.
 			p.Do("tap pauseButton", "wait 0.3");
 			Assert.DoesNotContain("contentTxt", p.Screen());
 			p.Do("tap resumeBt", "wait 1");
@@ -45,6 +46,7 @@ public class SpecialRunTests
 			string s = p.Screen();
 			Assert.Contains("windows: ResultWin", s);
 			Assert.Contains("scoreTxt: " + State.score, s);
+			Assert.Equal(coins + 2 * State.coin, Data.coin);
 			Assert.False(UIManager.instance.resultWin.gameView.starsRoot.activeInHierarchy);
 		}
 	}
