@@ -85,13 +85,13 @@ public class Pet : MonoBehaviour {
             return;
 		}
 
-        // A target behind the drone spends no shot.
-        Vector3 targetPos = ShootTarget.activeTarget.position;
-        if (targetPos.z <= mTransform.position.z)
+        // Ammo is spent after the ahead check below, so a target behind the drone spends no shot.
+        if (numHave <= 0)
         {
             return;
         }
-        if (numHave <= 0)
+        Vector3 targetPos = ShootTarget.activeTarget.position;
+        if (targetPos.z <= mTransform.position.z)
         {
             return;
         }
