@@ -210,7 +210,7 @@ public class BuildingController : MonoBehaviour {
                     }
                 }
             default:
-                // Non-Asian types use their enum value directly as the pool index.
+                // Types other than CityBuilding use their enum value directly as the pool index.
                 return (int)currentBuildingType;
         }
     }
