@@ -44,10 +44,11 @@ public class RunTests
 		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 	}
 
-	// Rides on until the rider has crashed (the revive offer opens).
+	// Rides on until the rider has crashed (the revive offer opens); now and then a random track keeps
+	// the middle lane clear for over a minute.
 	public static void RideToCrash(Play p)
 	{
-		for (int i = 0; i < 600 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
+		for (int i = 0; i < 3000 && Rider.fsm.CurrentStateID != StateID.Die; i++) p.Do("wait 0.1");
 		p.Do("wait 0.5");
 	}
 

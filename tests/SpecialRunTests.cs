@@ -15,7 +15,7 @@ public class SpecialRunTests
 	// Rides on, reviving with gems at each crash, until done.
 	static void Ride(Play p, Func<bool> done)
 	{
-		for (int i = 0; i < 900 && !done(); i++)
+		for (int i = 0; i < 3000 && !done(); i++)
 			p.Do(UIManager.instance.saveMeWin.isShowing ? "tap saveMeBt" : "wait 0.1");
 	}
 
