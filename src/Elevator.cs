@@ -58,6 +58,10 @@ public class Elevator : MonoBehaviour {
 			rightDoor.position = pos;
 			yield return null;
 		}
+		pos.x = -1.116f;
+		leftDoor.position = pos;
+		pos.x = 1.3579f;
+		rightDoor.position = pos;
 
 		// Wait one more frame so the doors are drawn fully open before the player leaves.
 		yield return null;

@@ -290,7 +290,9 @@ public class SceneManager : MonoBehaviour {
 		basePos.z = cameraTransform.position.z;
 		basePos.y = FlyModeManager.instance.ItemHeight ;
 		GameItemManager.instance.ChangeMode(pattern,pattern.length,basePos,scale,true);
-		// Fly mode uses a fixed length of 1000 for the end check, not the length of the pattern.
+		// Fly mode uses a fixed length of 1000 for the end check and the next section's base, not
+		// the length of the pattern.
+		modeLength = 1000 ;
 		checkModeEndPos = basePos.z + 1000 - farPlane ;
 	}
 	
