@@ -293,7 +293,7 @@ public class SceneManager : MonoBehaviour {
 		// Fly mode uses a fixed length of 1000 for the end check and the next section's base, not
 		// the length of the pattern.
 		modeLength = 1000 ;
-		checkModeEndPos = basePos.z + 1000 - farPlane ;
+		checkModeEndPos = basePos.z + modeLength - farPlane ;
 	}
 	
 	public void StartFlyMode(){
