@@ -35,17 +35,17 @@ public class QualityManager {
 	
 	private static void DetectQuality(){
 		hasInit = true ;
-		Quality q1 = GetMemoryQuality();
-		Quality q2 = GetGMemoryQuality();
+		Quality memoryQuality = GetMemoryQuality();
+		Quality graphicsQuality = GetGMemoryQuality();
 		
-		if(q2 < q1){
+		if(graphicsQuality < memoryQuality){
 			// Graphics memory lowers the result by at most one level when it is lower than system
 			// memory, assuming the Quality values are 100 apart. For example, High RAM with Low
 			// VRAM gives Medium.
-			currentQuality = q1-100;
+			currentQuality = memoryQuality-100;
 		}
 		else{
-			currentQuality = q1;
+			currentQuality = memoryQuality;
 		}
 	}
 
@@ -81,7 +81,7 @@ public class QualityManager {
 	/// This overwrites the detected quality using screen width alone, without reapplying
 	/// QualitySettings.
 	/// </summary>
-	public static void P(){
+	public static void SetQualityByScreenWidth(){
 		if(Screen.width<800){
 			currentQuality = Quality.Low ;
 		}
