@@ -27,7 +27,7 @@ public class MyQueue<T> {
 		{
 			// Doubling means a queue that starts at 8 grows to 16 and then 32 as items keep
 			// arriving.
-			int newcapacity = (int)(_array.Length * 2);
+			int newcapacity = _array.Length * 2;
 			
 			SetCapacity(newcapacity);
 		}
