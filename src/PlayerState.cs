@@ -173,8 +173,8 @@ public class PlayerState : MonoBehaviour
             addSprint = playerData.shopStartItems[2] > 0 || playerData.shopStartItems[3] > 0;
             if (addSprint)
             {
-                var obj = Resources.Load("Model/Effect_Sprint");
-                sprintParticle = Instantiate(obj) as GameObject;
+                var sprintPrefab = Resources.Load("Model/Effect_Sprint");
+                sprintParticle = Instantiate(sprintPrefab) as GameObject;
                 sprintParticle.SetActiveRecursively(false);
                 var sprintTrans = sprintParticle.transform;
                 sprintTrans.parent = player;
@@ -186,8 +186,8 @@ public class PlayerState : MonoBehaviour
 
     public void GetPlayerData()
     {
-        var player = PlayerDataManager.instance.playerData;
-        int currentLevel = player.currentMissionLevel;
+        var playerData = PlayerDataManager.instance.playerData;
+        int currentLevel = playerData.currentMissionLevel;
         // The mission level is clamped to the last task row, so players past the end keep the last
         // multiplier.
         if (currentLevel >= CSVData.instance.taskData.Length)
@@ -200,23 +200,23 @@ public class PlayerState : MonoBehaviour
 
         int currentSkateIndex = PlayerDataManager.instance.playerData.currentSkate;
         var skateData = CSVData.instance.skateData[currentSkateIndex];
-        int currentSkateLv = player.skatesLv[currentSkateIndex];
+        int currentSkateLv = playerData.skatesLv[currentSkateIndex];
         // Upgrade bonuses add up each level's entry, e.g. level 2 with [0.1, 0.2, ...] gives 0.3,
         // and the sum adds to both score and coin multipliers.
-        float addition = GetTotalNum(skateData.upgradeAddAbilityPerLevel, currentSkateLv);
-        scoreMultiply += skateData.score + addition;
-        coinMultiply += skateData.coins + addition;
+        float skateAddition = GetTotalNum(skateData.upgradeAddAbilityPerLevel, currentSkateLv);
+        scoreMultiply += skateData.score + skateAddition;
+        coinMultiply += skateData.coins + skateAddition;
         
         int currentCharaterIndex = PlayerDataManager.instance.playerData.currentCharacter;
         var charaterData = CSVData.instance.characterData[currentCharaterIndex];
-        int currentCharacterLv = player.charactersLv[currentCharaterIndex];
+        int currentCharacterLv = playerData.charactersLv[currentCharaterIndex];
 
-        float addition2 = GetTotalNum(charaterData.upgradeAddAbilityPerLevel, currentCharacterLv);
-        scoreMultiply += charaterData.score + addition2;
-        coinMultiply += charaterData.coins + addition2;
+        float characterAddition = GetTotalNum(charaterData.upgradeAddAbilityPerLevel, currentCharacterLv);
+        scoreMultiply += charaterData.score + characterAddition;
+        coinMultiply += charaterData.coins + characterAddition;
 
         var superPowerData = CSVData.instance.superPowerData[0];
-        int currentSuperPowerLv = player.superPowerLv;
+        int currentSuperPowerLv = playerData.superPowerLv;
         int fly = superPowerData.superpower;
         fly += (int)GetTotalNum(superPowerData.upgradeAddAbilityPerLevel, currentSuperPowerLv);
         // Each power-up duration is a base plus its upgrade time; items 9 to 12 map to
@@ -229,10 +229,10 @@ public class PlayerState : MonoBehaviour
 
     private int GetBoostTime(int index)
     {
-        var player = PlayerDataManager.instance.playerData;
+        var playerData = PlayerDataManager.instance.playerData;
 
         var itemInfo = CSVData.instance.itemShopData[index];
-        int currentLv = player.updateItemsLv[index - 9];
+        int currentLv = playerData.updateItemsLv[index - 9];
         int length = itemInfo.upgradePrice.Length;
         // Levels above the table are capped to its top entry; level 0 or below gives no extra
         // time.
@@ -373,12 +373,12 @@ public class PlayerState : MonoBehaviour
             }
             break;
         case BoostType.Chest:
-            int cnt = item.GetComponent<BoostItem>().itemIdx;
+            int chestIdx = item.GetComponent<BoostItem>().itemIdx;
             // Only chest indexes 0 to 3 are valid; others are ignored.
-            if (cnt < 0 || cnt > 3)
+            if (chestIdx < 0 || chestIdx > 3)
                 return;
-            PlayerDataManager.instance.playerData.chestNum[cnt]++;
-            FlurryManager.ChestGet(cnt + 1);
+            PlayerDataManager.instance.playerData.chestNum[chestIdx]++;
+            FlurryManager.ChestGet(chestIdx + 1);
             break;
         case BoostType.FlyMode:
             // Fly mode is skipped while invincible or after the mission is done; it turns the
