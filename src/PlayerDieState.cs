@@ -34,8 +34,7 @@ public class PlayerDieState : FSMState
 	/// </summary>
 	public override bool OnMessage(MsgType msg)
 	{
-		MsgType msgType = msg;
-		if (msgType == MsgType.Restart)
+		if (msg == MsgType.Restart)
 		{
 			return player.DefaultMsgProcess(msg);
 		}
