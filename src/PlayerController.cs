@@ -586,7 +586,7 @@ public class PlayerController : MonoBehaviour
 			AudioManager.Instance.Collider();
 			return true;
 		case MsgType.Click:
-			if ((bool)pet)
+			if (pet)
 			{
 				pet.Shoot();
 			}
@@ -600,7 +600,7 @@ public class PlayerController : MonoBehaviour
 	{
 		// In building mode and on slopes the lane change is always allowed and positionStand is
 		// left unchanged, so only the move animation plays.
-		if ((bool)BuildingModeMgr.instance && BuildingModeMgr.instance.isEnable)
+		if (BuildingModeMgr.instance && BuildingModeMgr.instance.isEnable)
 		{
 			return true;
 		}
@@ -650,12 +650,12 @@ public class PlayerController : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		BoostItem component = other.GetComponent<BoostItem>();
-		if ((bool)component)
+		BoostItem boostItem = other.GetComponent<BoostItem>();
+		if (boostItem)
 		{
 			playerState.ShowBoostParticle();
-			playerState.GetItem(component.boostType, other.gameObject);
-			component.OnCollected();
+			playerState.GetItem(boostItem.boostType, other.gameObject);
+			boostItem.OnCollected();
 		}
 	}
 
