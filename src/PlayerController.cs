@@ -500,13 +500,13 @@ public class PlayerController : MonoBehaviour
 		targetPos = mTransform.position;
 		// Lanes outside ±1.8 (the flight lanes at ±4) drift back toward the running lane width
 		// while slowing.
-		if (targetPos.x > 1.8f)
+		if (targetPos.x > GlobalDefine.PlayerGroundLaneOffset)
 		{
-			targetPos.x = Mathf.Lerp(targetPos.x, 1.8f, Time.deltaTime);
+			targetPos.x = Mathf.Lerp(targetPos.x, GlobalDefine.PlayerGroundLaneOffset, Time.deltaTime);
 		}
-		else if (targetPos.x < -1.8f)
+		else if (targetPos.x < -GlobalDefine.PlayerGroundLaneOffset)
 		{
-			targetPos.x = Mathf.Lerp(targetPos.x, -1.8f, Time.deltaTime);
+			targetPos.x = Mathf.Lerp(targetPos.x, -GlobalDefine.PlayerGroundLaneOffset, Time.deltaTime);
 		}
 		mTransform.position = targetPos;
 	}
@@ -523,11 +523,11 @@ public class PlayerController : MonoBehaviour
 		}
 		else if (positionStand == Position.Left)
 		{
-			targetPos.x = -4f;
+			targetPos.x = -GlobalDefine.PlayerSkyLaneOffset;
 		}
 		else if (positionStand == Position.Right)
 		{
-			targetPos.x = 4f;
+			targetPos.x = GlobalDefine.PlayerSkyLaneOffset;
 		}
 		mTransform.position = Vector3.Lerp(mTransform.position, targetPos, 20f * Time.deltaTime);
 	}
@@ -541,11 +541,11 @@ public class PlayerController : MonoBehaviour
 		}
 		else if (positionStand == Position.Left)
 		{
-			targetPos.x = -1.8f;
+			targetPos.x = -GlobalDefine.PlayerGroundLaneOffset;
 		}
 		else if (positionStand == Position.Right)
 		{
-			targetPos.x = 1.8f;
+			targetPos.x = GlobalDefine.PlayerGroundLaneOffset;
 		}
 		mTransform.position = Vector3.Lerp(mTransform.position, targetPos, 10f * Time.deltaTime);
 	}
@@ -698,11 +698,11 @@ public class PlayerController : MonoBehaviour
 		}
 		else if (positionStand == Position.Left)
 		{
-			targetPos.x = -1.8f;
+			targetPos.x = -GlobalDefine.PlayerGroundLaneOffset;
 		}
 		else if (positionStand == Position.Right)
 		{
-			targetPos.x = 1.8f;
+			targetPos.x = GlobalDefine.PlayerGroundLaneOffset;
 		}
 		// The height is restored to the last grounded height so the rider is not revived mid-air.
 		targetPos.y = lastYPos;
@@ -872,7 +872,7 @@ public class PlayerController : MonoBehaviour
 	{
 		mTransform.position += new Vector3(0.1f, -7.9f, 3.9f);
 		// 13.28 is the ground height used when the scene is on a slope.
-		lastYPos = (SceneManager.instance.isOnSlope ? 13.28f : 0f);
+		lastYPos = (SceneManager.instance.isOnSlope ? GlobalDefine.SlopeHeight : 0f);
 		// Lane is picked with a ±0.9 threshold on the landing x.
 		if (mTransform.position.x > 0.9f)
 		{
@@ -913,7 +913,7 @@ public class PlayerController : MonoBehaviour
 
 	public void EndFly()
 	{
-		lastYPos = (SceneManager.instance.isOnSlope ? 13.28f : 0f);
+		lastYPos = (SceneManager.instance.isOnSlope ? GlobalDefine.SlopeHeight : 0f);
 		characterController.radius = 0.3f;
 		mTransform.SetTransformPosX(0f);
 		positionStand = Position.Middle;

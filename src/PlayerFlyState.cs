@@ -123,11 +123,11 @@ public class PlayerFlyState : FSMState
 	private void ChangePos()
 	{
 		float x = player.mTransform.position.x;
-		if (x > 1.8f)
+		if (x > GlobalDefine.PlayerGroundLaneOffset)
 		{
 			player.TryMove(MsgType.Left);
 		}
-		else if (x < -1.8f)
+		else if (x < -GlobalDefine.PlayerGroundLaneOffset)
 		{
 			player.TryMove(MsgType.Right);
 		}
