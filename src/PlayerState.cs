@@ -407,10 +407,10 @@ public class PlayerState : MonoBehaviour
             break;
         case BoostType.Start500m:
              // The 500 m start is a 5 second sprint; the 1000 m start uses Start1000Time.
-             currentSprintTime = 5f;
+             currentSprintTime = PlayerState.Start500Time;
              pc.DoTransition(StateID.Sprint);
              useOneSpeedUp = true;
-             UIManager.instance.gameWin.SetBoost("daoJu_500", 5f);
+             UIManager.instance.gameWin.SetBoost("daoJu_500", PlayerState.Start500Time);
              break;
         case BoostType.Start1000m:
             currentSprintTime = PlayerState.Start1000Time;
