@@ -359,8 +359,8 @@ public class BoxesWin : WindowBase
 		}
 
 		GlobalData.startGameMode = GameMode.EndlessMode;
-		Loading.nextLevel = 1;
-		Application.LoadLevel(2);
+		Loading.nextLevel = GlobalDefine.Game_Scene;
+		Application.LoadLevel(GlobalDefine.Loading_Scene);
 	}
 
 	public void ChestFinishCountDown(int index)

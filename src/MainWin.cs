@@ -172,8 +172,8 @@ public class MainWin : WindowBase
 		}
 		Hide();
 		GlobalData.startGameMode = GameMode.EndlessMode;
-		Loading.nextLevel = 1;
-		Application.LoadLevel(2);
+		Loading.nextLevel = GlobalDefine.Game_Scene;
+		Application.LoadLevel(GlobalDefine.Loading_Scene);
 	}
 	
 	public override void ChildWinBack (WindowBase child)

@@ -58,8 +58,8 @@ public class MissionWin : WindowBase {
 		if (isShowFeatureView) {
 			AndroidController.hideFeatureView();
 		}
-		Loading.nextLevel = 1;
-		Application.LoadLevel(2);
+		Loading.nextLevel = GlobalDefine.Game_Scene;
+		Application.LoadLevel(GlobalDefine.Loading_Scene);
 	}
 	
 	void Close(GameObject go)

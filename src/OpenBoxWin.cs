@@ -108,11 +108,11 @@ public class OpenBoxWin : WindowBase {
 		// cards.
 		itemNum = hasGem ? chest.itemNumber + 2 : chest.itemNumber + 1;
 		gameView.SetCardNum(itemNum);
-		gameView.starsTips.enabled = Application.loadedLevel == 1;
+		gameView.starsTips.enabled = Application.loadedLevel == GlobalDefine.Game_Scene;
 		StartCoroutine(ShowBox());
 		
 		pd = PlayerDataManager.instance.playerData;
-		if (GlobalData.ShouldShowResultAd && !GlobalData.HasShowResultAd && Application.loadedLevel == 1) {
+		if (GlobalData.ShouldShowResultAd && !GlobalData.HasShowResultAd && Application.loadedLevel == GlobalDefine.Game_Scene) {
 			AndroidController.showFullScreenSmall();
 			GlobalData.HasShowResultAd = true;
 		}
@@ -176,7 +176,7 @@ public class OpenBoxWin : WindowBase {
 	public void Close(GameObject go)
 	{
 		Hide();
-		if (Application.loadedLevel == 1) {
+		if (Application.loadedLevel == GlobalDefine.Game_Scene) {
 			GameController.instance.AfterShowBox();
 		}
 	}
@@ -199,7 +199,7 @@ public class OpenBoxWin : WindowBase {
 		//showed the last card, hide the window
 		if (currentItemIndex == itemNum) {
 			Hide();
-			if (Application.loadedLevel == 1) {
+			if (Application.loadedLevel == GlobalDefine.Game_Scene) {
 				GameController.instance.AfterShowBox();
 			}
 			isShowCard = false;

@@ -97,8 +97,8 @@ public class PauseWin : WindowBase {
 		// The game is resumed before leaving, so the paused state does not carry into the loaded
 		// scene.
 		GameController.instance.Resume ();
-		Loading.nextLevel = 0;
-		Application.LoadLevel (2);
+		Loading.nextLevel = GlobalDefine.UI_Scene;
+		Application.LoadLevel (GlobalDefine.Loading_Scene);
 	}
 	
 	public void Setting(GameObject go)

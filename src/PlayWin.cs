@@ -93,8 +93,8 @@ public class PlayWin : WindowBase {
 		if (isFirst) {
 			FlurryManager.Tutorial(1);
 			GlobalData.SelectedLevelIndex = 1;
-			Loading.nextLevel = 1;
-			Application.LoadLevel (2);
+			Loading.nextLevel = GlobalDefine.Game_Scene;
+			Application.LoadLevel (GlobalDefine.Loading_Scene);
 			if (isShowFeatureView) {
 				AndroidController.hideFeatureView();	//hide back button
 			}

@@ -62,7 +62,7 @@ public class ResultWin : WindowBase
 
         // The full-screen ad is shown once while HasShowResultAd stays false, and only when scene
         // 1 is loaded.
-        if (GlobalData.ShouldShowResultAd && !GlobalData.HasShowResultAd && Application.loadedLevel == 1)
+        if (GlobalData.ShouldShowResultAd && !GlobalData.HasShowResultAd && Application.loadedLevel == GlobalDefine.Game_Scene)
         {
             AndroidController.showFullScreenSmall();
             GlobalData.HasShowResultAd = true;
@@ -281,13 +281,13 @@ public class ResultWin : WindowBase
         Hide();
         // Scene 0 is loaded for both the menu and the boost shortcut; the ShowBoost flag decides
         // what opens there.
-        Application.LoadLevel(0);
+        Application.LoadLevel(GlobalDefine.UI_Scene);
     }
     void BoostUpdate(GameObject go)
     {
         GlobalData.ShowBoost = true;
         Hide();
-        Application.LoadLevel(0);
+        Application.LoadLevel(GlobalDefine.UI_Scene);
     }
     void Next(GameObject go)
     {
@@ -295,7 +295,7 @@ public class ResultWin : WindowBase
         Hide();
         if (GlobalData.startGameMode == GameMode.EndlessMode)
         {
-            Application.LoadLevel(1);
+            Application.LoadLevel(GlobalDefine.Game_Scene);
         }
         else
         {
@@ -304,7 +304,7 @@ public class ResultWin : WindowBase
             Loading.nextLevel = GlobalDefine.UI_Scene;
             // Outside EndlessMode, Next goes through the loading scene (2) back to the UI scene;
             // ShowLevel makes it open the level briefing.
-            Application.LoadLevel(2);
+            Application.LoadLevel(GlobalDefine.Loading_Scene);
         }
     }
     public void Retry(GameObject go)
