@@ -262,7 +262,7 @@ public class BoxesWin : WindowBase
 	public void ItemShop(GameObject go)
 	{
 		ShopWin.isInShop = false;
-		ShopWin.position = 150f;
+		ShopWin.position = ShopWin.Chest_Position;
 		UIManager.instance.ShowPopWin(UIManager.instance.shopWin);
 	}
 

@@ -124,7 +124,7 @@ public class DialogWin : WindowBase
 			}
 			break;
 		case DialogType.NoGem:
-			ShopWin.position = 320; // postion from left
+			ShopWin.position = ShopWin.Gem_Position; // postion from left
 			ShopWin.isInShop = true;
 			
 			if(UIManager.instance.shopWin.isShowing)
@@ -143,7 +143,7 @@ public class DialogWin : WindowBase
 		case DialogType.NoPatch:
 			ShopWin.isInShop = false;
 			
-			ShopWin.position = 150;
+			ShopWin.position = ShopWin.Chest_Position;
 			
 			UIManager.instance.ShowPopWin(UIManager.instance.shopWin); 
 			break;

@@ -35,7 +35,7 @@ public class GameWin : WindowBase
 	
 	BoostType[] boostTypeArr = new BoostType[]{BoostType.StartDoubleScore, BoostType.OneLife, 
 		BoostType.Start500m, BoostType.Start1000m};
-	string[] spriteNameArr = new string[]{"daoJu_cheng er", "daoJu_fuHuo", "daoJu_500", "daoJu_1000"};
+	string[] spriteNameArr = new string[]{GlobalDefine.doubleScoreSpriteName, GlobalDefine.OneLifeName, GlobalDefine.Start500mName, GlobalDefine.Start1000mName};
 	int[] positionArr = new int[]{1,2,0,3};
 	
 	public GameWin()
@@ -433,7 +433,7 @@ public class GameWin : WindowBase
 		{
 			doubleScoreCD.Show(PlayerState.DoubleScoreTime);
 		}else {
-			doubleScoreCD = SetBoost("daoJu_cheng er", PlayerState.DoubleScoreTime);
+			doubleScoreCD = SetBoost(GlobalDefine.doubleScoreSpriteName, PlayerState.DoubleScoreTime);
 		}
 	}
 	
@@ -443,7 +443,7 @@ public class GameWin : WindowBase
 		{
 			magnetCD.Show(PlayerState.MagnetTime);
 		}else {
-			magnetCD = SetBoost("xiTieShi", PlayerState.MagnetTime);
+			magnetCD = SetBoost(GlobalDefine.magnetSpriteName, PlayerState.MagnetTime);
 		}
 	}
 	 
@@ -453,7 +453,7 @@ public class GameWin : WindowBase
 		{
 			flyCD.Show(PlayerState.FlyTime);
 		}else {
-			flyCD = SetBoost("daoJu_ChaoJiZhuangBei", PlayerState.FlyTime);
+			flyCD = SetBoost(GlobalDefine.superPowerSpriteName, PlayerState.FlyTime);
 		}
 	}
 	
@@ -463,7 +463,7 @@ public class GameWin : WindowBase
 		{
 			doubleJumpCD.Show(PlayerState.SecondJumpTime);
 		}else {
-			doubleJumpCD = SetBoost("daoJu_ErDuanTiao", PlayerState.SecondJumpTime);
+			doubleJumpCD = SetBoost(GlobalDefine.doubleJumpSpriteName, PlayerState.SecondJumpTime);
 		}
 	}
 	

@@ -48,7 +48,7 @@ public class MainWin : WindowBase
 				level--;
 			}
 			// Caps the briefing at level 99 so the next-level step never runs past the last level.
-			GlobalData.SelectedLevelIndex = Mathf.Min(level, 99);
+			GlobalData.SelectedLevelIndex = Mathf.Min(level, GlobalDefine.TotalLevels);
 			UIManager.instance.ShowPopWin(UIManager.instance.missionWin);
 			GlobalData.ShowLevel = false;
 		} else if (Screen.width != 240) {

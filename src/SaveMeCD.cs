@@ -13,7 +13,7 @@ public class SaveMeCD : CDBase
     {
         timeI = 3;
         cdTimeLabel.text = timeStr[timeI];
-        Init(3);
+        Init(GlobalDefine.SaveMeTime);
     }
 
     public void Update()
