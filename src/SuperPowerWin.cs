@@ -18,7 +18,7 @@ public class SuperPowerWin : WindowBase
 		int level = playerData.superPowerLv;
 		// The top level equals the number of per-level ability entries; at that level there is no
 		// next step, so the index into the upgrade tables below would be out of range.
-		if (level == (int)superPowerData.upgradeAddAbilityPerLevel.Length)
+		if (level == superPowerData.upgradeAddAbilityPerLevel.Length)
 		{
 			return false;
 		}
@@ -81,7 +81,7 @@ public class SuperPowerWin : WindowBase
 		this.gameView.SetData(ability);
 		// Stored level is zero-based while the screen shows it one-based.
 		this.gameView.SetLv(level + 1);
-		if (level == (int)superPowerData.upgradeAddAbilityPerLevel.Length)
+		if (level == superPowerData.upgradeAddAbilityPerLevel.Length)
 		{
 			this.gameView.upgradeButton.SetActiveRecursively(false);
 		}

@@ -18,7 +18,7 @@ public class UAVWin : WindowBase
 		PlayerData playerData = PlayerDataManager.instance.playerData;
 		UAVAData uavData = CSVData.instance.uavaData[0];
 		int level = playerData.uavLv;
-		if (level == (int)uavData.upgradeAddAbilityPerLevel.Length)
+		if (level == uavData.upgradeAddAbilityPerLevel.Length)
 		{
 			return false;
 		}
@@ -115,7 +115,7 @@ public class UAVWin : WindowBase
 		this.gameView.SetData(ammo);
 		this.gameView.SetLv(level + 1);
 		// At the last level the upgrade button is hidden and no price is read.
-		if (level == (int)uavData.upgradeAddAbilityPerLevel.Length)
+		if (level == uavData.upgradeAddAbilityPerLevel.Length)
 		{
 			this.gameView.upgradeButton.SetActiveRecursively(false);
 		}
