@@ -74,7 +74,6 @@ public class BoostCD : MonoBehaviour
             return;
         }
         // The ring shows the remaining fraction: 2 s left of 8 s gives 0.25.
-        float i = (endBoostCDTime - Time.time) / boostTime;
-        cdTexture.fillAmount = i;
+        cdTexture.fillAmount = (endBoostCDTime - Time.time) / boostTime;
     }
 }

@@ -33,8 +33,7 @@ public class CDBase : MonoBehaviour
         }
 
         // Fill goes from 1 down to 0 over the cooldown length.
-        float i = (endBoostCDTime - Time.time) / duration;
-        cdSprite.fillAmount = i;
+        cdSprite.fillAmount = (endBoostCDTime - Time.time) / duration;
         return false;
     }	
 }
