@@ -9,7 +9,7 @@ public class CDBase : MonoBehaviour
 
     public UISprite cdSprite;
 
-    protected float endBoostCDTime;      //结束时间
+    protected float endCDTime;      //结束时间
     float duration;
     public VoidDelegate onCDEnd;
 
@@ -17,13 +17,13 @@ public class CDBase : MonoBehaviour
     {
         cdSprite.fillAmount = 1;
         duration = cdLength;
-        endBoostCDTime = Time.time + cdLength;
+        endCDTime = Time.time + cdLength;
     }
 
     //返回是否超时
     public virtual bool CheckCD()
     {
-        if (Time.time > endBoostCDTime)
+        if (Time.time > endCDTime)
         {
             if (onCDEnd != null)
             {
@@ -33,7 +33,7 @@ public class CDBase : MonoBehaviour
         }
 
         // Fill goes from 1 down to 0 over the cooldown length.
-        cdSprite.fillAmount = (endBoostCDTime - Time.time) / duration;
+        cdSprite.fillAmount = (endCDTime - Time.time) / duration;
         return false;
     }	
 }

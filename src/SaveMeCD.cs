@@ -4,15 +4,15 @@ public class SaveMeCD : CDBase
 {
     public UILabel cdTimeLabel;
 
-    int timeI;
-    int cacheI;
+    int shownSeconds;
+    int secondsLeft;
     //3秒时间
     string[] timeStr = { "0", "1", "2", "3" };
 
     void OnEnable()
     {
-        timeI = 3;
-        cdTimeLabel.text = timeStr[timeI];
+        shownSeconds = 3;
+        cdTimeLabel.text = timeStr[shownSeconds];
         Init(GlobalDefine.SaveMeTime);
     }
 
@@ -24,11 +24,11 @@ public class SaveMeCD : CDBase
         }
 
         // Adding 0.9 rounds upward, so 2.3 s left shows 3 and 0.05 s left shows 0.
-        cacheI = (int)(endBoostCDTime - Time.time + 0.9);
-        if (cacheI !=timeI )
+        secondsLeft = (int)(endCDTime - Time.time + 0.9);
+        if (secondsLeft !=shownSeconds )
         {
-            timeI = cacheI;
-            cdTimeLabel.text = timeStr[timeI];
+            shownSeconds = secondsLeft;
+            cdTimeLabel.text = timeStr[shownSeconds];
         }
     }
 }
