@@ -6,7 +6,7 @@ public class CameraFade : MonoBehaviour
     public bool isRunning;
 
     private float endTime;
-    private bool fade2;
+    private bool fadeTwoWay;
 
     private bool alphaAdd = true;
     private float time = 1;
@@ -31,7 +31,7 @@ public class CameraFade : MonoBehaviour
                 // A full black screen hides the stall from a forced garbage collection.
                 System.GC.Collect();
                 // A two-way fade turns straight into the fade to light, using the same duration.
-                if (fade2)
+                if (fadeTwoWay)
                 {
                     FadeToLight(time);
                     return;
@@ -49,7 +49,7 @@ public class CameraFade : MonoBehaviour
                 isRunning = false;
                 this.enabled = false;
                 fadeTexture.enabled = false;
-                fade2 = false;
+                fadeTwoWay = false;
             }
             fadeTexture.alpha = Mathf.Lerp(0, 1, (endTime - Time.time) / time);
         }
@@ -60,7 +60,7 @@ public class CameraFade : MonoBehaviour
     /// </summary>
     public void FadeBlackThenLight(float t = 1)
     {
-        fade2 = true;
+        fadeTwoWay = true;
         FadeToBlack(t * 0.5f);
     }
 

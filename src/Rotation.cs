@@ -9,17 +9,17 @@ public class Rotation : MonoBehaviour {
     public bool rotationY = true;
     public bool stop = false;
     Transform mTransform;
-    Vector3 v;
+    Vector3 axis;
     void Awake()
     {
         mTransform = transform;
         if (rotationY)
         {
-            v = Vector3.up;
+            axis = Vector3.up;
         }
         else
         {
-            v = Vector3.forward;
+            axis = Vector3.forward;
         }
     }
 
@@ -43,6 +43,6 @@ public class Rotation : MonoBehaviour {
 	void Update () {
         if (stop)
             return;
-        mTransform.Rotate(v, Time.deltaTime * rotateSpeed);
+        mTransform.Rotate(axis, Time.deltaTime * rotateSpeed);
 	}
 }

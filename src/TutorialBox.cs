@@ -10,7 +10,7 @@ public class TutorialBox : MonoBehaviour
 	public GameObject btPanel;
 	public GameObject bgPanel;
 
-	GameObject obj;
+	GameObject highlighted;
 
 	GameObject bt;
 
@@ -31,7 +31,7 @@ public class TutorialBox : MonoBehaviour
 	public void ShowMainWainClick(GameObject highLightObj, GameObject clickBt)
 	{
 		isShowingTutorial = true;
-		obj = highLightObj;
+		highlighted = highLightObj;
 		bt = clickBt;
 		ShowClick();
 		HighLightObj();
@@ -43,8 +43,8 @@ public class TutorialBox : MonoBehaviour
 	/// </summary>
 	void HighLightObj()
 	{
-		obj.SetActiveRecursively(false);
-		Transform origin = obj.transform;
+		highlighted.SetActiveRecursively(false);
+		Transform origin = highlighted.transform;
 		Transform tran = btPanel.transform;
 		tran.parent = origin.parent;
 		tran.localPosition = Vector3.zero;
@@ -65,7 +65,7 @@ public class TutorialBox : MonoBehaviour
 		// Undoes HighLightObj: the object returns to btPanel's parent and btPanel and the pointer
 		// go back under this component.
 		clickTex.transform.parent = transform;
-		obj.transform.parent = btPanel.transform.parent;
+		highlighted.transform.parent = btPanel.transform.parent;
 		btPanel.transform.parent = transform;
 	}
 
@@ -73,7 +73,7 @@ public class TutorialBox : MonoBehaviour
 
 	public void ShowBoxWin(GameObject openBt)
 	{
-		obj = openBt;
+		highlighted = openBt;
 		bt = openBt;
 		UIEventListener.Get(openBt).onClick += OnOpenClick;
 		ShowClick();
@@ -87,7 +87,7 @@ public class TutorialBox : MonoBehaviour
 		UIEventListener.Get(bt).onClick -= OnOpenClick;
 
 		clickTex.transform.parent = transform;
-		obj.transform.parent = btPanel.transform.parent;
+		highlighted.transform.parent = btPanel.transform.parent;
 		btPanel.transform.parent = transform;
 		
 		bgPanel.SetActiveRecursively(false);
