@@ -54,11 +54,11 @@ public class BoxesWin : WindowBase
 		PlayerData pd = PlayerDataManager.instance.playerData;
 		string timeStr = null;
 		System.DateTime dt;
-		int num = 0;
+		int count = 0;
 		for(int i = 0; i < 3; i ++)
 		{
-			num = pd.chestNum[i];
-			if(num <= 0)
+			count = pd.chestNum[i];
+			if(count <= 0)
 			{
 				continue;
 			}
@@ -106,14 +106,14 @@ public class BoxesWin : WindowBase
 		PlayerData pd = PlayerDataManager.instance.playerData;
 		string timeStr = null;
 		System.DateTime dt;
-		int num = 0;
+		int count = 0;
 
 		leftTime = 1000000d;
 
 		for(int i = 0; i < 3; i ++)
 		{
-			num = pd.chestNum[i];
-			if(num <= 0)
+			count = pd.chestNum[i];
+			if(count <= 0)
 			{
 				continue;
 			}
@@ -132,8 +132,8 @@ public class BoxesWin : WindowBase
 				return true;
 			}
 
-			double leftt = (dt - System.DateTime.Now).TotalMinutes;
-			if(leftt < leftTime) leftTime = leftt;
+			double minutesLeft = (dt - System.DateTime.Now).TotalMinutes;
+			if(minutesLeft < leftTime) leftTime = minutesLeft;
 		}
 
 		timeStr = pd.chestTime[3];
@@ -151,8 +151,8 @@ public class BoxesWin : WindowBase
 				return true;
 			}
 
-			double leftt = (dt - System.DateTime.Now).TotalMinutes;
-			if(leftt < leftTime) leftTime = leftt;
+			double minutesLeft = (dt - System.DateTime.Now).TotalMinutes;
+			if(minutesLeft < leftTime) leftTime = minutesLeft;
 		}
 
 		// The 1000000 start value is a sentinel; if nothing replaced it, no timer is running.
@@ -173,8 +173,8 @@ public class BoxesWin : WindowBase
 		PlayerData pd = PlayerDataManager.instance.playerData;
 		string timeStr = null;
 		System.DateTime dt;
-		int num = pd.chestNum[i];
-		if(num == 0)
+		int count = pd.chestNum[i];
+		if(count == 0)
 		{
 			this.gameView.chestItem[i].SetShop();
 		}
@@ -183,18 +183,18 @@ public class BoxesWin : WindowBase
 			timeStr = pd.chestTime[i];
 			if(string.IsNullOrEmpty(timeStr) == true)
 			{
-				this.gameView.chestItem[i].SetUnlock(num);
+				this.gameView.chestItem[i].SetUnlock(count);
 			}
 			else
 			{
 				dt = System.DateTime.Parse(timeStr);
 				if(dt <= System.DateTime.Now)
 				{
-					this.gameView.chestItem[i].SetOpen(num);
+					this.gameView.chestItem[i].SetOpen(count);
 				}
 				else
 				{
-					this.gameView.chestItem[i].SetLeftTime(dt, num);
+					this.gameView.chestItem[i].SetLeftTime(dt, count);
 				}
 			}
 		}
