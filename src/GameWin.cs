@@ -211,14 +211,14 @@ public class GameWin : WindowBase
 
 	public void HideOneBoostCD(string spriteName)
 	{
-		BoostCD[] arr = gameView.boostCDArray;
+		BoostCD[] slots = gameView.boostCDArray;
 		
-		for(int i = arr.Length-1; i>=0; i--)
+		for(int i = slots.Length-1; i>=0; i--)
 		{
-			if(arr[i].isShowBoostCD && arr[i].boostIcon.spriteName == spriteName)
+			if(slots[i].isShowBoostCD && slots[i].boostIcon.spriteName == spriteName)
 			{
-				arr[i].gameObject.SetActiveRecursively(false);
-				arr[i].isShowBoostCD = false;
+				slots[i].gameObject.SetActiveRecursively(false);
+				slots[i].isShowBoostCD = false;
 				break;
 			}
 		} 
@@ -254,14 +254,14 @@ public class GameWin : WindowBase
 		
 		// Screen width in UI units, with the height fixed at 800; for example 1280x720 gives
 		// 800/720*1280 ≈ 1422.
-		float W = 800.0f / Screen.height * Screen.width;
+		float width = 800.0f / Screen.height * Screen.width;
 		
-		float endPos = 0.5f*W - 124.0f;
+		float endPos = 0.5f*width - 124.0f;
 		yield return StartCoroutine(MoveToPos(t, endPos, 500.0f));// < 0.5s
 		
 		yield return new WaitForSeconds(1.5f); 
 		
-		endPos = 0.5f*W + 134.0f;
+		endPos = 0.5f*width + 134.0f;
 		yield return StartCoroutine(MoveToPos(t, endPos, 600.0f));// < 0.5s
 	}
 
@@ -290,7 +290,7 @@ public class GameWin : WindowBase
 	{
 		// Mission types start at 1. Type 1 names a patch item whose ids begin at 9001; any other
 		// type with a nonzero itemID leaves the content null.
-		MissionDescData d = CSVData.instance.missionDescData[type-1];
+		MissionDescData desc = CSVData.instance.missionDescData[type-1];
 		
 		string content = null;
 		if(type == 1)
@@ -298,12 +298,12 @@ public class GameWin : WindowBase
 			int id = itemID - 9001;
 			string name = CSVData.instance.patchData[id].name;
 			
-			content = string.Format(d.en, num, name);
+			content = string.Format(desc.en, num, name);
 			
 		}else if(itemID==0 && num==0){
-			content = d.en;
+			content = desc.en;
 		}else if(itemID==0 ){
-			content = string.Format(d.en, num);
+			content = string.Format(desc.en, num);
 		}
 		
 		if(index==0)
@@ -474,15 +474,15 @@ public class GameWin : WindowBase
 	{
 		bool found = false;
 			
-		BoostCD[] arrFriend = gameView.boostCDArray;
+		BoostCD[] slots = gameView.boostCDArray;
 		int i = 0;
-		for(i=0; i<arrFriend.Length; i++)
+		for(i=0; i<slots.Length; i++)
 		{
-			if(!arrFriend[i].isShowBoostCD)
+			if(!slots[i].isShowBoostCD)
 			{
 				// found empty
-				arrFriend[i].boostIcon.spriteName = spriteName;
-				arrFriend[i].Show(time);
+				slots[i].boostIcon.spriteName = spriteName;
+				slots[i].Show(time);
 				
 				found = true;
 				break;
@@ -494,7 +494,7 @@ public class GameWin : WindowBase
 			Debug.LogError("more than 6 boost on!!!");
 			return null;
 		}else {
-			return arrFriend[i];
+			return slots[i];
 		}
 	}
 	
@@ -541,18 +541,18 @@ public class GameWin : WindowBase
 		
 		int[] arrShopStart = PlayerDataManager.instance.playerData.shopStartItems;
 		
-		int num = 0;
+		int propCount = 0;
 		for(int i=0; i<arrShopStart.Length; i++)
 		{
 			if(arrShopStart[i]>0)
 			{
-				num ++;
+				propCount ++;
 			}
 		}
 		
 		// With fewer than two props, a prop keeps its fixed slot from positionArr; with two or
 		// more, the props are packed from slot 0 upward.
-		if(num<2)
+		if(propCount<2)
 		{
 			for(int i=0;i<arrShopStart.Length; i++)
 			{
