@@ -33,17 +33,17 @@ public class MissionWin : WindowBase {
 	void SetContent(int index, int type, int itemID, int num)
 	{
 		MissionDescData desc = CSVData.instance.missionDescData[type - 1];
-		string str= null;
+		string content= null;
 		if (type == 1) {
-			int ii = itemID - 9001;
-			string name = CSVData.instance.patchData[ii].name;
-			str = string.Format(desc.en, num, name);		
+			int id = itemID - 9001;
+			string name = CSVData.instance.patchData[id].name;
+			content = string.Format(desc.en, num, name);		
 		} else if (itemID == 0 && num == 0) {
-			str = desc.en;
+			content = desc.en;
 		} else if (itemID == 0) {
-			str = string.Format(desc.en, num);
+			content = string.Format(desc.en, num);
 		}
-		gameView.SetContent(index, str);
+		gameView.SetContent(index, content);
 	}
 		
 	protected override void Register ()
