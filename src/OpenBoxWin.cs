@@ -232,13 +232,13 @@ public class OpenBoxWin : WindowBase {
 		AudioManager.Instance.PlayGetBoxItem();
 		gameView.ShowCard(currentItemIndex);
 		int item = 0;
-		int i = currentItemIndex;
+		int slot = currentItemIndex;
 		currentItemIndex++;
 		// Without gems, slot 1 is skipped, so card 1 maps to item1 (case 2).
-		if (!hasGem && i > 0) {
-			i++;
+		if (!hasGem && slot > 0) {
+			slot++;
 		}
-		switch(i)
+		switch(slot)
 		{
 		case 0:
 			// The upper bound is widened by one because int Random.Range excludes it, making
@@ -279,12 +279,12 @@ public class OpenBoxWin : WindowBase {
 				int idx = item - 16001;
 				int level = 0, num = 0, numNeed = 0;
 				string name = string.Empty;
-				GetInfoBuyID(idx, ref level, ref num, ref numNeed, ref name);
+				GetInfoByID(idx, ref level, ref num, ref numNeed, ref name);
 				gameView.ShowPatch(num, numNeed, level + 1, name, patchsName[idx]);
 			} else {
-				int pIdx = item - 16015;
-				gameView.ShowThings(1, startPropsName[pIdx], startPropsTex[pIdx]);
-				PlayerDataManager.instance.playerData.shopStartItems[pIdx] ++;
+				int propIdx = item - 16015;
+				gameView.ShowThings(1, startPropsName[propIdx], startPropsTex[propIdx]);
+				PlayerDataManager.instance.playerData.shopStartItems[propIdx] ++;
 			}
 		}
 	}
@@ -294,7 +294,7 @@ public class OpenBoxWin : WindowBase {
 	/// 0–1 is a character, 2 is super power, 3 is UAV, and 4–13 are skates. numNeed is -1 at max
 	/// level or when not yet bought; lv is -1 when not bought.
 	/// </summary>
-	void GetInfoBuyID(int id, ref int lv, ref int num, ref int numNeed, ref string name)
+	void GetInfoByID(int id, ref int lv, ref int num, ref int numNeed, ref string name)
 	{
 		PlayerData pd = PlayerDataManager.instance.playerData;
 		if (id < 2) {
