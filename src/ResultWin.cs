@@ -151,11 +151,11 @@ public class ResultWin : WindowBase
     /// </summary>
     IEnumerator ShowCoinNum()
     {
-        float coin1 = coin;
-        float coin2 = coin + coinToAdd;
+        float fromCoin = coin;
+        float toCoin = coin + coinToAdd;
 
         // Example: 10 extra coins take 0.5 s, while 100 extra coins are capped at 1 s.
-        float time = (coin2 - coin) / 20;
+        float time = (toCoin - coin) / 20;
         time = Mathf.Min(time, 1);
 
         float endTime = Time.time + time;
@@ -168,13 +168,13 @@ public class ResultWin : WindowBase
         // The time > 0 check guards the division by time in the Lerp below.
         while (time > 0 && Time.time < endTime)
         {
-            gameView.coinTxt.text = ((int)Mathf.Lerp(coin1, coin2, (Time.time - startTime) / time)).ToString();
+            gameView.coinTxt.text = ((int)Mathf.Lerp(fromCoin, toCoin, (Time.time - startTime) / time)).ToString();
             yield return null;
         }
 
-        // The label ends on coin2, which becomes the new base for a later double-coin count-up.
-        gameView.coinTxt.text = ((int)coin2).ToString();
-        coin = (int)coin2;
+        // The label ends on toCoin, which becomes the new base for a later double-coin count-up.
+        gameView.coinTxt.text = ((int)toCoin).ToString();
+        coin = (int)toCoin;
     }
 
     void SetStarBoom(int pos)

@@ -64,10 +64,10 @@ public class ShopWinView : WindowView
 		boost.SetActiveRecursively(true);
 		
 		// Boost items are re-initialised every time the tab opens so their state is current.
-		ShopItem[] si = boost.GetComponentsInChildren<ShopItem>();
-		for(int i = 0; i < si.Length; ++i)
+		ShopItem[] items = boost.GetComponentsInChildren<ShopItem>();
+		for(int i = 0; i < items.Length; ++i)
 		{
-			si[i].Init();
+			items[i].Init();
 		}
 		
 		boostBG.spriteName = pressedSpriteName;
