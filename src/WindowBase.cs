@@ -97,24 +97,24 @@ public class WindowBase : MonoBehaviour
 
 	protected void LoadView()
 	{
-		GameObject obj = Resources.Load(this.viewPrefabPath) as GameObject;
-		if (obj == null)
+		GameObject prefab = Resources.Load(this.viewPrefabPath) as GameObject;
+		if (prefab == null)
 		{
 			Debug.LogError(string.Concat("Path error! Can't find view prefab in path", this.viewPrefabPath));
 			return;
 		}
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, obj);
-		this.view = gameObject.GetComponent<WindowView>();
+		GameObject viewObject = NGUITools.AddChild(base.gameObject, prefab);
+		this.view = viewObject.GetComponent<WindowView>();
 		if (this.view == null)
 		{
-			Debug.LogError(string.Concat("Miss Script! Can't find WindowView Script in ", gameObject.name));
-			gameObject.SetActiveRecursively(false);
+			Debug.LogError(string.Concat("Miss Script! Can't find WindowView Script in ", viewObject.name));
+			viewObject.SetActiveRecursively(false);
 			return;
 		}
 		else
 		{
 			// A new view starts inactive; Show activates it.
-			gameObject.SetActiveRecursively(false);
+			viewObject.SetActiveRecursively(false);
 			this.isShowing = false;
 			return;
 		}

@@ -6,10 +6,10 @@ public class WindowView : MonoBehaviour
 	{
 		get
 		{
-			UIPanel component = base.GetComponent<UIPanel>();
-			if (component)
+			UIPanel panel = base.GetComponent<UIPanel>();
+			if (panel)
 			{
-				return component.depth;
+				return panel.depth;
 			}
 			else
 			{
@@ -20,10 +20,10 @@ public class WindowView : MonoBehaviour
 		}
 		set
 		{
-			UIPanel component = base.GetComponent<UIPanel>();
-			if (component)
+			UIPanel panel = base.GetComponent<UIPanel>();
+			if (panel)
 			{
-				component.depth = value;
+				panel.depth = value;
 			}
 			else
 			{
