@@ -33,16 +33,16 @@ public class CharacterWin : WindowBase
 		return false;
 	}
 
-	private static bool CheckItem(int currentCharacter)
+	private static bool CheckItem(int index)
 	{
 		PlayerData pd = PlayerDataManager.instance.playerData;
-		CharacterData characters = CSVData.instance.characterData[currentCharacter];
-		int patchHave = pd.characterPatch[currentCharacter];
+		CharacterData characters = CSVData.instance.characterData[index];
+		int patchHave = pd.characterPatch[index];
 		int coinHave = PlayerDataManager.instance.CoinNum;
 		
-		if(pd.hasBoughtCharacters[currentCharacter] == true)
+		if(pd.hasBoughtCharacters[index] == true)
 		{
-			int currentLv = pd.charactersLv[currentCharacter];
+			int currentLv = pd.charactersLv[index];
 			// The level equals the length of upgradeAddAbilityPerLevel when no upgrades remain;
 			// upgradePatch and upgradePrice are indexed by the current level.
 			if(currentLv == characters.upgradeAddAbilityPerLevel.Length)
