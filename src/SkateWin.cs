@@ -26,7 +26,7 @@ public class SkateWin : WindowBase
 
         currentSkate = PlayerDataManager.instance.playerData.currentSkate;
         selectedSkate = currentSkate;
-        ShowCharacterInfo();
+        ShowSkateInfo();
         ShowSelectedSkate();
         UIManager.instance.SetUIBG(true);
     }
@@ -143,7 +143,7 @@ public class SkateWin : WindowBase
         gameView.scrollView.clipOffset = new Vector2(0, offset);
     }
 
-    void ShowCharacterInfo()
+    void ShowSkateInfo()
     {
         PlayerData playerData = PlayerDataManager.instance.playerData;
         SkateData skateData = CSVData.instance.skateData[currentSkate];
@@ -254,7 +254,7 @@ public class SkateWin : WindowBase
             return;
         }
         currentSkate = 0;
-        ShowCharacterInfo();
+        ShowSkateInfo();
     }
 
     void ShowSkate(GameObject go)
@@ -273,7 +273,7 @@ public class SkateWin : WindowBase
                 UI3DLoader.instance.HideSkate(currentSkate);
 
                 currentSkate = i;
-                ShowCharacterInfo();
+                ShowSkateInfo();
             }
         }
     }
@@ -310,7 +310,7 @@ public class SkateWin : WindowBase
                 playerData.hasBoughtSkates[currentSkate] = true;
                 FlurryManager.BuySkate(currentSkate + 1);
                 playerData.skatePatch[currentSkate] -= skatePatchNeedNum;
-                ShowCharacterInfo();
+                ShowSkateInfo();
             }
         }
     }
@@ -318,16 +318,16 @@ public class SkateWin : WindowBase
     void Buy2(GameObject go)
     {
         PlayerData playerData = PlayerDataManager.instance.playerData;
-        SkateData characterData = CSVData.instance.skateData[currentSkate];
+        SkateData skateData = CSVData.instance.skateData[currentSkate];
 
         int coinNum = PlayerDataManager.instance.CoinNum;
         int gemNum = PlayerDataManager.instance.GemNum;
 
         // A board with both a coin price and a gem price would take both branches; each branch
         // charges its own currency.
-        if (characterData.price > 0)
+        if (skateData.price > 0)
         {
-            if (coinNum < characterData.price)
+            if (coinNum < skateData.price)
             {
                 DialogWin.dialogType = DialogType.NoCoin;
                 UIManager.instance.ShowPopWin(UIManager.instance.dialogWin);
@@ -337,14 +337,14 @@ public class SkateWin : WindowBase
                 AudioManager.Instance.PlayBuy(true);
                 playerData.hasBoughtSkates[currentSkate] = true;
                 FlurryManager.BuySkate(currentSkate + 1);
-                PlayerDataManager.instance.CoinNum -= characterData.price;
-                ShowCharacterInfo();
+                PlayerDataManager.instance.CoinNum -= skateData.price;
+                ShowSkateInfo();
             }
         }
 
-        if (characterData.gems > 0)
+        if (skateData.gems > 0)
         {
-            if (gemNum < characterData.gems)
+            if (gemNum < skateData.gems)
             {
                 DialogWin.dialogType = DialogType.NoGem;
                 UIManager.instance.ShowPopWin(UIManager.instance.dialogWin);
@@ -354,8 +354,8 @@ public class SkateWin : WindowBase
                 AudioManager.Instance.PlayBuy(true);
                 playerData.hasBoughtSkates[currentSkate] = true;
                 FlurryManager.BuySkate(currentSkate + 1);
-                PlayerDataManager.instance.GemNum -= characterData.gems;
-                ShowCharacterInfo();
+                PlayerDataManager.instance.GemNum -= skateData.gems;
+                ShowSkateInfo();
             }
         }
     }
@@ -413,11 +413,11 @@ public class SkateWin : WindowBase
         int level = playerData.skatesLv[currentSkate];
 
         int skatePatchNeedNum = skateData.upgradePatch[level];
-        int coinNum = skateData.upgradePrice[level];
+        int coinNeed = skateData.upgradePrice[level];
 
         int skatePatchNum = playerData.skatePatch[currentSkate];
 
-        if (PlayerDataManager.instance.CoinNum < coinNum)
+        if (PlayerDataManager.instance.CoinNum < coinNeed)
         {
             DialogWin.dialogType = DialogType.NoCoin;
             UIManager.instance.ShowPopWin(UIManager.instance.dialogWin);
@@ -429,14 +429,14 @@ public class SkateWin : WindowBase
         }
         else
         {
-            if (PlayerDataManager.instance.CoinNum >= coinNum && skatePatchNum >= skatePatchNeedNum)
+            if (PlayerDataManager.instance.CoinNum >= coinNeed && skatePatchNum >= skatePatchNeedNum)
             {
                 AudioManager.Instance.PlayLevelUp(true);
                 playerData.skatePatch[currentSkate] -= skatePatchNeedNum;
-                PlayerDataManager.instance.CoinNum -= coinNum;
+                PlayerDataManager.instance.CoinNum -= coinNeed;
                 playerData.skatesLv[currentSkate] += 1;
                 FlurryManager.SkateLvUp(currentSkate + 1, playerData.skatesLv[currentSkate]);
-                ShowCharacterInfo();
+                ShowSkateInfo();
             }
         }
     }
@@ -445,6 +445,6 @@ public class SkateWin : WindowBase
     {
         // Refreshes the board view after a popup such as the shop closes, since the player's
         // currencies may have changed.
-        ShowCharacterInfo();
+        ShowSkateInfo();
     }
 }
