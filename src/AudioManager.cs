@@ -81,7 +81,7 @@ public class AudioManager : MonoBehaviour
         // Low quality skips preloading. Scene index 1 gets the gameplay clips and every other
         // scene gets the UI clips.
         if (QualityManager.CurrentQuality != Quality.Low)
-            if (Application.loadedLevel == 1)
+            if (Application.loadedLevel == GlobalDefine.Game_Scene)
                 PreLoad_Game();
             else
                 PreLoad_UI();

@@ -304,9 +304,9 @@ public class GameController : MonoBehaviour
 		{
 			float gameSpeed = playerController.gameSpeed;
 			gameSpeed += 1f;
-			if (gameSpeed > 20f)
+			if (gameSpeed > PlayerController.MaxSpeed)
 			{
-				gameSpeed = 20f;
+				gameSpeed = PlayerController.MaxSpeed;
 			}
 			playerController.gameSpeed = gameSpeed;
 			nextUpdateTime = Time.time + updateSpeedInterval;
@@ -637,7 +637,7 @@ public class GameController : MonoBehaviour
 					if (GlobalData.SelectedLevelIndex + 1 > data.nextLevel)
 					{
 						// The next unlocked level is capped at 99.
-						data.nextLevel = Mathf.Min(99, GlobalData.SelectedLevelIndex + 1);
+						data.nextLevel = Mathf.Min(GlobalDefine.TotalLevels, GlobalData.SelectedLevelIndex + 1);
 					}
 				}
 			}
@@ -666,7 +666,7 @@ public class GameController : MonoBehaviour
 			data.levelStar[GlobalData.SelectedLevelIndex - 1] = 3;
 			if (GlobalData.SelectedLevelIndex + 1 > data.nextLevel)
 			{
-				data.nextLevel = Mathf.Min(99, GlobalData.SelectedLevelIndex + 1);
+				data.nextLevel = Mathf.Min(GlobalDefine.TotalLevels, GlobalData.SelectedLevelIndex + 1);
 			}
 			
 			// Chest ids in the table are offset by 12001.

@@ -75,7 +75,7 @@ public class GameItemManager : MonoBehaviour
 	{
 		int idx = Random.Range(0, 4);
 		// Start items use pools 27 to 30, picked at random.
-		GameObject go = itemPools[27 + idx].GetOne();
+		GameObject go = itemPools[(int)ItemName.Trick01 + idx].GetOne();
 		go.transform.position = new Vector3(0f, 0f, 5f);
 		startItem = go.GetComponent<GameItem>();
 		Invoke("HideStartItem", 10f);

@@ -62,7 +62,7 @@ public class SceneManager : MonoBehaviour {
 		// Each new section is queued when the camera comes within farPlane of the current
 		// section's end, so it is built before it comes into view. Mode 120 is excluded, and while
 		// it is current no new section is queued.
-		if(cameraTransform.position.z > checkModeEndPos && currentMode != 120){
+		if(cameraTransform.position.z > checkModeEndPos && currentMode != GlobalDefine.HighBuildingModeID){
 			SetNextMode();
 		}
 		GameItemManager.instance.GameUpdate();
@@ -129,7 +129,7 @@ public class SceneManager : MonoBehaviour {
 		// On Low quality, the bridge, treasure island and tall-building sections are replaced by
 		// running section 1.
 		if(QualityManager.CurrentQuality == Quality.Low){
-			if(currentMode == 100 || currentMode == 110 || currentMode == 120){
+			if(currentMode == GlobalDefine.BridgeModeID || currentMode == GlobalDefine.SlopeModeID || currentMode == GlobalDefine.HighBuildingModeID){
 				currentMode = 1 ;
 				mode = 1 ;
 			}
@@ -140,7 +140,7 @@ public class SceneManager : MonoBehaviour {
 		float scale = 1 ;
 		if(isOnSlope){
 			//基础高度
-			basePos.y = 13.28f ;
+			basePos.y = GlobalDefine.SlopeHeight ;
 		}
 		else{
 			basePos.y = 0 ;
@@ -153,17 +153,17 @@ public class SceneManager : MonoBehaviour {
 		}
 		else if(mode < 199){
 			switch(mode){
-			case 100:
+			case GlobalDefine.BridgeModeID:
 				type = BuildingType.Bridge;
-				modeLength = 129.5f ;
+				modeLength = GlobalDefine.BridgeLength ;
 				pattern = DataManager.instance.GetBridge();
 				break ;
-			case 110:
-				modeLength = 56.8f ;
+			case GlobalDefine.SlopeModeID:
+				modeLength = GlobalDefine.SlopeLength ;
 				type = isOnSlope?BuildingType.SlopeDown:BuildingType.SlopeUp ;
 				break ;
-			case 120:
-				modeLength = 124.9f ;
+			case GlobalDefine.HighBuildingModeID:
+				modeLength = GlobalDefine.HighBuildingLength ;
 				type = BuildingType.HighBuilding ;
 				lastBuildingTime = Time.time ;
 				break ;
@@ -201,7 +201,7 @@ public class SceneManager : MonoBehaviour {
 			basePos.y = FlyModeManager.instance.ItemHeight ;
 		}
 		else{
-			basePos.y = isOnSlope?13.28f:0 ;
+			basePos.y = isOnSlope?GlobalDefine.SlopeHeight:0 ;
 		}
 		// For example, base z 100, length 56.8 and farPlane 50 gives a trigger at z 106.8.
 		checkModeEndPos = basePos.z + modeLength - farPlane ;
@@ -212,7 +212,7 @@ public class SceneManager : MonoBehaviour {
 		// The treasure island section switches the track between flat and slope, and this toggle
 		// runs after the section is placed so its own slope or flat type matches the height it
 		// started at.
-		if(mode == 110){
+		if(mode == GlobalDefine.SlopeModeID){
 			isOnSlope = !isOnSlope ;
 		}
 	}
@@ -254,7 +254,7 @@ public class SceneManager : MonoBehaviour {
 		if(availableModes[idx] == lastModeIdx){
 			return false ;
 		}
-		if(availableModes[idx] == 120){
+		if(availableModes[idx] == GlobalDefine.HighBuildingModeID){
 			if(lastModeIdx == -1){
 				return false ;
 			}
@@ -268,7 +268,7 @@ public class SceneManager : MonoBehaviour {
 				return false ;
 			}
 			return true ;
-		}else if(availableModes[idx] == 110){
+		}else if(availableModes[idx] == GlobalDefine.SlopeModeID){
 			if(lastModeIdx == -1){
 				return false ;
 			}
