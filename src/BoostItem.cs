@@ -163,25 +163,25 @@ public class BoostItem : GameItem {
     {
         boostType = BoostType.Patch;
 
-        int Mission = GameController.instance.patchNeedForDailyMission;
+        int dailyMission = GameController.instance.patchNeedForDailyMission;
         int surfMission = GameController.instance.patchNeedForMission;
 
         // When both needs are active, each is picked with even chance; -1 means not needed.
-        if (Mission != -1 && surfMission != -1)
+        if (dailyMission != -1 && surfMission != -1)
         {
             int r = Random.Range(0, 2);
             if (r == 0)
             {
-                itemIdx = Mission;
+                itemIdx = dailyMission;
             }
             else
             {
                 itemIdx = surfMission;
             }
         }
-        else if (Mission != -1)
+        else if (dailyMission != -1)
         {
-            itemIdx = Mission;
+            itemIdx = dailyMission;
         }
         else
         {

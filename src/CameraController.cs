@@ -503,10 +503,10 @@ public class CameraController : MonoBehaviour
 
     public void StartFloor()
     {
-        Vector3 tmp = BuildingModeMgr.instance.camFloor.position;
+        Vector3 floorPos = BuildingModeMgr.instance.camFloor.position;
         // Only x follows the runner; y and z come from the floor anchor.
-        tmp.x = target.position.x;
-        data.camPos.position = tmp;
+        floorPos.x = target.position.x;
+        data.camPos.position = floorPos;
         mTransform.parent = data.camAnim;
         mTransform.localPosition = Vector3.zero;
         mTransform.localRotation = Quaternion.identity;
@@ -531,9 +531,9 @@ public class CameraController : MonoBehaviour
         mTransform.parent = data.camAnim;
         mTransform.localPosition = Vector3.zero;
         // idx is zero-based; idx 0 plays "OverObstacles_01".
-        string name = "OverObstacles_0" + (idx + 1).ToString();
+        string clipName = "OverObstacles_0" + (idx + 1).ToString();
         data.camAnim.animation.Rewind();
-        data.camAnim.animation.Play(name);
+        data.camAnim.animation.Play(clipName);
     }
 
     /// <summary>

@@ -22,10 +22,10 @@ public class DogMove : Obstacle
 		base.Show();
         // Random delay of 1 to 5 s; the dog starts moving when the player is half that time away
         // at the current game speed.
-        float present = Random.Range(1f, 5f); //in second
-        float present2 = present/2; //in second
+        float delay = Random.Range(1f, 5f); //in second
+        float halfDelay = delay/2; //in second
         float playerSpeed = GameController.instance.playerController.gameSpeed;
-        triggerPos = mTransform.position.z - playerSpeed * present2;
+        triggerPos = mTransform.position.z - playerSpeed * halfDelay;
 	}
 
     void Update()

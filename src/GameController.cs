@@ -55,7 +55,7 @@ public class GameController : MonoBehaviour
 	public PlayerController playerController;
 	[System.NonSerialized]
 	public PlayerState playerState;
-	CameraData camera;
+	CameraData cameraData;
 	internal bool hasFinishedMission = false;
 	internal bool hasStopGame = false;
 	
@@ -195,7 +195,7 @@ public class GameController : MonoBehaviour
 		UIManager.instance.cameraFade.FadeToLight(0.5f);
 		InitGameData();
 		InitDailyData();
-		camera = Camera.main.GetComponent<CameraData>();
+		cameraData = Camera.main.GetComponent<CameraData>();
 		UIManager.instance.ShowWin(UIManager.instance.gameWin);
 		if (GlobalData.startGameMode != GameMode.EndlessMode)
 		{
@@ -473,10 +473,10 @@ public class GameController : MonoBehaviour
 	
 	private void simulateTilt()
 	{
-		bool returnValue = true;
+		bool noKeyHeld = true;
 		if (Input.GetKey(KeyCode.X) || Input.GetKey(KeyCode.RightArrow))
 		{
-			returnValue = false;
+			noKeyHeld = false;
 			SimulatedTiltAmount -= SimulatedTiltSpeed * Time.deltaTime;
 			if (SimulatedTiltAmount < -1f)
 			{
@@ -485,7 +485,7 @@ public class GameController : MonoBehaviour
 		}
 		if (Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.LeftArrow))
 		{
-			returnValue = false;
+			noKeyHeld = false;
 			SimulatedTiltAmount += SimulatedTiltSpeed * Time.deltaTime;
 			if (SimulatedTiltAmount > 1f)
 			{
@@ -494,7 +494,7 @@ public class GameController : MonoBehaviour
 		}
 		// With no key held, the simulated tilt eases back to 0 at the recovery rate without
 		// passing zero.
-		if (returnValue)
+		if (noKeyHeld)
 		{
 			if (SimulatedTiltAmount < 0f)
 			{

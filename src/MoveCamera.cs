@@ -33,24 +33,24 @@ public class MoveCamera : MonoBehaviour
 
         public float avgSp()
         {
-            int l = LEN;
+            int count = LEN;
             // An empty next slot means the ring has not wrapped yet, so only the first index
             // entries count.
             if (list[index] == 0)
             {
-                l = index;
+                count = index;
             }
-            float temp = 0;
+            float sum = 0;
             for (int i = 0; i < LEN; i++)
             {
-                temp += list[i];
+                sum += list[i];
             }
             // No samples recorded gives zero speed and avoids a divide by zero.
-            if (l == 0)
+            if (count == 0)
             {
                 return 0;
             }
-            return temp / l;
+            return sum / count;
         }
     }
 

@@ -45,12 +45,12 @@ public class Pet : MonoBehaviour {
     /// </summary>
     float GetTotalNum(float[] array, int index)
     {
-        float num = 0;
+        float total = 0;
         for (int i = 0; i < index; i++)
         {
-            num += array[i];
+            total += array[i];
         }
-        return num;
+        return total;
     }
     
     Vector3 eulerAngle;

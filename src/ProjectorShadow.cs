@@ -20,7 +20,7 @@ public class ProjectorShadow : MonoBehaviour {
 	private Camera shadowCamera = null;    
     private PlayerController pc = null;
 
-    private Renderer mainRenderers;
+    private Renderer mainRenderer;
 
 	void Start () {
         if (targetTransform)
@@ -86,7 +86,7 @@ public class ProjectorShadow : MonoBehaviour {
         {
             if (r.bounds.extents.sqrMagnitude > maxBounds)
             {
-                mainRenderers = r;
+                mainRenderer = r;
                 maxBounds = r.bounds.extents.sqrMagnitude;
             }
         }   
@@ -97,12 +97,12 @@ public class ProjectorShadow : MonoBehaviour {
         if (pc && pc.fsm != null && pc.fsm.CurrentStateID == StateID.Die)
             return;
             
-        lookAtCenter = mainRenderers.bounds.center;
+        lookAtCenter = mainRenderer.bounds.center;
         projectorTransform.LookAt(lookAtCenter);
 
         // Fits the widest half-extent with a 30 percent margin, e.g. 0.8 gives an ortho size of
         // 1.04.
-        projectSize = GetMaxComponent(mainRenderers.bounds.extents) * 1.3f; 
+        projectSize = GetMaxComponent(mainRenderer.bounds.extents) * 1.3f; 
        
 		shadowCamera.orthographicSize = projectSize;
 		shadowProjector.orthographicSize = projectSize;		
