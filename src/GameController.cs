@@ -467,8 +467,7 @@ public class GameController : MonoBehaviour
 		// Squaring the tilt while keeping its sign, then negating it, makes small tilts weak; the
 		// result is clamped to -1..1.
 		float mapped = -Mathf.Abs(amt) * amt * controlSensitivity;
-		float smooth = Mathf.Clamp(mapped, -1f, 1f);
-		return smooth;
+		return Mathf.Clamp(mapped, -1f, 1f);
 	}
 	
 	private void simulateTilt()

@@ -171,7 +171,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		else if(mode < 299){
 			// Fly section IDs are 200 plus the index into flyModes.
-			pattern = DataManager.instance.flyModes[(int)(mode -200)];
+			pattern = DataManager.instance.flyModes[mode -200];
 			modeLength = pattern.length;
 			type = BuildingType.Cloud ;
 		}

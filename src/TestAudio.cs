@@ -15,10 +15,9 @@ public class TestAudio : MonoBehaviour
 
 	private void Update()
 	{
-		AudioSource audioSource = this.audio;
 		// Pitch rises 0.1 per second and wraps to 0.3 past 2.
-		audioSource.pitch = audioSource.pitch + Time.deltaTime * 0.1f;
-		if ((double)this.audio.pitch > 2)
+		this.audio.pitch += Time.deltaTime * 0.1f;
+		if (this.audio.pitch > 2)
 		{
 			this.audio.pitch = 0.3f;
 		}

@@ -14,8 +14,7 @@ public class TestBones : MonoBehaviour
 		Mesh mesh = new Mesh();
 		// A quad 2 wide and 5 tall; the two bottom vertices follow bone 0, the two top ones bone
 		// 1.
-		Vector3[] vector3Array = new Vector3[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f), new Vector3(-1f, 5f, 0f), new Vector3(1f, 5f, 0f) };
-		mesh.vertices = vector3Array;
+		mesh.vertices = new Vector3[] { new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f), new Vector3(-1f, 5f, 0f), new Vector3(1f, 5f, 0f) };
 		mesh.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) };
 		mesh.triangles = new int[] { 0, 1, 2, 1, 3, 2 };
 		mesh.RecalculateNormals();
