@@ -6,10 +6,6 @@ public class ParticleAutoDestroy : MonoBehaviour
 
 	private GameObject mGO;
 
-	public ParticleAutoDestroy()
-	{
-	}
-
 	/// <summary>
 	/// Caches the particle system; a missing one makes OnEnable throw.
 	/// </summary>

@@ -10,10 +10,6 @@ public class TestAnimation : MonoBehaviour
 
 	private Vector3 bonesMove;
 
-	public TestAnimation()
-	{
-	}
-
 	public void AnimationEnd()
 	{
 		// Root movement is the end position minus the position stored at the start event.

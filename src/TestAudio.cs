@@ -4,10 +4,6 @@ public class TestAudio : MonoBehaviour
 {
 	private AudioSource audio;
 
-	public TestAudio()
-	{
-	}
-
 	private void Start()
 	{
 		this.audio = base.GetComponent<AudioSource>();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestBones : MonoBehaviour
 {
-	public TestBones()
-	{
-	}
-
 	private void Start()
 	{
 		base.gameObject.AddComponent<Animation>();

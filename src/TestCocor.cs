@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class TestCocor : MonoBehaviour
 {
-	public TestCocor()
-	{
-	}
-
 	private void Start()
 	{
 		base.StartCoroutine(this.Push());

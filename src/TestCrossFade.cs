@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class TestCrossFade : MonoBehaviour
 {
-	public TestCrossFade()
-	{
-	}
-
 	private IEnumerator Start()
 	{
 		MonoBehaviour.print(base.animation["Squat"].clip.frameRate);

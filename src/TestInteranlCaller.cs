@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestInteranlCaller : MonoBehaviour
 {
-	public TestInteranlCaller()
-	{
-	}
-
 	private void Start()
 	{
 		MonoBehaviour.print("aaaa");

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestPhysics : MonoBehaviour
 {
-	public TestPhysics()
-	{
-	}
-
 	private void Awake()
 	{
 		// Turns off collisions and puts the body to sleep at load.

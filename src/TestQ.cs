@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestQ : MonoBehaviour
 {
-	public TestQ()
-	{
-	}
-
 	private void Start()
 	{
 		Quaternion rotation = Quaternion.identity;

@@ -10,10 +10,6 @@ public class TestQuaternion : MonoBehaviour
 
 	public Quaternion outQuaternion;
 
-	public TestQuaternion()
-	{
-	}
-
 	private void Start()
 	{
 		// Roughly a rotation of -90 degrees about x.

@@ -4,10 +4,6 @@ public class TestRotation : MonoBehaviour
 {
 	public Transform target;
 
-	public TestRotation()
-	{
-	}
-
 	private void Awake()
 	{
 		MonoBehaviour.print(string.Concat("awake: ", Time.time));

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestScale : MonoBehaviour
 {
-	public TestScale()
-	{
-	}
-
 	private void Start()
 	{
 		// Multiplying by a Vector3 goes through the Vector4 conversion with w 0, so the parent
