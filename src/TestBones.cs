@@ -6,7 +6,7 @@ public class TestBones : MonoBehaviour
 	{
 		base.gameObject.AddComponent<Animation>();
 		base.gameObject.AddComponent<SkinnedMeshRenderer>();
-		SkinnedMeshRenderer component = base.GetComponent<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer skinRenderer = base.GetComponent<SkinnedMeshRenderer>();
 		Mesh mesh = new Mesh();
 		// A quad 2 wide and 5 tall; the two bottom vertices follow bone 0, the two top ones bone
 		// 1.
@@ -14,7 +14,7 @@ public class TestBones : MonoBehaviour
 		mesh.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) };
 		mesh.triangles = new int[] { 0, 1, 2, 1, 3, 2 };
 		mesh.RecalculateNormals();
-		component.material = new Material(Shader.Find("Diffuse"));
+		skinRenderer.material = new Material(Shader.Find("Diffuse"));
 		BoneWeight[] boneWeight = new BoneWeight[4];
 		boneWeight[0].boneIndex0 = 0;
 		boneWeight[0].weight0 = 1f;
@@ -25,23 +25,23 @@ public class TestBones : MonoBehaviour
 		boneWeight[3].boneIndex0 = 1;
 		boneWeight[3].weight0 = 1f;
 		mesh.boneWeights = boneWeight;
-		Transform[] transformArray = new Transform[2];
+		Transform[] bones = new Transform[2];
 		Matrix4x4[] bindPoses = new Matrix4x4[2];
-		transformArray[0] = new GameObject("Lower").transform;
-		transformArray[0].parent = base.transform;
-		transformArray[0].localRotation = Quaternion.identity;
-		transformArray[0].localPosition = Vector3.zero;
+		bones[0] = new GameObject("Lower").transform;
+		bones[0].parent = base.transform;
+		bones[0].localRotation = Quaternion.identity;
+		bones[0].localPosition = Vector3.zero;
 		// Bind pose maps mesh space into each bone's space at setup time.
-		bindPoses[0] = transformArray[0].worldToLocalMatrix * base.transform.localToWorldMatrix;
-		transformArray[1] = new GameObject("Upper").transform;
-		transformArray[1].parent = base.transform;
-		transformArray[1].localRotation = Quaternion.identity;
+		bindPoses[0] = bones[0].worldToLocalMatrix * base.transform.localToWorldMatrix;
+		bones[1] = new GameObject("Upper").transform;
+		bones[1].parent = base.transform;
+		bones[1].localRotation = Quaternion.identity;
 		// The upper bone sits at the quad's top edge, height 5.
-		transformArray[1].localPosition = new Vector3(0f, 5f, 0f);
-		bindPoses[1] = transformArray[1].worldToLocalMatrix * base.transform.localToWorldMatrix;
+		bones[1].localPosition = new Vector3(0f, 5f, 0f);
+		bindPoses[1] = bones[1].worldToLocalMatrix * base.transform.localToWorldMatrix;
 		mesh.bindposes = bindPoses;
-		component.bones = transformArray;
-		component.sharedMesh = mesh;
+		skinRenderer.bones = bones;
+		skinRenderer.sharedMesh = mesh;
 		AnimationCurve animationCurve = new AnimationCurve()
 		{
 			keys = new Keyframe[] { new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 3f, 0f, 0f), new Keyframe(2f, 0f, 0f, 0f) }
