@@ -153,7 +153,7 @@ public class PlayerState : MonoBehaviour
         if (PlayerDataManager.instance.playerData.hasBoughtSuperLife)
         {
             canRevive = true;
-            UIManager.instance.gameWin.SetBoost("daoJu_fuHuo", 0f);
+            UIManager.instance.gameWin.SetBoost(GlobalDefine.OneLifeName, 0f);
         }
         
         GetPlayerData();
@@ -255,7 +255,7 @@ public class PlayerState : MonoBehaviour
 
     public void UseOneLife()
     {
-        UIManager.instance.gameWin.HideOneBoostCD("daoJu_fuHuo");
+        UIManager.instance.gameWin.HideOneBoostCD(GlobalDefine.OneLifeName);
     }
 
 	// Update is called once per frame
@@ -398,25 +398,25 @@ public class PlayerState : MonoBehaviour
             useOneDoubleScore = true;
             // This start boost doubles multiply with no timer, so it lasts the whole run.
             multiply *= 2;
-            UIManager.instance.gameWin.SetBoost("daoJu_cheng er", 0f);
+            UIManager.instance.gameWin.SetBoost(GlobalDefine.doubleScoreSpriteName, 0f);
             break;
         case BoostType.OneLife:
             useOneSuperLive = true;
             hasStartRevive = true;
-            UIManager.instance.gameWin.SetBoost("daoJu_fuHuo", 0f);
+            UIManager.instance.gameWin.SetBoost(GlobalDefine.OneLifeName, 0f);
             break;
         case BoostType.Start500m:
              // The 500 m start is a 5 second sprint; the 1000 m start uses Start1000Time.
              currentSprintTime = PlayerState.Start500Time;
              pc.DoTransition(StateID.Sprint);
              useOneSpeedUp = true;
-             UIManager.instance.gameWin.SetBoost("daoJu_500", PlayerState.Start500Time);
+             UIManager.instance.gameWin.SetBoost(GlobalDefine.Start500mName, PlayerState.Start500Time);
              break;
         case BoostType.Start1000m:
             currentSprintTime = PlayerState.Start1000Time;
             pc.DoTransition(StateID.Sprint);
              useOneSuperSpeedUp = true;
-             UIManager.instance.gameWin.SetBoost("daoJu_1000", PlayerState.Start1000Time);
+             UIManager.instance.gameWin.SetBoost(GlobalDefine.Start1000mName, PlayerState.Start1000Time);
              break;
          }
     }
